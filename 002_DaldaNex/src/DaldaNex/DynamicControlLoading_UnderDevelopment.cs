@@ -1,0 +1,11 @@
+using System;
+namespace DaldaNex
+{
+    public class DynamicControlLoading_UnderDevelopment : BaseUserControl
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            
+        }
+    }
+}
