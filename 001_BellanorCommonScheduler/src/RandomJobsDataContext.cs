@@ -1,4 +1,4 @@
-using DADAO = SollaVio.Common.DataAccess.DataAccessObjects;
+using DADAO = Bellanor.Common.DataAccess;
 
 using System.Transactions;
 using System.Xml.XPath;
