@@ -6,7 +6,7 @@ using AI_HrnPayrollModel;
 using AI_HrnPayrollModel.CommonUtilities;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using AI_HrnPayrollBusiness.Business;
+using AI_HRnPayrollBusiness;
 
 namespace DaldaNex
 {

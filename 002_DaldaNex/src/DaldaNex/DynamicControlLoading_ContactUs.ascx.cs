@@ -2,9 +2,9 @@ using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using DalteRelModel;
-using DalteRelBusiness;
-using DalteRelModel.CommonUtilities;
+using AI_HrnPayrollModel;
+using AI_HRnPayrollBusiness;
+using AI_HrnPayrollModel.CommonUtilities;
 
 namespace DaldaNex
 {

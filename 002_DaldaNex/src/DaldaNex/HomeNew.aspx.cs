@@ -114,6 +114,7 @@ namespace DaldaNex
         protected void lnkBtnLogOut_Click(object sender, EventArgs e)
         {
             FormsService.SignOut();            
+            Session.Abandon();
         }
 
 

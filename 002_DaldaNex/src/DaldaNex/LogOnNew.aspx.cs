@@ -19,7 +19,7 @@ namespace DaldaNex
                 if (empInfo != null)
                 {
                     FormsService.SignIn(empInfo.EmployeeId, this.lgBellanor.RememberMeSet);
-                    FormsAuthentication.RedirectFromLoginPage(empInfo.EmployeeId, true);
+                    FormsAuthentication.RedirectFromLoginPage(empInfo.EmployeeId, this.lgBellanor.RememberMeSet);
                 }
             }
         }
