@@ -7,7 +7,7 @@ using Npgsql;
 namespace Bellanor.Common.DataAccess
 {
     /// <summary>
-    /// Runs stored procedures (PostgreSQL functions) and returns their result sets. A function that
+    /// Runs stored procedures (PostgreSQL functions, whose parameter names are lower case) and returns their result sets. A function that
     /// returns refcursors gives one table per cursor, in order. A transaction begun on the instance
     /// is used by every call until it is committed or rolled back.
     /// </summary>
@@ -96,7 +96,7 @@ namespace Bellanor.Common.DataAccess
                     command.CommandType = commandType;
                     foreach (IDataParameter parameter in parameters ?? new IDataParameter[0])
                     {
-                        command.Parameters.Add(new NpgsqlParameter(parameter.ParameterName.TrimStart('@'), parameter.Value ?? DBNull.Value));
+                        command.Parameters.Add(new NpgsqlParameter(parameter.ParameterName.TrimStart('@').ToLowerInvariant(), parameter.Value ?? DBNull.Value));
                     }
                     T result = execute(command);
                     if (own) currentTransaction.Commit();
