@@ -1,6 +1,8 @@
 using System;
+using System.Timers;
 using log4net;
 using Bellanor.Common.Scheduler.Business;
+using Bellanor.Common.Scheduler.Utilities;
 
 namespace Bellanor.Common.Scheduler
 {
@@ -10,6 +12,27 @@ namespace Bellanor.Common.Scheduler
     public class ScheduledJobAspService
     {
         private static readonly ILog logger = LogManager.GetLogger(typeof(ScheduledJobAspService));
+
+        private static Timer scheduledJobTimer;
+
+        private static Timer randomJobTimer;
+
+        /// <summary>
+        /// Configures log4net and starts the schedule job and random job timers (intervals in milliseconds).
+        /// </summary>
+        public static void Start()
+        {
+            ConfigLogger.Log4NetConfigurator();
+            AppDomain.CurrentDomain.UnhandledException += OnUnhandledException;
+
+            scheduledJobTimer = new Timer(double.Parse(Utility.GetStringFromObject(Utility.GetConfigValueFromAppSettingsAsString(Constants.AppSettingScheduledJobServiceIntervalKey))));
+            scheduledJobTimer.Elapsed += (sender, e) => new ScheduledJobAspService().ScheduledJobTimerElapsed();
+            scheduledJobTimer.Start();
+
+            randomJobTimer = new Timer(double.Parse(Utility.GetStringFromObject(Utility.GetConfigValueFromAppSettingsAsString(Constants.AppSettingRandomJobServiceIntervalKey))));
+            randomJobTimer.Elapsed += (sender, e) => ((ISchedulerManager)new SchedulerManager()).ExecuteRandomJobs();
+            randomJobTimer.Start();
+        }
 
         /// <summary>
         /// OnUnhandledException
