@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using AI_HrnPayrollModel;
-using CrimsonLogic.Common.DataAccess;
+using Bellanor.Common.DataAccess;
 using System.Data.SqlClient;
 using System.Data;
 using RenroTec;
@@ -310,6 +310,17 @@ namespace AI_HRnPayrollBusiness
             {
                 EmployeeDetailsRepository _detailsRepository = new EmployeeDetailsRepository(_uow);
                 return _detailsRepository.FindBy(D => D.ObsInd == "N").ToList();
+            }
+        }
+        /// <summary>
+        /// Returns the active detail row of the employee, or null when there is none.
+        /// </summary>
+        public EmployeeDetail GetEmployeeDetailObjByUserName(string employeeId)
+        {
+            using (IUnitOfWork _uow = GetUOW.GetUOWInstance)
+            {
+                EmployeeDetailsRepository _detailsRepository = new EmployeeDetailsRepository(_uow);
+                return _detailsRepository.FindBy(D => (D.ObsInd == "N" && D.EmployeeId == employeeId)).FirstOrDefault();
             }
         }
         /// <summary>

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using CrimsonLogic.Common.DataAccess;
+using Bellanor.Common.DataAccess;
 using RenroTec.Repositories;
 using AI_HrnPayrollModel;
 using RenroTec;
@@ -41,7 +41,7 @@ namespace AI_HRnPayrollBusiness
                     if (c.Count > 0)
                     {
                         EmployeePRLeaves leaveDTOObj = new EmployeePRLeaves();
-                        leaveDTOObj.Description = leavetypes.Find(T => T.Description == empLeaf.LeaveId).Description;
+                        leaveDTOObj.Description = leavetypes.Find(T => T.LeaveCode == empLeaf.LeaveCode).Description;
                         leaveDTOObj.FromEmployeeId = userId;
                         leaveDTOObj.LFrom = empLeaf.LFrom;
                         leaveDTOObj.LTo = empLeaf.LTo;
@@ -101,7 +101,7 @@ namespace AI_HRnPayrollBusiness
                             objleaveNotificationDTO.FromEmployeeId = objEmployeeLeaf.FromEmployeeId;
                             objleaveNotificationDTO.LeaveCode = objEmployeeLeaf.LeaveCode;
 
-                            var objT = leavetypes.Find(T => T.Code == objEmployeeLeaf.LeaveCode);
+                            var objT = leavetypes.Find(T => T.LeaveCode == objEmployeeLeaf.LeaveCode);
                             // An unmatched leave code leaves LeaveDescription unset rather than
                             // failing the whole notification list.
                             if (objT != null)
@@ -151,7 +151,7 @@ namespace AI_HRnPayrollBusiness
                               EmployeeLeaveProcessDTO objleaveNotificationDTO = new EmployeeLeaveProcessDTO();
                               objleaveNotificationDTO.FromEmployeeId = objEmployeeLeaf.FromEmployeeId;
                               objleaveNotificationDTO.LeaveCode = objEmployeeLeaf.LeaveCode;
-                              objleaveNotificationDTO.LeaveDescription = leavetypes.Find(T => T.Code == objEmployeeLeaf.LeaveCode).Description;
+                              objleaveNotificationDTO.LeaveDescription = leavetypes.Find(T => T.LeaveCode == objEmployeeLeaf.LeaveCode).Description;
                               objleaveNotificationDTO.LFrom = objEmployeeLeaf.LFrom;
                               // A null LeaveValue is reported as 0, so callers cannot tell "no
                               // value" from zero.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using AI_HrnPayrollModel;
 using RenroTec;
-using CrimsonLogic.Common.DataAccess;
+using Bellanor.Common.DataAccess;
 using RenroTec.Repositories;
 
 namespace AI_HRnPayrollBusiness
@@ -13,7 +13,7 @@ namespace AI_HRnPayrollBusiness
     /// marking employees as removed. Each public method opens its own unit of work and saves at
     /// most once.
     /// </summary>
-    public class EmployeeBusiness
+    public partial class EmployeeBusiness
     {
         /// <summary>
         /// Returns only the branch's leave types with days still left. A type whose taken leave
@@ -67,6 +67,31 @@ namespace AI_HRnPayrollBusiness
                 }
             }
             return empLeaveList;
+        }
+
+        /// <summary>
+        /// The saved salary statement of the employee for the month and year, or null when none
+        /// was saved.
+        /// </summary>
+        public SalaryTransactionTable GetSalaryTransactionTable(string employeeId, int month, int year)
+        {
+            using (IUnitOfWork objUOW = GetUOW.GetUOWInstance)
+            {
+                SalaryTransactionRepository salTran = new SalaryTransactionRepository(objUOW);
+                return salTran.FindBy(n => n.EmployeeId == employeeId && n.Month == month && n.Year == year).FirstOrDefault();
+            }
+        }
+
+        /// <summary>
+        /// The lines of a saved salary statement.
+        /// </summary>
+        public List<SalaryTransactionTableChild> GetSalaryTransactionTableChild(string salaryId)
+        {
+            using (IUnitOfWork objUOW = GetUOW.GetUOWInstance)
+            {
+                SalaryTransactionChildRepository salChild = new SalaryTransactionChildRepository(objUOW);
+                return salChild.FindBy(n => n.SalaryId == salaryId).ToList();
+            }
         }
 
         /// <summary>

@@ -237,7 +237,7 @@ namespace AI_HRnPayrollBusiness
                 MasterBusiness objBusiness = new MasterBusiness();
                 if (obj != null)
                 {
-                    subject = "Response for " + objBusiness.GetLeaveTypes(false).Find(n => n.LeaveCode == objEmployeeLeaveProcessDTO.LeaveTypeCode).Description + " Request";
+                    subject = "Response for " + objBusiness.GetLeaveTypes(false).Find(n => n.LeaveCode == objEmployeeLeaveProcessDTO.LeaveCode).Description + " Request";
 
                     if (status == "A")
                         responseSubject = "Approved";
