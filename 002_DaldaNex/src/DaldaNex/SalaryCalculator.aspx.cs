@@ -145,11 +145,11 @@ namespace DaldaNex
             // previous load (or an empty one) in place, and the grid shows that.
             if (this.Page.User.IsInRole("SuperAdmin"))
             {
-                dtSalaryCalculator = new EmployeeBusiness().EmployeeSalaries(Convert.ToInt32(ddl_Month.SelectedValue.ToString()), Convert.ToInt32(ddl_Year.SelectedValue.ToString()), AspNetPager1.CurrentPageIndex, int.Parse(this.ddlPage.SelectedValue, System.Globalization.CultureInfo.CurrentCulture), ref totalRecords);
+                dtSalaryCalculator = new EmployeeBusiness().EmployeeSalaries(Convert.ToInt32(ddl_Month.SelectedValue.ToString()), Convert.ToInt32(ddl_Year.SelectedValue.ToString()), AspNetPager1.CurrentPageIndex, int.Parse(this.ddlPage.SelectedValue, System.Globalization.CultureInfo.CurrentCulture), out totalRecords);
             }
             else if (this.Page.User.IsInRole("Admin"))
             {
-                dtSalaryCalculator = new EmployeeBusiness().EmployeeSalaries(BranchCode, Convert.ToInt32(ddl_Month.SelectedValue.ToString()), Convert.ToInt32(ddl_Year.SelectedValue.ToString()), AspNetPager1.CurrentPageIndex, int.Parse(this.ddlPage.SelectedValue, System.Globalization.CultureInfo.CurrentCulture), ref totalRecords);
+                dtSalaryCalculator = new EmployeeBusiness().EmployeeSalaries(BranchCode, Convert.ToInt32(ddl_Month.SelectedValue.ToString()), Convert.ToInt32(ddl_Year.SelectedValue.ToString()), AspNetPager1.CurrentPageIndex, int.Parse(this.ddlPage.SelectedValue, System.Globalization.CultureInfo.CurrentCulture), out totalRecords);
             }
 
             // Page size must be set before RecordCount, because PageCount is derived from both.
