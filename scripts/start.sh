@@ -14,7 +14,9 @@ if [ -f "$RUN/nginx.pid" ]; then
   rm -f "$RUN/nginx.pid"
 fi
 if [ -f "$RUN/fastcgi.pid" ]; then
-  kill "$(cat "$RUN/fastcgi.pid")" 2>/dev/null || true
+  pid="$(cat "$RUN/fastcgi.pid")"
+  kill "$pid" 2>/dev/null || true
+  for _ in $(seq 1 20); do kill -0 "$pid" 2>/dev/null || break; sleep 0.5; done
   rm -f "$RUN/fastcgi.pid"
 fi
 
