@@ -1,0 +1,54 @@
+using System.Data;
+using System.Linq;
+using AI_HrnPayrollModel;
+using AI_HRnPayrollBusiness;
+using Xunit;
+
+namespace Business.Tests
+{
+    public class EmployeeTests
+    {
+        internal static void SaveEmployee(string employeeId, string branchCode, string firstName, decimal? salary)
+        {
+            new EmployeeBusiness().AddOrUpdateFullUser(
+                new EmployeeInfo { EmployeeId = employeeId, Name = employeeId, FName = firstName, LName = "Tester", BranchCode = branchCode, ObsInd = "N" },
+                new EmployeeDetail { EmployeeId = employeeId, BloodGroup = "O+", PanNo = "PAN" + employeeId, Salary = salary, ObsInd = "N" });
+        }
+
+        [Fact]
+        public void EmployeeIsSavedUpdatedAndFoundByUserName()
+        {
+            var business = new EmployeeBusiness();
+            SaveEmployee("E100", "HO", "Asha", 60000);
+            SaveEmployee("E100", "HO", "Asha Rani", 72000);
+
+            EmployeeInfo info = business.GetUserObjByUserName("E100");
+            Assert.Equal("Asha Rani", info.FName);
+            Assert.Equal(72000, business.GetEmployeeDetailObjByUserName("E100").Salary);
+            Assert.Null(business.GetUserObjByUserName("nobody"));
+        }
+
+        [Fact]
+        public void EmployeePagesCountTheWholeList()
+        {
+            foreach (var id in new[] { "E201", "E202", "E203" })
+                SaveEmployee(id, "BRP", "Page", null);
+
+            int total;
+            var page = new EmployeeBusiness().GetAllEmployeeInfo("BRP", 2, 2, out total);
+            Assert.Equal(3, total);
+            Assert.Equal("E203", page.Single().EmployeeId);
+        }
+
+        [Fact]
+        public void EmployeeSearchFindsByName()
+        {
+            SaveEmployee("E300", "HO", "Quinton", null);
+            var business = new EmployeeBusiness();
+
+            DataTable found = business.GetAllEmployee("quin", null, null, null, null, null, null, 1, 10);
+            Assert.Equal("E300", found.Rows.Cast<DataRow>().Single()["EmployeeId"]);
+            Assert.Equal(0, business.GetAllEmployee("quin", null, null, "AB-", null, null, null, 1, 10).Rows.Count);
+        }
+    }
+}
