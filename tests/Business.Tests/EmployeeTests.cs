@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using AI_HrnPayrollModel;
@@ -49,6 +51,25 @@ namespace Business.Tests
             DataTable found = business.GetAllEmployee("quin", null, null, null, null, null, null, 1, 10);
             Assert.Equal("E300", found.Rows.Cast<DataRow>().Single()["EmployeeId"]);
             Assert.Equal(0, business.GetAllEmployee("quin", null, null, "AB-", null, null, null, 1, 10).Rows.Count);
+        }
+
+        [Fact]
+        public void PendingLeaveIsListedWithItsLeaveTypeAndApprovers()
+        {
+            new MasterBusiness().AddOrUpdateLeaves("LVP", "Sick leave", "admin");
+            SaveEmployee("E500", "HO", "Leaver", null);
+            var business = new EmployeeBusiness();
+            var leave = new EmployeeLeaf { LeaveId = "LV500", FromEmployeeId = "E500", LeaveCode = "LVP", LFrom = new DateTime(2024, 2, 1), LTo = new DateTime(2024, 2, 2), LeaveValue = 2, ObsInd = "N" };
+            business.AddLeaveInfo(leave, new List<EmployeeLeaveProcess>
+            {
+                new EmployeeLeaveProcess { LeaveProcessId = "LP1", LeaveId = "LV500", ToEmployeeId = "superadmin", Status = "P", ObsInd = "N" },
+                new EmployeeLeaveProcess { LeaveProcessId = "LP2", LeaveId = "LV500", ToEmployeeId = "E100", Status = "P", ObsInd = "N" }
+            }, null);
+
+            EmployeePRLeaves pending = business.GetEmployeeApprovePendingOrRejectedLeaves("E500", "HO", "P").Single();
+            Assert.Equal("Sick leave", pending.Description);
+            Assert.Equal("superadmin,E100", pending.ToEmployeeId);
+            Assert.Empty(business.GetEmployeeApprovePendingOrRejectedLeaves("E500", "HO", "R"));
         }
     }
 }

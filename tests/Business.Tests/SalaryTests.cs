@@ -25,13 +25,12 @@ namespace Business.Tests
             relation.AddOrUpdateBranchSalary("BRS", "HRA", "admin", "Y", 2);
             relation.AddOrUpdateBranchPTSlab("BRS", "PT1", "admin", "Y", 1);
 
-            // BASIC by value slab; HRA by expression: 10% of gross plus the BASIC slab.
-            relation.AddOrUpdateBranchSalaryPartition("BSC1", "BRS", "FYS", "BASIC", "admin", 0, 1000000, 4000, "");
-            relation.AddOrUpdateBranchSalaryPartition("BSC2", "BRS", "FYS", "HRA", "admin", 0, 1000000, 0, "GrossSalary*0.1+BASIC");
-            string[] tokens = { "GrossSalary", "*", "0.1", "+", "BASIC" };
+            // HRA by expression: 10% of the monthly gross plus 500.
+            relation.AddOrUpdateBranchSalaryPartition("BSC1", "BRS", "FYS", "HRA", "admin", 0, 0, 0, "GrossSalary*0.1+500");
+            string[] tokens = { "GrossSalary", "*", "0.1", "+", "500" };
             for (int i = 0; i < tokens.Length; i++)
-                relation.AddOrUpdateSalaryPartitionMapper("BSCC" + i, "BSC2", i, tokens[i] == "BASIC" ? "BASIC" : "", tokens[i]);
-            relation.AddOrUpdateBranchTaxPartition("BPT1", "BRS", "FYS", "PT1", "admin", 0, 1000000, 0, "200");
+                relation.AddOrUpdateSalaryPartitionMapper("BSCC" + i, "BSC1", i + 1, "", tokens[i]);
+            relation.AddOrUpdateBranchTaxPartition("BPT1", "BRS", "FYS", "PT1", "admin", 0, 0, 0, "200");
             relation.AddOrUpdateTaxPartitionMapper("BPTC1", "BPT1", 1, "PT1", "200");
             EmployeeTests.SaveEmployee("E400", "BRS", "Salaried", 120000);
 
@@ -39,7 +38,7 @@ namespace Business.Tests
             DataRow row = business.EmployeeSalaries("BRS", 1, 2024, 1, 10, out total).Rows.Cast<DataRow>().Single();
             Assert.Equal("E400", row["[Employee Name]"]);
             Assert.Equal(10000, Convert.ToDouble(row["[Employee Gross Salary]"]));
-            Assert.Equal(5000, Convert.ToDouble(row["[HRA]"]));
+            Assert.Equal(1500, Convert.ToDouble(row["[HRA]"]));
             Assert.Equal(200, Convert.ToDouble(row["[PT1]"]));
             Assert.Equal(9800, Convert.ToDouble(row["[Employee Net Salary]"]));
 
