@@ -93,7 +93,7 @@ BEGIN
         LastModifiedBy = EXCLUDED.LastModifiedBy, LastModifiedDate = EXCLUDED.LastModifiedDate;
 END $$;
 
--- Random job requests; the scheduler runs the rows whose Status is 'New'.
+-- Random job requests; the scheduler runs the rows whose Status is 'New', then sets Status 'Completed' and CompletionDateTime.
 CREATE TABLE RandomJobTriggerInfo (
     RandomJobTriggerInfoId varchar(50) PRIMARY KEY,
     ScheduleJobTriggerInfoId varchar(50) NOT NULL REFERENCES ScheduleJobTriggerInfo (ScheduleJobTriggerInfoId),

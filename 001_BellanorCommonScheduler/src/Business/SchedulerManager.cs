@@ -270,6 +270,7 @@ namespace Bellanor.Common.Scheduler.Business
                         // If the master entry comes back null, the lookup in ExecuteJob finds no
                         // match and nothing runs for this item.
                         ExecuteJob(new List<MScheduleJobListEntity> { mScheduleJobListEntity }, scheduleJonTriggerInfo);
+                        randomJobController.UpdateRandomTriggerInfoAsCompleted(item);
                     }
                 }
             }

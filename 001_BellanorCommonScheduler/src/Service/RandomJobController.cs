@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Linq;
 using System.Linq;
 using log4net;
+using SqlServerDialect;
 using Bellanor.Common.Schedule.Entities;
 using Bellanor.Common.Scheduler.Utilities;
 
@@ -16,6 +18,7 @@ namespace Bellanor.Common.Scheduler.Service
 
         private static readonly ILog Logger = LogManager.GetLogger(typeof(RandomJobController));
         private string connectionString = null;
+        private RandomTriggerInfoDataContext randomTriggerInfoDataContext = null;
 
         #endregion Fields
 
@@ -46,9 +49,13 @@ namespace Bellanor.Common.Scheduler.Service
         {
             try
             {
-                // Callers always receive null from this method, and the catch block below is never
-                // reached.
-                return null;
+                // The context stays open so the rows read here can be saved after their jobs run.
+                DataLoadOptions dataLoadOptions = new DataLoadOptions();
+                dataLoadOptions.LoadWith<RandomJobTriggerInfo>(item => item.ScheduleJobTriggerInfo);
+                dataLoadOptions.LoadWith<ScheduleJobTriggerInfo>(item => item.MScheduleJobList);
+                randomTriggerInfoDataContext = new RandomTriggerInfoDataContext(new SqlServerDialectConnection(connectionString));
+                randomTriggerInfoDataContext.LoadOptions = dataLoadOptions;
+                return randomTriggerInfoDataContext.RandomJobTriggerInfos.Where(item => item.Status == "New").ToList();
             }
             catch (Exception exception)
             {
@@ -74,6 +81,20 @@ namespace Bellanor.Common.Scheduler.Service
             // assigned from the earlier steps.
             return MapFromLinqQueryTable(randomTriggerInfo);
         }
+
+        /// <summary>
+        /// Marks a random trigger info row as completed once its job is started
+        /// </summary>
+        /// <param name="randomTriggerInfo">RandomJobTriggerInfo object read by GetAllNewRandomTriggerInfoEntity</param>
+        internal void UpdateRandomTriggerInfoAsCompleted(RandomJobTriggerInfo randomTriggerInfo)
+        {
+            randomTriggerInfo.Status = "Completed";
+            randomTriggerInfo.CompletionDateTime = DateTime.Now;
+            randomTriggerInfo.LastModifiedBy = Constants.LastModifiedBy;
+            randomTriggerInfo.LastModifiedDate = DateTime.Now;
+            randomTriggerInfoDataContext.SubmitChanges();
+        }
+
         #region private method
 
         /// <summary>

@@ -29,8 +29,13 @@ namespace Bellanor.Common.Scheduler.Service
         [Column]
         public string JobStopTime { get; set; }
 
-        [Column]
-        public int JobFrequency { get; set; }
+        [Column(Name = "JobFrequency")]
+        private int? _JobFrequency;
+
+        public int JobFrequency
+        {
+            get { return _JobFrequency ?? 0; }
+        }
 
         [Column(CanBeNull = false)]
         public string ObsInd { get; set; }
