@@ -303,7 +303,7 @@ namespace Bellanor.Common.Scheduler.Business
                         ExecuteMinuteJobs(listMScheduleJobListEntity);
                     });
 
-                    // All nine category threads are started without waiting on one another. If a
+                    // All ten category threads are started without waiting on one another. If a
                     // call overlaps an earlier pass that has not finished, both passes can run at
                     // once.
                     new Thread(threadStartForMinuteJobs).Start();
@@ -372,6 +372,7 @@ namespace Bellanor.Common.Scheduler.Business
                     });
 
                     new Thread(threadStartForYearlyJobs).Start();
+                    new Thread(() => ExecuteSecondJobs(listMScheduleJobListEntity)).Start();
 
 
                     Logger.Debug("ExecuteScheduleJobs method execution completed.");
@@ -554,9 +555,7 @@ namespace Bellanor.Common.Scheduler.Business
                         if (listScheduleJobTriggerDetailEntity != null && listScheduleJobTriggerDetailEntity.Count > 0)
                         {
 
-                            // isRun is reassigned for every detail row, so the decision comes from
-                            // the last row in the list. An earlier row that matched is
-                            // overwritten.
+                            // Any detail row that matches runs the job.
                             foreach (ScheduleJobTriggerDetailEntity item in listScheduleJobTriggerDetailEntity)
                             {
                                 CheckCondition checkCondition = new CheckCondition();
@@ -572,19 +571,19 @@ namespace Bellanor.Common.Scheduler.Business
                                     {
                                         // With a fired row, the last trigger time is passed so the
                                         // check can measure the two-week gap from the last run.
-                                        isRun = checkCondition.CheckIfFortNightJobsToBeExecuted(presentDateTime, item.DayInTheWeek, scheduleJobTriggerInfo.JobRunTime, scheduleJobFiredInfoEntity.LastTriggeredDateTime.Value, scheduleJobTriggerInfo.JobStartDate);
+                                        isRun |= checkCondition.CheckIfFortNightJobsToBeExecuted(presentDateTime, item.DayInTheWeek, scheduleJobTriggerInfo.JobRunTime, scheduleJobFiredInfoEntity.LastTriggeredDateTime.Value, scheduleJobTriggerInfo.JobStartDate);
                                     }
                                     else
                                     {
                                         // This overload takes the start date before the run time
                                         // and has no last run. The first fortnight is counted from
                                         // JobStartDate.
-                                        isRun = checkCondition.CheckIfFortNightJobsToBeExecuted(presentDateTime, item.DayInTheWeek, scheduleJobTriggerInfo.JobStartDate, scheduleJobTriggerInfo.JobRunTime);
+                                        isRun |= checkCondition.CheckIfFortNightJobsToBeExecuted(presentDateTime, item.DayInTheWeek, scheduleJobTriggerInfo.JobStartDate, scheduleJobTriggerInfo.JobRunTime);
                                     }
                                 }
                                 else
                                 {
-                                    isRun = checkCondition.CheckIfFortNightJobsToBeExecuted(presentDateTime, item.DayInTheWeek, scheduleJobTriggerInfo.JobStartDate, scheduleJobTriggerInfo.JobRunTime);
+                                    isRun |= checkCondition.CheckIfFortNightJobsToBeExecuted(presentDateTime, item.DayInTheWeek, scheduleJobTriggerInfo.JobStartDate, scheduleJobTriggerInfo.JobRunTime);
                                 }
                             }
                         }
@@ -820,8 +819,7 @@ namespace Bellanor.Common.Scheduler.Business
                         if (listScheduleJobTriggerDetailEntity != null && listScheduleJobTriggerDetailEntity.Count > 0)
                         {
 
-                            // In the branch with a fired row, a later detail row can reset isRun
-                            // to false. In the other branches, rows can only set isRun to true.
+                            // Any detail row that matches runs the job.
                             foreach (ScheduleJobTriggerDetailEntity item in listScheduleJobTriggerDetailEntity)
                             {
                                 if (listScheduleJobFiredInfoEntity != null && listScheduleJobFiredInfoEntity.Count > 0)
@@ -838,7 +836,7 @@ namespace Bellanor.Common.Scheduler.Business
                                         // several day rows in one month are judged separately.
                                         if (!checkCondition.IsJobExecutedThisMonth(presentDateTime, scheduleJobFiredInfoEntity.LastTriggeredDateTime.Value, item.DayInTheMonth))
                                         {
-                                            isRun = checkCondition.CheckIfMonthlyJobsToBeExecuted(presentDateTime, item.DayInTheMonth, scheduleJobTriggerInfo.JobRunTime);
+                                            isRun |= checkCondition.CheckIfMonthlyJobsToBeExecuted(presentDateTime, item.DayInTheMonth, scheduleJobTriggerInfo.JobRunTime);
                                         }
                                     }
                                     else
@@ -918,8 +916,8 @@ namespace Bellanor.Common.Scheduler.Business
                         if (listScheduleJobTriggerDetailEntity != null && listScheduleJobTriggerDetailEntity.Count > 0)
                         {
 
-                            // Only the result for the last detail row decides the run. Nothing is
-                            // checked when no fired-info rows exist at all, so isRun stays false.
+                            // Any detail row that matches runs the job. Without a fired row the
+                            // first run comes on the first matching day from the start date.
                             foreach (ScheduleJobTriggerDetailEntity item in listScheduleJobTriggerDetailEntity)
                             {
                                 if (listScheduleJobFiredInfoEntity != null && listScheduleJobFiredInfoEntity.Count > 0)
@@ -931,7 +929,11 @@ namespace Bellanor.Common.Scheduler.Business
 
                                     // The last trigger time and the start date are both passed, so
                                     // the quarter is counted from these values.
-                                    isRun = checkCondition.CheckIfQuarterlyJobsToBeExecuted(presentDateTime, item.DayInTheMonth, scheduleJobTriggerInfo.JobRunTime, scheduleJobFiredInfoEntity.LastTriggeredDateTime.Value, scheduleJobTriggerInfo.JobStartDate);
+                                    isRun |= checkCondition.CheckIfQuarterlyJobsToBeExecuted(presentDateTime, item.DayInTheMonth, scheduleJobTriggerInfo.JobRunTime, scheduleJobFiredInfoEntity == null ? DateTime.MinValue : scheduleJobFiredInfoEntity.LastTriggeredDateTime.Value, scheduleJobTriggerInfo.JobStartDate);
+                                }
+                                else
+                                {
+                                    isRun |= checkCondition.CheckIfQuarterlyJobsToBeExecuted(presentDateTime, item.DayInTheMonth, scheduleJobTriggerInfo.JobRunTime, DateTime.MinValue, scheduleJobTriggerInfo.JobStartDate);
                                 }
                             }
                         }
@@ -1091,7 +1093,7 @@ namespace Bellanor.Common.Scheduler.Business
                                         {
                                             // This check uses only the weekday and the run time.
                                             // The current time is not passed in.
-                                            isRun = checkCondition.CheckIfWeeklyJobShouldExecute(item.DayInTheWeek, scheduleJobTriggerInfo.JobRunTime);
+                                            isRun |= checkCondition.CheckIfWeeklyJobShouldExecute(item.DayInTheWeek, scheduleJobTriggerInfo.JobRunTime);
                                         }
                                     }
                                     else
@@ -1168,7 +1170,7 @@ namespace Bellanor.Common.Scheduler.Business
 
                         // Each detail row names a month and a day. A row only sets isRun to true
                         // when its own month, day and run time match.
-                        foreach (ScheduleJobTriggerDetailEntity item in listScheduleJobTriggerDetailEntity)
+                        foreach (ScheduleJobTriggerDetailEntity item in listScheduleJobTriggerDetailEntity ?? new List<ScheduleJobTriggerDetailEntity>())
                         {
                             CheckCondition checkCondition = new CheckCondition();
 
@@ -1187,7 +1189,7 @@ namespace Bellanor.Common.Scheduler.Business
                                     // in each of them.
                                     if (!checkCondition.IsJobExecutedThisYear(scheduleJobFiredInfoEntity.LastTriggeredDateTime.Value, item.MonthInTheYear))
                                     {
-                                        isRun = checkCondition.CheckIfYearlyJobsToBeExecuted(presentDateTime, item.MonthInTheYear, item.DayInTheMonth, scheduleJobTriggerInfo.JobRunTime);
+                                        isRun |= checkCondition.CheckIfYearlyJobsToBeExecuted(presentDateTime, item.MonthInTheYear, item.DayInTheMonth, scheduleJobTriggerInfo.JobRunTime);
                                     }
                                 }
                                 else

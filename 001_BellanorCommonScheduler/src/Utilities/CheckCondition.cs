@@ -61,10 +61,8 @@ namespace Bellanor.Common.Scheduler.Utilities
             bool canExec = false;
             try
             {
-                // Days counts only whole days and truncates. The rule noOfDays > 14 means at least
-                // 15 full days have passed, so a trigger on the same weekday exactly 14 days later
-                // does not qualify.
-                TimeSpan timeDiff = currentTime - lastTriggeredDateTime;
+                // Days between the two dates, so the same weekday 14 days later qualifies.
+                TimeSpan timeDiff = currentTime.Date - lastTriggeredDateTime.Date;
                 int noOfDays = timeDiff.Days;
 
                 // Here only the date part of today is compared with jobStartDate, unlike the
@@ -72,7 +70,7 @@ namespace Bellanor.Common.Scheduler.Utilities
                 if (DateTime.Today >= jobStartDate)
                 {
                     if ((int.Parse(currentTime.ToString("HHmm")) >= int.Parse(jobRunTime))
-                        && (currentTime.DayOfWeek.ToString() == dayInTheWeek) && (noOfDays > 14))
+                        && (currentTime.DayOfWeek.ToString() == dayInTheWeek) && (noOfDays >= 14))
                     {
                         canExec = true;
                     }
@@ -100,8 +98,8 @@ namespace Bellanor.Common.Scheduler.Utilities
             try
             {
                 // The strings are compared before parsing, so equal non-numeric strings return
-                // true without throwing.
-                if (currentRunTime == jobRunTime)
+                // true without throwing once the start date has come.
+                if (currentRunTime == jobRunTime && jobStartDate <= DateTime.Today)
                 {
                     logger.Debug("currentRunTime == jobRunTime " + DateTime.Now.ToString());
                     isTrue = true;
@@ -359,10 +357,8 @@ namespace Bellanor.Common.Scheduler.Utilities
             bool canExec = false;
             try
             {
-                // Hours is only the hours component of the difference, so a gap of 1 day and 0
-                // hours also gives 0 and counts as this hour. A negative gap under one hour also
-                // counts.
-                if (currentDateTime.Subtract(lastTriggeredDateTime).Hours == 0)
+                // A gap under one hour, or a negative gap, counts as this hour.
+                if (currentDateTime.Subtract(lastTriggeredDateTime).TotalHours < 1)
                 {
                     canExec = true;
                 }
@@ -389,9 +385,8 @@ namespace Bellanor.Common.Scheduler.Utilities
             try
             {
                 int month = lastTriggeredDateTime.Month;
-                // Only the month number is compared, and the year is ignored, so a trigger from
-                // the same month last year counts as this month.
-                if (month.Equals(DateTime.Today.Month))
+                // The last trigger counts for this month's row of that day only.
+                if (month.Equals(DateTime.Today.Month) && lastTriggeredDateTime.Year == DateTime.Today.Year && lastTriggeredDateTime.Day == dayInTheMonth)
                 {
                     canExec = true;
                 }
@@ -458,8 +453,8 @@ namespace Bellanor.Common.Scheduler.Utilities
             try
             {
                 int year = lastTriggeredDateTime.Year;
-                // The month argument is not used; only the year of the last trigger matters.
-                if (year.Equals(DateTime.Today.Year))
+                // The last trigger counts for this year's row of that month only.
+                if (year.Equals(DateTime.Today.Year) && lastTriggeredDateTime.Month == monthInTheYear)
                 {
                     canExec = true;
                 }
