@@ -412,16 +412,11 @@ namespace DaldaNex
                 HTMLCODE = HTMLCODE.Replace("##DEDUCTIONS##", getDeductions(salaryTransaction.SalaryId, objEmployeeinfo.BranchCode));
                 HTMLCODE = HTMLCODE.Replace("##NETAMOUNT##", Convert.ToString(salaryTransaction.EmployeeNetSalary).ConvertToDecimal().ToString());
 
-                var netWords = Convert.ToString(salaryTransaction.EmployeeNetSalary).ConvertToDecimal().ToString().Split('.');
-                var stringBuilder = new System.Text.StringBuilder();
-
-                if (netWords != null && netWords.Length > 0)
-                {
-                    foreach (string net in netWords)
-                    {
-                        stringBuilder.Append(words(long.Parse(net)));
-                    }
-                }
+                var netAmount = Convert.ToString(salaryTransaction.EmployeeNetSalary).ConvertToDecimal();
+                var stringBuilder = new System.Text.StringBuilder(words((long)decimal.Truncate(netAmount)) + " Rupees");
+                long paise = (long)decimal.Round((netAmount - decimal.Truncate(netAmount)) * 100);
+                if (paise > 0)
+                    stringBuilder.Append(" and " + words(paise) + " Paise");
 
                 try
                 {

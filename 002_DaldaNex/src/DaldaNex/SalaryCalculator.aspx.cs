@@ -145,11 +145,11 @@ namespace DaldaNex
             // previous load (or an empty one) in place, and the grid shows that.
             if (this.Page.User.IsInRole("SuperAdmin"))
             {
-                dtSalaryCalculator = new EmployeeBusiness().EmployeeSalaries(Convert.ToInt32(ddl_Month.SelectedValue.ToString()), Convert.ToInt32(ddl_Year.SelectedValue.ToString()), AspNetPager1.CurrentPageIndex, int.Parse(this.ddlPage.SelectedValue, System.Globalization.CultureInfo.CurrentCulture), ref totalRecords);
+                dtSalaryCalculator = new EmployeeBusiness().EmployeeSalaries(Convert.ToInt32(ddl_Month.SelectedValue.ToString()), Convert.ToInt32(ddl_Year.SelectedValue.ToString()), AspNetPager1.CurrentPageIndex, int.Parse(this.ddlPage.SelectedValue, System.Globalization.CultureInfo.CurrentCulture), out totalRecords);
             }
             else if (this.Page.User.IsInRole("Admin"))
             {
-                dtSalaryCalculator = new EmployeeBusiness().EmployeeSalaries(BranchCode, Convert.ToInt32(ddl_Month.SelectedValue.ToString()), Convert.ToInt32(ddl_Year.SelectedValue.ToString()), AspNetPager1.CurrentPageIndex, int.Parse(this.ddlPage.SelectedValue, System.Globalization.CultureInfo.CurrentCulture), ref totalRecords);
+                dtSalaryCalculator = new EmployeeBusiness().EmployeeSalaries(BranchCode, Convert.ToInt32(ddl_Month.SelectedValue.ToString()), Convert.ToInt32(ddl_Year.SelectedValue.ToString()), AspNetPager1.CurrentPageIndex, int.Parse(this.ddlPage.SelectedValue, System.Globalization.CultureInfo.CurrentCulture), out totalRecords);
             }
 
             // Page size must be set before RecordCount, because PageCount is derived from both.
@@ -310,9 +310,9 @@ namespace DaldaNex
                                     childSalary.SalaryId = modelSalary.SalaryId;
                                     childSalary.SalaryCode = sl.SalaryCode;
                                     childSalary.PTSlabCode = string.Empty;
-                                    // Each salary code is also a column name in the calculated
+                                    // Each salary code in brackets is a column name in the calculated
                                     // table, and the cell value becomes the line amount.
-                                    childSalary.ArtematicValue = Convert.ToString(dtSalaryCalculator.Rows[gvr.RowIndex][sl.SalaryCode]).ConvertToDecimal();
+                                    childSalary.ArtematicValue = Convert.ToString(dtSalaryCalculator.Rows[gvr.RowIndex]["[" + sl.SalaryCode + "]"]).ConvertToDecimal();
                                     employeeBussiness.AddOrUpdateSalaryChildTransaction(childSalary);
                                 }
                             }
@@ -334,10 +334,10 @@ namespace DaldaNex
                                     childSalary.SalaryId = modelSalary.SalaryId;
                                     childSalary.PTSlabCode = sl.PTSlabCode;
                                     childSalary.SalaryCode = string.Empty;
-                                    // Tax slab lines read their amount from the column named by
-                                    // the slab code. A slab line leaves SalaryCode empty, just as
+                                    // Tax slab lines read their amount from the column named by the
+                                    // bracketed slab code. A slab line leaves SalaryCode empty, just as
                                     // a component line leaves PTSlabCode empty.
-                                    childSalary.ArtematicValue = Convert.ToString(dtSalaryCalculator.Rows[gvr.RowIndex][sl.PTSlabCode]).ConvertToDecimal();
+                                    childSalary.ArtematicValue = Convert.ToString(dtSalaryCalculator.Rows[gvr.RowIndex]["[" + sl.PTSlabCode + "]"]).ConvertToDecimal();
                                     employeeBussiness.AddOrUpdateSalaryChildTransaction(childSalary);
                                 }
                             }
