@@ -416,7 +416,7 @@ namespace DaldaNex
                 var stringBuilder = new System.Text.StringBuilder(words((long)decimal.Truncate(netAmount)) + " Rupees");
                 long paise = (long)decimal.Round((netAmount - decimal.Truncate(netAmount)) * 100);
                 if (paise > 0)
-                    stringBuilder.Append(" and " + words(paise) + " Paise");
+                    stringBuilder.Append(" " + words(paise) + " Paise");
 
                 try
                 {
