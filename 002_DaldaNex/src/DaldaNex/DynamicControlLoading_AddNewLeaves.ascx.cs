@@ -41,7 +41,7 @@ namespace DaldaNex
                 var branchLeaveObj = relationshipMaster.GetBranchLeaves().Find(A => A.LeaveCode == Param);
                 if (branchLeaveObj != null)
                 {
-                    if (!string.IsNullOrEmpty(branchLeaveObj.SupportingDocRequired) && branchLeaveObj.isPaidLeave == "Y")
+                    if (branchLeaveObj.SupportingDocRequired == "Y" && branchLeaveObj.isPaidLeave == "Y")
                         pnlSuppoertingDocuments.Visible = true;
                 }
                 LoadData();

@@ -1,0 +1,22 @@
+<%@ Control Language="C#" AutoEventWireup="true" Inherits="DaldaNex.DynamicControlLoading_AddNewLeaves" %>
+<asp:PlaceHolder ID="plHolderMessage" runat="server" />
+<p>From: <asp:TextBox ID="txtLeaveFrom" runat="server" TextMode="Date" />
+    To: <asp:TextBox ID="txtLeaveTo" runat="server" TextMode="Date" AutoPostBack="true" OnTextChanged="txtLeaveTo_TextChanged" /></p>
+<p><asp:Label ID="lblLeaveDisplay" runat="server" /></p>
+<p>Days: <asp:TextBox ID="txtLeaveDays" runat="server" /></p>
+<p>Approval officers:<br /><asp:ListBox ID="listApprovalOfficer" runat="server" SelectionMode="Multiple" /></p>
+<p>Remarks:<br /><asp:TextBox ID="txtRemarks" runat="server" TextMode="MultiLine" /></p>
+<asp:Panel ID="pnlSuppoertingDocuments" runat="server">
+    <p>Supporting documents:<br /><asp:FileUpload ID="fpDoc1" runat="server" /><br /><asp:FileUpload ID="fpDoc2" runat="server" /></p>
+</asp:Panel>
+<%-- The page's UpdatePanel would post asynchronously, without the files; the trigger makes Submit a full postback. --%>
+<asp:UpdatePanel ID="upSubmit" runat="server">
+    <ContentTemplate>
+        <asp:Button ID="btnSubmit" runat="server" Text="Submit" OnClick="btnSubmit_Click" OnClientClick="this.form.enctype='multipart/form-data';" />
+        <asp:Button ID="btnClear" runat="server" Text="Clear" OnClick="btnClear_Click" />
+        <asp:Button ID="btnCancel" runat="server" Text="Cancel" OnClick="btnCancel_Click" />
+    </ContentTemplate>
+    <Triggers>
+        <asp:PostBackTrigger ControlID="btnSubmit" />
+    </Triggers>
+</asp:UpdatePanel>
