@@ -1,7 +1,7 @@
 <%@ Control Language="C#" AutoEventWireup="true" Inherits="DaldaNex.DynamicControlLoading_AddNewLeaves" %>
 <asp:PlaceHolder ID="plHolderMessage" runat="server" />
-<p>From: <asp:TextBox ID="txtLeaveFrom" runat="server" TextMode="Date" />
-    To: <asp:TextBox ID="txtLeaveTo" runat="server" TextMode="Date" AutoPostBack="true" OnTextChanged="txtLeaveTo_TextChanged" /></p>
+<p>From (yyyy-mm-dd): <asp:TextBox ID="txtLeaveFrom" runat="server" />
+    To: <asp:TextBox ID="txtLeaveTo" runat="server" AutoPostBack="true" OnTextChanged="txtLeaveTo_TextChanged" /></p>
 <p><asp:Label ID="lblLeaveDisplay" runat="server" /></p>
 <p>Days: <asp:TextBox ID="txtLeaveDays" runat="server" /></p>
 <p>Approval officers:<br /><asp:ListBox ID="listApprovalOfficer" runat="server" SelectionMode="Multiple" /></p>
