@@ -9,14 +9,8 @@
 <asp:Panel ID="pnlSuppoertingDocuments" runat="server">
     <p>Supporting documents:<br /><asp:FileUpload ID="fpDoc1" runat="server" /><br /><asp:FileUpload ID="fpDoc2" runat="server" /></p>
 </asp:Panel>
-<%-- The page's UpdatePanel would post asynchronously, without the files; the trigger makes Submit a full postback. --%>
-<asp:UpdatePanel ID="upSubmit" runat="server">
-    <ContentTemplate>
-        <asp:Button ID="btnSubmit" runat="server" Text="Submit" OnClick="btnSubmit_Click" OnClientClick="this.form.enctype='multipart/form-data';" />
-        <asp:Button ID="btnClear" runat="server" Text="Clear" OnClick="btnClear_Click" />
-        <asp:Button ID="btnCancel" runat="server" Text="Cancel" OnClick="btnCancel_Click" />
-    </ContentTemplate>
-    <Triggers>
-        <asp:PostBackTrigger ControlID="btnSubmit" />
-    </Triggers>
-</asp:UpdatePanel>
+<%-- Submit posts the whole form, not through the page's UpdatePanel, so that the files reach the server. --%>
+<p><asp:Button ID="btnSubmit" runat="server" Text="Submit" OnClick="btnSubmit_Click"
+        OnClientClick="this.form.enctype='multipart/form-data';this.form.__EVENTTARGET.value=this.name;this.form.submit();return false;" />
+    <asp:Button ID="btnClear" runat="server" Text="Clear" OnClick="btnClear_Click" />
+    <asp:Button ID="btnCancel" runat="server" Text="Cancel" OnClick="btnCancel_Click" /></p>
