@@ -143,7 +143,7 @@ namespace DaldaNex
 
                     EmployeeDetail empDetail = new EmployeeDetail();
 
-                    empDetail.EmployeeId = this.txtUserName.Text.Trim();
+                    empDetail.EmployeeId = this.Param;
 
                     if (ddlDepartMent.SelectedIndex > 0)
                         empDetail.DepartmentCode = ddlDepartMent.SelectedValue;
@@ -164,6 +164,10 @@ namespace DaldaNex
                     empDetail.MNumber = txtMobileNumber.Text.ConvertToLong();
                     empDetail.PEmail = txtPEMail.Text;
                     empDetail.ObsInd = "N";
+
+                    EmployeeDetail storedDetail = eb.GetEmployeeDetailObjByUserName(this.Param) ?? empDetail;
+                    empDetail.PanNo = storedDetail.PanNo;
+                    empDetail.PinCode = storedDetail.PinCode;
 
                     eb.AddOrUpdateFullUser(empInfo, empDetail);
 
