@@ -14,7 +14,7 @@
     <tr><td>Initial</td><td><asp:TextBox ID="txtIntial" runat="server" /></td></tr>
     <tr><td>Last name</td><td><asp:TextBox ID="txtLastName" runat="server" /></td></tr>
     <tr><td>Nick name</td><td><asp:TextBox ID="txtNickName" runat="server" /></td></tr>
-    <tr><td>Gender</td><td><asp:RadioButton ID="rdBtnMale" runat="server" GroupName="Gender" Text="Male" />
+    <tr><td>Gender</td><td><asp:RadioButton ID="rdBtnMale" runat="server" GroupName="Gender" Text="Male" Checked="true" />
         <asp:RadioButton ID="rdBtnFeMale" runat="server" GroupName="Gender" Text="Female" /></td></tr>
     <tr><td>Branch</td><td><asp:Label ID="lblBranch" runat="server" />
         <asp:DropDownList ID="ddlBranch" runat="server" AppendDataBoundItems="true" AutoPostBack="true" OnSelectedIndexChanged="ddlBranch_SelectedIndexChanged">

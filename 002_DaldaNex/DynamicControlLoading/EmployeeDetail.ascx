@@ -16,7 +16,7 @@
         <asp:RadioButton ID="rdBtnFeMale" runat="server" GroupName="Gender" Text="Female" /></td></tr>
     <tr><td>Father's name</td><td><asp:TextBox ID="txtFatherName" runat="server" /></td></tr>
     <tr><td>Blood group</td><td><asp:TextBox ID="txtBloodGroup" runat="server" /></td></tr>
-    <tr><td>Address</td><td><asp:TextBox ID="txtAddress" runat="server" TextMode="MultiLine" /></td></tr>
+    <tr><td>Address</td><td><asp:TextBox ID="txtAddress" runat="server" /></td></tr>
     <tr><td>Mobile number</td><td><asp:TextBox ID="txtMobileNumber" runat="server" /></td></tr>
     <tr><td>Personal e-mail</td><td><asp:TextBox ID="txtPEMail" runat="server" /></td></tr>
     <tr><td>Bank name</td><td><asp:TextBox ID="txtBankName" runat="server" /></td></tr>
