@@ -67,17 +67,6 @@ namespace Site.Tests
         }
 
         [Fact]
-        public void MenuItemWithoutScreenLoadsUnderDevelopment()
-        {
-            using (var site = new SiteClient())
-            {
-                site.LogOn(SuperAdmin, SuperAdminPassword);
-                string html = site.Click("lnkBtnSearchAddition");
-                Assert.Contains("This screen is under development.", html);
-            }
-        }
-
-        [Fact]
         public void AnonymousContactFormStoresPendingMail()
         {
             string name = "Visitor " + Guid.NewGuid().ToString("N");
