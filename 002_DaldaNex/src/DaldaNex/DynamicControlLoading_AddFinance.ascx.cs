@@ -106,7 +106,7 @@ namespace DaldaNex
         protected void gvDetails_RowDataBound(object sender, GridViewRowEventArgs e)
         {
             ArrayList years = new ArrayList();
-            for (int i = DateTime.Now.Year; i <= DateTime.Now.AddYears(5).Year; i++)
+            for (int i = Math.Min(DateTime.Now.Year, (e.Row.DataItem as RMFinancialYearDTO)?.StartYear ?? DateTime.Now.Year); i <= DateTime.Now.AddYears(5).Year; i++)
             {
                 years.Add(i);
             }
