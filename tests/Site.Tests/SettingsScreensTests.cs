@@ -1,0 +1,156 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Npgsql;
+using Xunit;
+
+namespace Site.Tests
+{
+    /// <summary>
+    /// The Settings screens through the running site: each adds two rows from the grid's footer,
+    /// edits one and deletes the other, and the grid and the database must agree after each step.
+    /// </summary>
+    public class SettingsScreensTests
+    {
+        [Theory]
+        [InlineData("lnkBtnAddBranch", "txtftrBranchname", "", "AI_MBranches", "BranchCode", "txtftrDescription", "Desc", "txtDescription", "Edited", "Description")]
+        [InlineData("lnkBtnAddDepartment", "txtftrDepartment", "ddlBranchCode=HO", "AI_MDepartments", "DepartmentCode", "txtftrDescription", "Desc", "txtDescription", "Edited", "Description")]
+        [InlineData("lnkBtnAddDesignation", "txtftrDesignationname", "", "AI_MDesignations", "DesignationCode", "txtftrDescription", "Desc", "txtDescription", "Edited", "Description")]
+        [InlineData("lnkBtnAddGrade", "txtftrGradename", "", "AI_MGrades", "GradeCode", "txtftrDescription", "Desc", "txtDescription", "Edited", "Description")]
+        [InlineData("lnkBtnAddHolidays", "txtftrHoliday", "ddlBranchCode=HO;txtrfvHolidayDate=2030-01-01", "AI_MHolidays", "HolidayCode", "txtftrDescription", "<b>Desc</b>", "txtDescription", "Edited", "Description")]
+        [InlineData("lnkBtnAddLeaves", "txtftrLeave", "ddlBranchCode=HO;txtrfvDays=5", "AI_MLeaveTypes", "LeaveCode", "txtftrDescription", "Desc", "txtDescription", "Edited", "Description")]
+        [InlineData("lnkBtnAddSalary", "txtftrSalaryname", "ddlBranchCode=HO;txtftrSequenceNo=1", "AI_MSalaryCode", "SalaryCode", "txtftrDescription", "Desc", "txtDescription", "Edited", "Description")]
+        [InlineData("lnkBtnAddTaxSlab", "txtftrPTSlabname", "ddlBranchCode=HO;txtftrSequenceNo=1", "AI_MPTSlab", "PTSlabCode", "txtftrDescription", "Desc", "txtDescription", "Edited", "Description")]
+        [InlineData("lnkAddFinancialYear", "txtftFinancialCode", "ddlBranchCode=HO;DdEndMonth=3", "AI_RMFinancialYear", "FinancialCode", "DdStartMonth", "4", "DdEditStartMonth", "7", "StartMonth")]
+        public void AddEditAndDeleteRows(string menu, string codeField, string extras, string table, string codeColumn,
+            string valueField, string value, string editField, string editValue, string valueColumn)
+        {
+            string kept = NewCode(), deleted = NewCode();
+            using (var site = new SiteClient())
+            {
+                site.LogOn("superadmin", "Admin@123");
+                site.Click(menu);
+                foreach (string code in new[] { kept, deleted })
+                {
+                    var fields = extras.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Select(f => f.Split('='))
+                        .ToDictionary(f => Name(site, f[0]), f => f[1]);
+                    fields[Name(site, codeField)] = code;
+                    fields[Name(site, valueField)] = value;
+                    fields["__EVENTTARGET"] = Target(site.Html, "lnkAdd");
+                    site.PostBack(fields);
+                    Assert.Contains(code, site.Html);
+                    Assert.Equal(value, Value(table, codeColumn, code, valueColumn));
+                }
+
+                site.Click(Target(Row(site.Html, kept), "lnkEdit"));
+                site.PostBack(new Dictionary<string, string> { { Name(site, editField), editValue }, { "__EVENTTARGET", Target(site.Html, "lnkUpdate") } });
+                Assert.Contains(editValue, Row(site.Html, kept));
+                Assert.Equal(editValue, Value(table, codeColumn, kept, valueColumn));
+
+                site.Click(Target(Row(site.Html, deleted), "lnkDelete"));
+                Assert.DoesNotContain(deleted, site.Html);
+                Assert.Equal("Y", Value(table, codeColumn, deleted, "ObsInd"));
+                Assert.Equal("N", Value(table, codeColumn, kept, "ObsInd"));
+            }
+        }
+
+        /// <summary>
+        /// An Admin sees and adds only rows of the Admin's own branch: the footer's branch list is
+        /// locked on it and the SuperAdmin's Head Office grid does not show the row.
+        /// </summary>
+        [Fact]
+        public void AdminAddsLeaveTypeToOwnBranchOnly()
+        {
+            string branch = NewCode(), admin = "adm" + NewCode().ToLowerInvariant(), leave = NewCode();
+            Execute("INSERT INTO \"AI_MBranches\" VALUES (@b, @b, 'N');" +
+                "INSERT INTO \"EmployeeInfo\" (\"EmployeeId\", \"Name\", \"BranchCode\", \"Password\", \"ObsInd\") VALUES (@a, @a, @b, '0e7517141fb53f21ee439b355b5a1d0a', 'N');" +
+                "INSERT INTO \"EmployeeDetail\" (\"EmployeeId\", \"ObsInd\") VALUES (@a, 'N');" +
+                "INSERT INTO \"EmployeeRole\" (\"EmployeeId\", \"RoleId\", \"ObsInd\") VALUES (@a, 'R2', 'N');", branch, admin);
+            using (var site = new SiteClient())
+            {
+                site.LogOn(admin, "Admin@123");
+                site.Click("lnkBtnAddLeaves");
+                Assert.Matches("ddlBranchCode\"[^>]*aspNetDisabled", site.Html);
+                Assert.Contains("<option selected=\"selected\" value=\"" + branch + "\"", site.Html);
+                site.PostBack(new Dictionary<string, string> { { Name(site, "txtftrLeave"), leave }, { "__EVENTTARGET", Target(site.Html, "lnkAdd") } });
+                Assert.Contains(leave, site.Html);
+            }
+            Assert.Equal(branch, Value("AI_RMBranchLeaves", "LeaveCode", leave, "BranchCode"));
+            using (var site = new SiteClient())
+            {
+                site.LogOn("superadmin", "Admin@123");
+                Assert.DoesNotContain(leave, site.Click("lnkBtnAddLeaves"));
+            }
+        }
+
+        /// <summary>
+        /// A financial year that started before this year keeps its years when it is edited.
+        /// </summary>
+        [Fact]
+        public void EditingPastFinancialYearKeepsItsYears()
+        {
+            string code = NewCode();
+            Execute("INSERT INTO \"AI_RMFinancialYear\" (\"FinancialCode\", \"BranchCode\", \"StartMonth\", \"StartYear\", \"EndMonth\", \"EndYear\", \"ObsInd\")" +
+                " VALUES (@b, 'HO', 4, 2019, 3, 2020, 'N')", code, null);
+            using (var site = new SiteClient())
+            {
+                site.LogOn("superadmin", "Admin@123");
+                site.Click("lnkAddFinancialYear");
+                site.Click(Target(Row(site.Html, code), "lnkEdit"));
+                site.Click(Target(site.Html, "lnkUpdate"));
+            }
+            Assert.Equal("2019", Value("AI_RMFinancialYear", "FinancialCode", code, "StartYear"));
+            Assert.Equal("2020", Value("AI_RMFinancialYear", "FinancialCode", code, "EndYear"));
+        }
+
+        private static string NewCode()
+        {
+            return "T" + Guid.NewGuid().ToString("N").Substring(0, 10).ToUpperInvariant();
+        }
+
+        private static string Name(SiteClient site, string id)
+        {
+            return Regex.Match(site.Html, "name=\"([^\"]*\\$" + id + ")\"").Groups[1].Value;
+        }
+
+        private static string Target(string html, string id)
+        {
+            return Regex.Match(html, "__doPostBack\\(&#39;([^&]*\\$" + id + ")&#39;").Groups[1].Value;
+        }
+
+        private static string Row(string html, string code)
+        {
+            return Regex.Matches(html, "<tr.*?</tr>", RegexOptions.Singleline).Cast<Match>().Single(m => m.Value.Contains(code)).Value;
+        }
+
+        private static string Value(string table, string codeColumn, string code, string column)
+        {
+            using (var connection = Open())
+            using (var command = new NpgsqlCommand("SELECT \"" + column + "\" FROM \"" + table + "\" WHERE \"" + codeColumn + "\" = @code", connection))
+            {
+                command.Parameters.AddWithValue("code", code);
+                return Convert.ToString(command.ExecuteScalar());
+            }
+        }
+
+        private static void Execute(string sql, string branch, string admin)
+        {
+            using (var connection = Open())
+            using (var command = new NpgsqlCommand(sql, connection))
+            {
+                command.Parameters.AddWithValue("b", branch);
+                command.Parameters.AddWithValue("a", (object)admin ?? DBNull.Value);
+                command.ExecuteNonQuery();
+            }
+        }
+
+        private static NpgsqlConnection Open()
+        {
+            var connection = new NpgsqlConnection(ConfigurationManager.ConnectionStrings["Site"].ConnectionString);
+            connection.Open();
+            return connection;
+        }
+    }
+}
