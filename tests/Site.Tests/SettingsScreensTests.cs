@@ -72,7 +72,7 @@ namespace Site.Tests
             {
                 site.LogOn(admin, "Admin@123");
                 site.Click("lnkBtnAddLeaves");
-                Assert.Matches("ddlBranchCode\"[^>]*aspNetDisabled", site.Html);
+                Assert.Matches("ddlBranchCode\"[^>]*(disabled=|aspNetDisabled)", site.Html);
                 Assert.Contains("<option selected=\"selected\" value=\"" + branch + "\"", site.Html);
                 site.PostBack(new Dictionary<string, string> { { Name(site, "txtftrLeave"), leave }, { "__EVENTTARGET", Target(site.Html, "lnkAdd") } });
                 Assert.Contains(leave, site.Html);
