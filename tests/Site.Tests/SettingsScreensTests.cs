@@ -31,6 +31,8 @@ namespace Site.Tests
             using (var site = new SiteClient())
             {
                 site.LogOn("superadmin", "Admin@123");
+                // Opened after another grid screen, as a user moves from one screen to the next.
+                site.Click(menu == "lnkBtnAddGrade" ? "lnkBtnAddBranch" : "lnkBtnAddGrade");
                 site.Click(menu);
                 foreach (string code in new[] { kept, deleted })
                 {
