@@ -88,10 +88,10 @@ namespace AI_HRnPayrollBusiness
                     // A code that is itself a branch salary code is expanded through its
                     // partitions, while any other mapper contributes its ArthematicValue text
                     // directly, in list order.
-                    if (rmbsD.Find(A => A.SalaryCode == obj.SalaryCode) != null)
+                    if (rmbsD.Find(A => A.SalaryCode == obj.MSalaryCode) != null)
                     {
                         RelationshipMaster SalaryPartition = new RelationshipMaster();
-                        List<AI_RMSalaryPartitionDTO> listRMSalaryPartition = SalaryPartition.GetSalaryPartitions().FindAll(A => A.PartitionIndicator == obj.SalaryCode.ToString());
+                        List<AI_RMSalaryPartitionDTO> listRMSalaryPartition = SalaryPartition.GetSalaryPartitions().FindAll(A => A.PartitionIndicator == obj.MSalaryCode.ToString());
                         // If any partition of this code carries an expression, each partition is
                         // expanded recursively through its own mapper list, ordered by Sequence.
                         // The recursion only ends when a chain reaches partitions without

@@ -25,11 +25,11 @@ namespace Business.Tests
             relation.AddOrUpdateBranchSalary("BRS", "HRA", "admin", "Y", 2);
             relation.AddOrUpdateBranchPTSlab("BRS", "PT1", "admin", "Y", 1);
 
-            // HRA by expression: 10% of the monthly gross plus 500.
+            // HRA by expression: 10% of the monthly gross plus 500, its tokens saved as the Allowance screen saves them.
             relation.AddOrUpdateBranchSalaryPartition("BSC1", "BRS", "FYS", "HRA", "admin", 0, 0, 0, "GrossSalary*0.1+500");
             string[] tokens = { "GrossSalary", "*", "0.1", "+", "500" };
             for (int i = 0; i < tokens.Length; i++)
-                relation.AddOrUpdateSalaryPartitionMapper("BSCC" + i, "BSC1", i + 1, "", tokens[i]);
+                relation.AddOrUpdateSalaryPartitionMapper("BSCC" + i, "BSC1", i + 1, "HRA", tokens[i]);
             relation.AddOrUpdateBranchTaxPartition("BPT1", "BRS", "FYS", "PT1", "admin", 0, 0, 0, "200");
             relation.AddOrUpdateTaxPartitionMapper("BPTC1", "BPT1", 1, "PT1", "200");
             EmployeeTests.SaveEmployee("E400", "BRS", "Salaried", 120000);
