@@ -17,15 +17,17 @@ namespace AjaxControlToolkit
             set { ViewState["PopupControlID"] = value; }
         }
 
-        protected override void Render(HtmlTextWriter writer)
+        protected override void OnPreRender(System.EventArgs e)
         {
+            base.OnPreRender(e);
             Control target = NamingContainer.FindControl(TargetControlID);
             Control popup = NamingContainer.FindControl(PopupControlID);
             if (target == null || popup == null)
                 return;
-            writer.Write("<script type=\"text/javascript\">(function(){var p=document.getElementById('" + popup.ClientID
+            // Registered with the ScriptManager, so that it runs after a partial postback too.
+            ScriptManager.RegisterStartupScript(this, GetType(), ClientID, "(function(){var p=document.getElementById('" + popup.ClientID
                 + "'),t=document.getElementById('" + target.ClientID + "');if(p){p.style.display='none';}"
-                + "if(t&&p){t.onclick=function(){p.style.display='block';return false;};}})();</script>");
+                + "if(t&&p){t.onclick=function(){p.style.display='block';return false;};}})();", true);
         }
     }
 }
