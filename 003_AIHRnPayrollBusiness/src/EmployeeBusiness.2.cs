@@ -59,13 +59,14 @@ namespace AI_HRnPayrollBusiness
                             if (grossSalary > 0)
                             {
                                 RelationshipMaster RelationshipMaster = new RelationshipMaster();
-                                // Only plain partitions take part; arithmetic-expression and
-                                // theoretical-basic ones are skipped.
-                                List<AI_RMSalaryPartitionDTO> RMSalaryPartitionColl = RelationshipMaster.GetSalaryPartitions().FindAll(P => (!P.isArithmeticExpression && !P.isTheoreticalBasic));
-                                // If any plain partition carries an expression, every plain
-                                // partition's mapper list is applied in Sequence order, appending
-                                // onto the same formula. Otherwise only the basic partition's
-                                // fixed value is used.
+                                // Only the plain partitions of this salary code in its branch
+                                // take part; arithmetic-expression and theoretical-basic ones are
+                                // skipped.
+                                List<AI_RMSalaryPartitionDTO> RMSalaryPartitionColl = RelationshipMaster.GetSalaryPartitions().FindAll(P => (!P.isArithmeticExpression && !P.isTheoreticalBasic && P.SalaryCode == objAI_MSalaryCode.SalaryCode && P.BranchCode == objAI_MSalaryCode.BranchCode));
+                                // If any of them carries an expression, every one's mapper list
+                                // is applied in Sequence order, appending onto the same formula.
+                                // Otherwise the value of the slab whose From..To range holds the
+                                // monthly gross is used.
                                 if (RMSalaryPartitionColl.Find(A => !string.IsNullOrEmpty(A.Expression)) != null)
                                 {
                                     foreach (AI_RMSalaryPartitionDTO objRMSalaryPartition in RMSalaryPartitionColl)
@@ -80,7 +81,7 @@ namespace AI_HRnPayrollBusiness
                                 }
                                 else
                                 {
-                                    AI_RMSalaryPartitionDTO objRMSalaryPartition = RMSalaryPartitionColl.Find(P => P.isBasic);
+                                    AI_RMSalaryPartitionDTO objRMSalaryPartition = RMSalaryPartitionColl.Find(P => P.From <= grossSalary && grossSalary <= P.To);
                                     if (objRMSalaryPartition != null)
                                     {
                                         expression = expression + System.Convert.ToString(objRMSalaryPartition.Value);
@@ -124,7 +125,8 @@ namespace AI_HRnPayrollBusiness
                     {
 
                         RelationshipMaster RelationshipMaster = new RelationshipMaster();
-                        List<AI_RMTaxPartitionDTO> RMSalaryPartitionColl = RelationshipMaster.GetTaxPartitions().FindAll(P => (!P.isArithmeticExpression && !P.isTheoreticalBasic));
+                        // The rules of the slab that the token names, in the employee's branch.
+                        List<AI_RMTaxPartitionDTO> RMSalaryPartitionColl = RelationshipMaster.GetTaxPartitions().FindAll(P => (!P.isArithmeticExpression && !P.isTheoreticalBasic && P.PTSlabCode == obj.ArthematicValue && P.BranchCode == branchCode));
                         if (RMSalaryPartitionColl.Find(A => !string.IsNullOrEmpty(A.Expression)) != null)
                         {
                             foreach (AI_RMTaxPartitionDTO objAI_MTaxPartition in RMSalaryPartitionColl)
@@ -139,7 +141,7 @@ namespace AI_HRnPayrollBusiness
                         }
                         else
                         {
-                            AI_RMTaxPartitionDTO objAI_MTaxPartition = RMSalaryPartitionColl.Find(P => P.isBasic);
+                            AI_RMTaxPartitionDTO objAI_MTaxPartition = RMSalaryPartitionColl.Find(P => P.From <= component && component <= P.To);
                             if (objAI_MTaxPartition != null)
                             {
                                 try
@@ -200,7 +202,7 @@ namespace AI_HRnPayrollBusiness
                                 if (grossSalary > 0)
                                 {
                                     RelationshipMaster RelationshipMaster = new RelationshipMaster();
-                                    List<AI_RMTaxPartitionDTO> RMSalaryPartitionColl = RelationshipMaster.GetTaxPartitions().FindAll(P => (!P.isArithmeticExpression && !P.isTheoreticalBasic));
+                                    List<AI_RMTaxPartitionDTO> RMSalaryPartitionColl = RelationshipMaster.GetTaxPartitions().FindAll(P => (!P.isArithmeticExpression && !P.isTheoreticalBasic && P.PTSlabCode == objAI_MPTSlab.PTSlabCode && P.BranchCode == objAI_MPTSlab.BranchCode));
                                     if (RMSalaryPartitionColl.Find(A => !string.IsNullOrEmpty(A.Expression)) != null)
                                     {
                                         foreach (AI_RMTaxPartitionDTO objAI_MTaxPartition in RMSalaryPartitionColl)
@@ -214,7 +216,7 @@ namespace AI_HRnPayrollBusiness
                                     }
                                     else
                                     {
-                                        AI_RMTaxPartitionDTO objAI_MTaxPartition = RMSalaryPartitionColl.Find(P => P.isBasic);
+                                        AI_RMTaxPartitionDTO objAI_MTaxPartition = RMSalaryPartitionColl.Find(P => P.From <= grossSalary && grossSalary <= P.To);
                                         if (objAI_MTaxPartition != null)
                                         {
                                             expression = expression + System.Convert.ToString(objAI_MTaxPartition.Value);

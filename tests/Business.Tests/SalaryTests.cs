@@ -17,37 +17,59 @@ namespace Business.Tests
             var relation = new RelationshipMaster();
             var business = new EmployeeBusiness();
             master.AddOrUpdateBranch("BRS", "Salary branch");
+            master.AddOrUpdateBranch("BRX", "Other branch");
             master.AddOrUpdateSlaryCodes("BASIC", "Basic", "admin");
             master.AddOrUpdateSlaryCodes("HRA", "House rent", "admin");
             master.AddOrUpdatePTSlabs("PT1", "Professional tax", "admin");
+            master.AddOrUpdatePTSlabs("PT2", "Welfare fund", "admin");
             relation.AddOrUpdateBrancFinancialYear("BRS", "FYS", "admin", 4, 3, 2024, 2025, "Y");
             relation.AddOrUpdateBranchSalary("BRS", "BASIC", "admin", "Y", 1);
             relation.AddOrUpdateBranchSalary("BRS", "HRA", "admin", "Y", 2);
             relation.AddOrUpdateBranchPTSlab("BRS", "PT1", "admin", "Y", 1);
+            relation.AddOrUpdateBranchPTSlab("BRS", "PT2", "admin", "Y", 2);
 
+            // BASIC by value slabs of the monthly gross.
+            relation.AddOrUpdateBranchSalaryPartition("BSV1", "BRS", "FYS", "BASIC", "admin", 0, 9999, 3000, string.Empty);
+            relation.AddOrUpdateBranchSalaryPartition("BSV2", "BRS", "FYS", "BASIC", "admin", 10000, 99999, 5000, string.Empty);
             // HRA by expression: 10% of the monthly gross plus 500, its tokens saved as the Allowance screen saves them.
-            relation.AddOrUpdateBranchSalaryPartition("BSC1", "BRS", "FYS", "HRA", "admin", 0, 0, 0, "GrossSalary*0.1+500");
-            string[] tokens = { "GrossSalary", "*", "0.1", "+", "500" };
+            SaveExpression(relation, "BRS", "HRA", "GrossSalary", "*", "0.1", "+", "500");
+            // Another branch's HRA rule is not this branch's.
+            SaveExpression(relation, "BRX", "HRA", "GrossSalary", "*", "0.5");
+            // PT1 by deduction slabs, PT2 by an expression on PT1.
+            relation.AddOrUpdateBranchTaxPartition("BPT1", "BRS", "FYS", "PT1", "admin", 0, 7500, 100, string.Empty);
+            relation.AddOrUpdateBranchTaxPartition("BPT2", "BRS", "FYS", "PT1", "admin", 7501, 99999, 200, string.Empty);
+            relation.AddOrUpdateBranchTaxPartition("BPT3", "BRS", "FYS", "PT2", "admin", 0, 0, 0, "PT1*0.5");
+            string[] tokens = { "PT1", "*", "0.5" };
             for (int i = 0; i < tokens.Length; i++)
-                relation.AddOrUpdateSalaryPartitionMapper("BSCC" + i, "BSC1", i + 1, "HRA", tokens[i]);
-            relation.AddOrUpdateBranchTaxPartition("BPT1", "BRS", "FYS", "PT1", "admin", 0, 0, 0, "200");
-            relation.AddOrUpdateTaxPartitionMapper("BPTC1", "BPT1", 1, "PT1", "200");
+                relation.AddOrUpdateTaxPartitionMapper("BPTC" + i, "BPT3", i + 1, "PT2", tokens[i]);
             EmployeeTests.SaveEmployee("E400", "BRS", "Salaried", 120000);
+            EmployeeTests.SaveEmployee("E401", "BRS", "Salaried", 60000);
 
             int total;
-            DataRow row = business.EmployeeSalaries("BRS", 1, 2024, 1, 10, out total).Rows.Cast<DataRow>().Single();
-            Assert.Equal("E400", row["[Employee Name]"]);
-            Assert.Equal(10000, Convert.ToDouble(row["[Employee Gross Salary]"]));
-            Assert.Equal(1500, Convert.ToDouble(row["[HRA]"]));
-            Assert.Equal(200, Convert.ToDouble(row["[PT1]"]));
-            Assert.Equal(9800, Convert.ToDouble(row["[Employee Net Salary]"]));
+            DataRow[] rows = business.EmployeeSalaries("BRS", 1, 2024, 1, 10, out total).Rows.Cast<DataRow>().ToArray();
+            Assert.Equal(new[] { "E400", "10000", "5000", "1500", "200", "100", "9700" }, Figures(rows[0]));
+            Assert.Equal(new[] { "E401", "5000", "3000", "1000", "100", "50", "4850" }, Figures(rows[1]));
 
             // A saved statement is reported instead of the calculation.
-            business.AddOrUpdateSalaryTransaction(new SalaryTransactionTable { SalaryId = "SL1", EmployeeId = "E400", Month = 1, Year = 2024, EmployeeGrossSalary = 10000, EmployeeNetSalary = 9700 });
+            business.AddOrUpdateSalaryTransaction(new SalaryTransactionTable { SalaryId = "SL1", EmployeeId = "E400", Month = 1, Year = 2024, EmployeeGrossSalary = 10000, EmployeeNetSalary = 9500 });
             business.AddOrUpdateSalaryChildTransaction(new SalaryTransactionTableChild { SalaryChildId = "SLC1", SalaryId = "SL1", SalaryCode = "", PTSlabCode = "PT1", ArtematicValue = 300 });
-            row = business.EmployeeSalaries("BRS", 1, 2024, 1, 10, out total).Rows.Cast<DataRow>().Single();
+            DataRow row = business.EmployeeSalaries("BRS", 1, 2024, 1, 10, out total).Rows[0];
             Assert.Equal(300, Convert.ToDouble(row["[PT1]"]));
-            Assert.Equal(9700, Convert.ToDouble(row["[Employee Net Salary]"]));
+            Assert.Equal(9500, Convert.ToDouble(row["[Employee Net Salary]"]));
+        }
+
+        private static void SaveExpression(RelationshipMaster relation, string branchCode, string salaryCode, params string[] tokens)
+        {
+            string code = branchCode + salaryCode;
+            relation.AddOrUpdateBranchSalaryPartition(code, branchCode, "FYS", salaryCode, "admin", 0, 0, 0, string.Concat(tokens));
+            for (int i = 0; i < tokens.Length; i++)
+                relation.AddOrUpdateSalaryPartitionMapper(code + i, code, i + 1, salaryCode, tokens[i]);
+        }
+
+        private static string[] Figures(DataRow row)
+        {
+            return new[] { "Employee Name", "Employee Gross Salary", "BASIC", "HRA", "PT1", "PT2", "Employee Net Salary" }
+                .Select(column => Convert.ToString(row["[" + column + "]"])).ToArray();
         }
 
         [Theory]

@@ -111,19 +111,27 @@ namespace Site.Tests
                 Assert.Throws<HttpRequestException>(() => Press(site, "Save", fields));
                 Assert.Equal(1L, Sql("SELECT count(*) FROM \"AI_RMSalaryPartition\" WHERE \"BranchCode\" = @b", "b", b.Code));
             }
+            // With a rule in place the value grid shows its add row: a value slab for Basic.
+            using (var site = Open(b.Admin, "lnkAllowanceNDeduction"))
+            {
+                site.PostBack(new Dictionary<string, string>
+                {
+                    { "__EVENTTARGET", LinkTarget(site, "lnkAdd") }, { "Allowance$ddlFinancialYear", b.Fy }, { Name(site, "ddlSalaryExpression"), b.Basic },
+                    { Name(site, "txtftrFrom"), "0" }, { Name(site, "txtftrTo"), "14999" }, { Name(site, "txtftrValue"), "3000" }
+                });
+            }
+            Assert.Equal(3000, Sql("SELECT \"Value\" FROM \"AI_RMSalaryPartition\" WHERE \"BranchCode\" = @b AND \"SalaryCode\" = @c AND \"To\" = 14999", "b", b.Code, "c", b.Basic));
         }
 
         [Fact]
         public void DeductionSlabIsAddedFromTheGridFooter()
         {
             Branch b = NewBranch();
-            // The footer row (the only add row) shows once the branch has a rule.
+            // The footer row (the only add row) shows once the branch has a rule, as the screen opens.
             Sql("INSERT INTO \"AI_RMTaxPartition\" (\"BranchPTCode\", \"BranchCode\", \"FinancialCode\", \"PTSlabCode\", \"From\", \"To\", \"Value\", \"ObsInd\", \"LastModifiedDate\")" +
                 " VALUES ('T' || @b, @b, @f, @c, 0, 100000, 100, 'N', now())", "b", b.Code, "f", b.Fy, "c", b.Slab);
             using (var site = Open(b.Admin, "lnkDeduction"))
             {
-                site.PostBack(new Dictionary<string, string> { { "__EVENTTARGET", "Deduction$rdBtnDecision$1" }, { "Deduction$rdBtnDecision", "0" } });
-                site.PostBack(new Dictionary<string, string> { { "__EVENTTARGET", "Deduction$rdBtnDecision$0" }, { "Deduction$rdBtnDecision", "1" } });
                 site.PostBack(new Dictionary<string, string>
                 {
                     { "__EVENTTARGET", LinkTarget(site, "lnkAdd") }, { "Deduction$ddlFinancialYear", b.Fy }, { Name(site, "ddlTaxExpression"), b.Slab },
@@ -137,10 +145,19 @@ namespace Site.Tests
         public void GeneratedSalarySlipsAreSavedWithTheirLines()
         {
             Branch b = NewBranch();
+            // Basic by value slabs of the monthly gross, HRA by expression, the tax by slabs.
+            Sql("INSERT INTO \"AI_RMSalaryPartition\" (\"BranchFinSalCode\", \"BranchCode\", \"FinancialCode\", \"SalaryCode\", \"From\", \"To\", \"Value\", \"Expression\", \"ObsInd\", \"LastModifiedDate\") VALUES" +
+                " ('V1' || @b, @b, @f, @basic, 0, 14999, 3000, '', 'N', now()), ('V2' || @b, @b, @f, @basic, 15000, 99999, 6000, '', 'N', now()), ('E' || @b, @b, @f, @hra, 0, 0, 0, 'GrossSalary*0.4', 'N', now())",
+                "b", b.Code, "f", b.Fy, "basic", b.Basic, "hra", b.Hra);
+            Sql("INSERT INTO \"AI_RMSalaryPartitionMapper\" (\"BranchFinSalCodeChild\", \"BranchFinSalCode\", \"SalaryCode\", \"Sequence\", \"ArthematicValue\")" +
+                " SELECT 'E' || @b || n, 'E' || @b, @hra, n, t FROM unnest(ARRAY['GrossSalary', '*', '0.4']) WITH ORDINALITY AS x(t, n)", "b", b.Code, "hra", b.Hra);
+            Sql("INSERT INTO \"AI_RMTaxPartition\" (\"BranchPTCode\", \"BranchCode\", \"FinancialCode\", \"PTSlabCode\", \"From\", \"To\", \"Value\", \"Expression\", \"ObsInd\", \"LastModifiedDate\") VALUES" +
+                " ('T1' || @b, @b, @f, @c, 0, 14999, 150, '', 'N', now()), ('T2' || @b, @b, @f, @c, 15000, 99999, 200, '', 'N', now())", "b", b.Code, "f", b.Fy, "c", b.Slab);
             using (var site = Open(b.Admin, "lnkbtnSalaryCalculator34"))
             {
                 Assert.Contains("4 Items in 1 Pages", site.Html);
-                Assert.Contains(">" + b.Emp2 + "</td><td>20000</td>", site.Html);
+                Assert.Contains(">" + b.Emp1 + "</td><td>10000</td><td>3000</td><td>4000</td><td>&nbsp;</td><td>150</td><td>9850</td>", site.Html);
+                Assert.Contains(">" + b.Emp2 + "</td><td>20000</td><td>6000</td><td>8000</td><td>&nbsp;</td><td>200</td><td>19800</td>", site.Html);
                 var fields = new Dictionary<string, string> { { "SalaryCalculator$btnGenerate", "Generate salary slips" } };
                 foreach (Match check in Regex.Matches(site.Html, "name=\"([^\"]*chkSelect)\""))
                     fields[check.Groups[1].Value] = "on";
@@ -149,7 +166,7 @@ namespace Site.Tests
             }
             Assert.Equal(20000m, Sql("SELECT \"EmployeeGrossSalary\" FROM \"SalaryTransactionTable\" WHERE \"EmployeeId\" = @e", "e", b.Emp2));
             // One line per salary code and tax slab of the branch.
-            Assert.Equal(3L, Sql("SELECT count(*) FROM \"SalaryTransactionTableChild\" c JOIN \"SalaryTransactionTable\" t USING (\"SalaryId\") WHERE t.\"EmployeeId\" = @e", "e", b.Emp2));
+            Assert.Equal("200,6000,8000", Sql("SELECT string_agg(\"ArtematicValue\"::int::text, ',' ORDER BY \"ArtematicValue\") FROM \"SalaryTransactionTableChild\" c JOIN \"SalaryTransactionTable\" t USING (\"SalaryId\") WHERE t.\"EmployeeId\" = @e", "e", b.Emp2));
         }
 
         [Fact]

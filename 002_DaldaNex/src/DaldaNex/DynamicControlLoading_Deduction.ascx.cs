@@ -136,6 +136,7 @@ namespace DaldaNex
                     ddlFinancialYear.DataBind();
                 }
                 BindAllDetails();
+                rdBtnDecision_SelectedIndexChanged(rdBtnDecision, new EventArgs());
             }
         }
 

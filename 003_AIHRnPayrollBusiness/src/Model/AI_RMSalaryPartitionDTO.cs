@@ -15,7 +15,6 @@ namespace AI_HrnPayrollModel
         public string Expression { get; set; }
         public bool isArithmeticExpression { get; set; }
         public bool isTheoreticalBasic { get; set; }
-        public bool isBasic { get; set; }
         public string PartitionIndicator { get; set; }
     }
 }

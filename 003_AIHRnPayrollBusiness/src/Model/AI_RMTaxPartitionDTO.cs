@@ -15,6 +15,5 @@ namespace AI_HrnPayrollModel
         public string Expression { get; set; }
         public bool isArithmeticExpression { get; set; }
         public bool isTheoreticalBasic { get; set; }
-        public bool isBasic { get; set; }
     }
 }
