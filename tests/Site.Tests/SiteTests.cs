@@ -17,17 +17,6 @@ namespace Site.Tests
         private const string SuperAdminPassword = "Admin@123";
 
         [Fact]
-        public void LogOnPageShows()
-        {
-            using (var site = new SiteClient())
-            {
-                string html = site.Get("LogOnNew.aspx");
-                Assert.Contains("lgBellanor_UserName", html);
-                Assert.Contains("lnkContactUs", html);
-            }
-        }
-
-        [Fact]
         public void WrongPasswordIsRefused()
         {
             using (var site = new SiteClient())

@@ -372,7 +372,14 @@ namespace Bellanor.Common.Scheduler.Business
                     });
 
                     new Thread(threadStartForYearlyJobs).Start();
-                    new Thread(() => ExecuteSecondJobs(listMScheduleJobListEntity)).Start();
+
+                    //invokes ExecuteSecondJobs method
+                    ThreadStart threadStartForSecondJobs = new ThreadStart(() =>
+                    {
+                        ExecuteSecondJobs(listMScheduleJobListEntity);
+                    });
+
+                    new Thread(threadStartForSecondJobs).Start();
 
 
                     Logger.Debug("ExecuteScheduleJobs method execution completed.");

@@ -34,7 +34,7 @@ namespace CustomMembership
         }
 
         /// <summary>
-        /// A role the user already holds is left as it is; a removed one is made active again.
+        /// A role the user already holds is left as it is.
         /// </summary>
         public override void AddUsersToRoles(string[] usernames, string[] roleNames)
         {
@@ -53,11 +53,6 @@ namespace CustomMembership
                         if (existing == null)
                         {
                             _empRoleRepository.Add(new EmployeeRole { EmployeeId = username, RoleId = role.RoleId, ObsInd = "N" });
-                        }
-                        else if (existing.ObsInd != "N")
-                        {
-                            existing.ObsInd = "N";
-                            _empRoleRepository.Edit(existing);
                         }
                     }
                 }

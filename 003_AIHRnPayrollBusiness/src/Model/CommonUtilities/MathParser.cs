@@ -44,13 +44,7 @@ namespace AI_HrnPayrollModel.CommonUtilities
             {
                 SkipSpaces();
                 if (Take('*')) value *= ParseFactor();
-                else if (Take('/'))
-                {
-                    double divisor = ParseFactor();
-                    if (divisor == 0)
-                        throw new DivideByZeroException("Division by zero in expression: " + text);
-                    value /= divisor;
-                }
+                else if (Take('/')) value /= ParseFactor();
                 else return value;
             }
         }
