@@ -344,7 +344,7 @@ CREATE TABLE "AI_RMBranchNotification" (
 );
 
 -- Employee search (EmployeeBusiness.GetAllEmployee): active employees matching every filter that
--- is given (names, e-mail and PAN in part and without case; blood group and designation exactly),
+-- is given (names, e-mail and PAN in part and without case; blood group, designation and department exactly),
 -- ordered by EmployeeId, one page of ipNumberOfRecords rows; ipPageIndex counts pages from 1.
 CREATE FUNCTION usp_EmployeeSearch(
     ipFirstname text,
@@ -354,7 +354,8 @@ CREATE FUNCTION usp_EmployeeSearch(
     ipEmailId text,
     ipDesignation text,
     ipPageIndex integer,
-    ipNumberOfRecords integer)
+    ipNumberOfRecords integer,
+    ipDepartment text)
 RETURNS TABLE (
     "EmployeeId" text,
     "Name" text,
@@ -379,6 +380,7 @@ LANGUAGE sql STABLE AS $$
       AND (coalesce(ipPanNumber, '') = '' OR d."PanNo" ILIKE '%' || ipPanNumber || '%')
       AND (coalesce(ipEmailId, '') = '' OR e."WEmail" ILIKE '%' || ipEmailId || '%' OR d."PEmail" ILIKE '%' || ipEmailId || '%')
       AND (coalesce(ipDesignation, '') = '' OR d."DesignationCode" = ipDesignation)
+      AND (coalesce(ipDepartment, '') = '' OR d."DepartmentCode" = ipDepartment)
     ORDER BY e."EmployeeId"
     LIMIT greatest(coalesce(ipNumberOfRecords, 0), 0)
     OFFSET (greatest(coalesce(ipPageIndex, 1), 1) - 1) * greatest(coalesce(ipNumberOfRecords, 0), 0);

@@ -1,4 +1,5 @@
--- The plainest data a first login needs: the four roles, one branch and one SuperAdmin.
+-- The plainest data a first login needs: the four roles, one branch and one SuperAdmin. The SuperAdmin
+-- belongs to no branch, so every screen shows and offers every branch.
 -- Log on as superadmin / Admin@123 (Password holds the MD5 hash of the password, as
 -- Utilities.GetMD5Hash writes it).
 
@@ -12,7 +13,7 @@ INSERT INTO "AI_MBranches" ("BranchCode", "Description", "ObsInd") VALUES ('HO',
 
 INSERT INTO "EmployeeInfo" ("EmployeeId", "Name", "FName", "LName", "Gender", "BranchCode", "WEmail", "Password",
     "JoiningDate", "ObsInd", "LastModifiedBy", "LastModifiedDate")
-VALUES ('superadmin', 'superadmin', 'Super', 'Admin', 'M', 'HO', 'superadmin@mail.example',
+VALUES ('superadmin', 'superadmin', 'Super', 'Admin', 'M', NULL, 'superadmin@mail.example',
     '0e7517141fb53f21ee439b355b5a1d0a', now(), 'N', 'System', now());
 
 INSERT INTO "EmployeeDetail" ("EmployeeId", "ObsInd", "LastModifiedBy", "LastModifiedDate")

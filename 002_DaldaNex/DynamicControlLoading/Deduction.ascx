@@ -9,7 +9,7 @@
     <asp:ListItem Value="0">Expression</asp:ListItem>
 </asp:RadioButtonList>
 <asp:Panel ID="pnlValue" runat="server">
-    <asp:GridView ID="gvDetails" runat="server" AutoGenerateColumns="false" ShowFooter="true" EmptyDataText="No rules yet: the add row shows once the branch has one (an expression rule counts)."
+    <asp:GridView ID="gvDetails" runat="server" AutoGenerateColumns="false" ShowFooter="true"
         DataKeyNames="BranchPTCode,BranchCode,FinancialCode,PTSlabCode"
         OnRowEditing="gvDetails_RowEditing" OnRowUpdating="gvDetails_RowUpdating" OnRowCancelingEdit="gvDetails_RowCancelingEdit"
         OnRowDeleting="gvDetails_RowDeleting" OnRowCommand="gvDetails_RowCommand" OnRowDataBound="gvDetails_RowDataBound">

@@ -110,7 +110,8 @@ namespace AI_HRnPayrollBusiness
             MasterBusiness objAI_Mbusiness = new MasterBusiness();
             RelationshipMaster objAI_MapperBusiness = new RelationshipMaster();
             List<RMBranchPTSlabDTO> objAI_MPTSlabColl = null;
-            // An empty branchCode means slabs from every branch count as matches.
+            // An empty branchCode lets slab codes of every branch count as tokens; a token's rules
+            // are still taken from branchCode's own only.
             if (string.IsNullOrEmpty(branchCode))
                 objAI_MPTSlabColl = objAI_MapperBusiness.GetBranchPTSlab();
             else
@@ -150,8 +151,8 @@ namespace AI_HRnPayrollBusiness
                                 }
                                 catch (Exception ex)
                                 {
-                                    // On failure the formula is reset to just the basic value, and
-                                    // any text built so far is dropped.
+                                    // On failure the formula is reset to the value of the slab whose
+                                    // From..To range holds the component, and any text built so far is dropped.
                                     ex.Data.Clear();
                                     expression = System.Convert.ToString(objAI_MTaxPartition.Value);
                                 }

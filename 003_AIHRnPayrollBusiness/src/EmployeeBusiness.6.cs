@@ -161,7 +161,7 @@ namespace AI_HRnPayrollBusiness
             {
                 // The procedure binds by name, so each name must match usp_EmployeeSearch. Index
                 // and pageSize go through unchanged as page index and number of records.
-                spParams = new IDataParameter[8];
+                spParams = new IDataParameter[9];
                 spParams[0] = new SqlParameter("@ipFirstname", fName);
                 spParams[1] = new SqlParameter("@ipLasttname", lName);
                 spParams[2] = new SqlParameter("@ipBloodGroup", bloodGroup);
@@ -170,6 +170,7 @@ namespace AI_HRnPayrollBusiness
                 spParams[5] = new SqlParameter("@ipDesignation", desgination);
                 spParams[6] = new SqlParameter("@ipPageIndex", index);
                 spParams[7] = new SqlParameter("@ipNumberOfRecords", pageSize);
+                spParams[8] = new SqlParameter("@ipDepartment", department);
             }
             DataSet dsEmployeeSearch = _dataAccess.ExecuteDataSet("usp_EmployeeSearch", CommandType.StoredProcedure, spParams);
             if (dsEmployeeSearch != null && dsEmployeeSearch.Tables != null && dsEmployeeSearch.Tables.Count > 0)

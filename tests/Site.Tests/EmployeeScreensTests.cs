@@ -15,19 +15,20 @@ namespace Site.Tests
         private const string SuperAdminPassword = "Admin@123";
         private const string Password = "Pass@123";
 
-        // Master data of the seed's branch HO: a department, designation, grade and a manager.
+        // A new branch, which the SuperAdmin picks on Add Employee, with a department, designation, grade and a manager.
         private static readonly string Key = Guid.NewGuid().ToString("N").Substring(0, 8);
-        private static readonly string Department = "D" + Key, Designation = "DS" + Key, Grade = "G" + Key, Manager = "mgr" + Key;
+        private static readonly string Branch = "B" + Key, Department = "D" + Key, Designation = "DS" + Key, Grade = "G" + Key, Manager = "mgr" + Key;
 
         static EmployeeScreensTests()
         {
-            Sql("INSERT INTO \"AI_MDepartments\" VALUES (@d, @d, 'N');" +
-                "INSERT INTO \"AI_RMBranchDepartment\" (\"DepBranchCode\", \"BranchCode\", \"DepartmentCode\", \"ObsInd\") VALUES (@d, 'HO', @d, 'N');" +
+            Sql("INSERT INTO \"AI_MBranches\" VALUES (@b, @b, 'N');" +
+                "INSERT INTO \"AI_MDepartments\" VALUES (@d, @d, 'N');" +
+                "INSERT INTO \"AI_RMBranchDepartment\" (\"DepBranchCode\", \"BranchCode\", \"DepartmentCode\", \"ObsInd\") VALUES (@d, @b, @d, 'N');" +
                 "INSERT INTO \"AI_MDesignations\" VALUES (@ds, @ds, 'N');" +
                 "INSERT INTO \"AI_MGrades\" VALUES (@g, @g, 'N');" +
-                "INSERT INTO \"EmployeeInfo\" (\"EmployeeId\", \"Name\", \"FName\", \"Gender\", \"BranchCode\", \"ObsInd\") VALUES (@m, @m, @m, 'M', 'HO', 'N');" +
+                "INSERT INTO \"EmployeeInfo\" (\"EmployeeId\", \"Name\", \"FName\", \"Gender\", \"BranchCode\", \"ObsInd\") VALUES (@m, @m, @m, 'M', @b, 'N');" +
                 "INSERT INTO \"EmployeeRole\" VALUES (@m, 'R3', 'N');",
-                "d", Department, "ds", Designation, "g", Grade, "m", Manager);
+                "b", Branch, "d", Department, "ds", Designation, "g", Grade, "m", Manager);
         }
 
         private static object Sql(string sql, params string[] nameValues)
@@ -54,7 +55,7 @@ namespace Site.Tests
             return new Dictionary<string, string>
             {
                 { "AddUser$txtUserName", userName }, { "AddUser$Password", Password }, { "AddUser$Email", userName + "@mail.example" },
-                { "AddUser$txtFirtName", "F" + userName }, { "AddUser$txtLastName", "Tester" }, { "AddUser$Gender", "rdBtnMale" },
+                { "AddUser$ddlBranch", Branch }, { "AddUser$txtFirtName", "F" + userName }, { "AddUser$txtLastName", "Tester" }, { "AddUser$Gender", "rdBtnMale" },
                 { "AddUser$ddlDepartMent", Department }, { "AddUser$ddlDesignation", Designation }, { "AddUser$ddlGrade", Grade },
                 { "AddUser$ddlManager", Manager }, { "AddUser$txtSalary", "25000" }, { "AddUser$listEmployeeRole", role },
                 { "AddUser$btnCreateuser", "Create" }
@@ -68,6 +69,7 @@ namespace Site.Tests
         private static string AddEmployee(SiteClient site, string userName, string role)
         {
             site.Click("lnkbtnAddUser");
+            site.PostBack(new Dictionary<string, string> { { "__EVENTTARGET", "AddUser$ddlBranch" }, { "AddUser$ddlBranch", Branch }, { "AddUser$Gender", "rdBtnMale" } });
             return site.PostBack(CreateFields(userName, role));
         }
 
@@ -96,7 +98,7 @@ namespace Site.Tests
             string userName = NewUserName();
             AddEmployee(userName, "Admin");
 
-            Assert.Equal("HO|" + Manager + "|" + Department + "|" + Designation + "|" + Grade + "|25000|R2", Sql(
+            Assert.Equal(Branch + "|" + Manager + "|" + Department + "|" + Designation + "|" + Grade + "|25000|R2", Sql(
                 "SELECT i.\"BranchCode\" || '|' || i.\"ManagerId\" || '|' || d.\"DepartmentCode\" || '|' || d.\"DesignationCode\" || '|' || d.\"GradeCode\"" +
                 " || '|' || d.\"Salary\" || '|' || r.\"RoleId\" FROM \"EmployeeInfo\" i JOIN \"EmployeeDetail\" d USING (\"EmployeeId\")" +
                 " JOIN \"EmployeeRole\" r USING (\"EmployeeId\") WHERE i.\"EmployeeId\" = @u", "u", userName));
@@ -121,14 +123,17 @@ namespace Site.Tests
         }
 
         [Fact]
-        public void SearchByFirstNameAndEmailOpensDetail()
+        public void SearchByDepartmentFirstNameAndEmailOpensDetail()
         {
             string userName = NewUserName();
             AddEmployee(userName, "Employee");
             using (var site = LogOn(SuperAdmin, SuperAdminPassword))
             {
                 site.Click("lnkBtnSearchAddition");
-                string html = site.PostBack(new Dictionary<string, string> { { "SearchEmployee$txtFirstName", "F" + userName }, { "SearchEmployee$btnSearch", "Search" } });
+                string html = site.PostBack(new Dictionary<string, string> { { "SearchEmployee$ddlDepartMent", Department }, { "SearchEmployee$btnSearch", "Search" } });
+                Assert.Contains(userName + "@mail.example", html);
+                Assert.DoesNotContain("superadmin@mail.example", html);
+                html = site.PostBack(new Dictionary<string, string> { { "SearchEmployee$ddlDepartMent", "" }, { "SearchEmployee$txtFirstName", "F" + userName }, { "SearchEmployee$btnSearch", "Search" } });
                 Assert.Contains(userName + "@mail.example", html);
                 html = site.PostBack(new Dictionary<string, string> { { "SearchEmployee$txtEmail", userName + "@mail" }, { "SearchEmployee$btnSearch", "Search" } });
                 Assert.Contains("F" + userName, html);
@@ -139,7 +144,7 @@ namespace Site.Tests
         }
 
         [Fact]
-        public void DetailEditIsSavedAndKeepsPanAndPin()
+        public void DetailEditIsSavedAndKeepsBranchPanAndPin()
         {
             string userName = NewUserName();
             AddEmployee(userName, "Employee");
@@ -155,8 +160,8 @@ namespace Site.Tests
                 });
                 Assert.Contains("User account was updated sucessfully", html);
             }
-            Assert.Equal("O+|30000|PAN1|560001", Sql("SELECT \"BloodGroup\" || '|' || \"Salary\" || '|' || \"PanNo\" || '|' || \"PinCode\"" +
-                " FROM \"EmployeeDetail\" WHERE \"EmployeeId\" = @u", "u", userName));
+            Assert.Equal("O+|30000|PAN1|560001|" + Branch, Sql("SELECT \"BloodGroup\" || '|' || \"Salary\" || '|' || \"PanNo\" || '|' || \"PinCode\" || '|' || \"BranchCode\"" +
+                " FROM \"EmployeeDetail\" JOIN \"EmployeeInfo\" USING (\"EmployeeId\") WHERE \"EmployeeId\" = @u", "u", userName));
         }
 
         [Fact]

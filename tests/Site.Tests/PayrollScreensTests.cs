@@ -124,21 +124,21 @@ namespace Site.Tests
         }
 
         [Fact]
-        public void DeductionSlabIsAddedFromTheGridFooter()
+        public void FirstDeductionSlabIsAddedFromTheGridFooterAndCalculated()
         {
             Branch b = NewBranch();
-            // The footer row (the only add row) shows once the branch has a rule, as the screen opens.
-            Sql("INSERT INTO \"AI_RMTaxPartition\" (\"BranchPTCode\", \"BranchCode\", \"FinancialCode\", \"PTSlabCode\", \"From\", \"To\", \"Value\", \"ObsInd\", \"LastModifiedDate\")" +
-                " VALUES ('T' || @b, @b, @f, @c, 0, 100000, 100, 'N', now())", "b", b.Code, "f", b.Fy, "c", b.Slab);
+            // The branch has no rule yet: the footer row (the only add row) shows as the screen opens.
             using (var site = Open(b.Admin, "lnkDeduction"))
             {
                 site.PostBack(new Dictionary<string, string>
                 {
                     { "__EVENTTARGET", LinkTarget(site, "lnkAdd") }, { "Deduction$ddlFinancialYear", b.Fy }, { Name(site, "ddlTaxExpression"), b.Slab },
-                    { Name(site, "txtftrFrom"), "100001" }, { Name(site, "txtftrTo"), "500000" }, { Name(site, "txtftrValue"), "200" }
+                    { Name(site, "txtftrFrom"), "0" }, { Name(site, "txtftrTo"), "14999" }, { Name(site, "txtftrValue"), "150" }
                 });
             }
-            Assert.Equal(200, Sql("SELECT \"Value\" FROM \"AI_RMTaxPartition\" WHERE \"BranchCode\" = @b AND \"PTSlabCode\" = @c AND \"From\" = 100001 AND \"To\" = 500000", "b", b.Code, "c", b.Slab));
+            Assert.Equal(150, Sql("SELECT \"Value\" FROM \"AI_RMTaxPartition\" WHERE \"BranchCode\" = @b AND \"PTSlabCode\" = @c AND \"From\" = 0 AND \"To\" = 14999", "b", b.Code, "c", b.Slab));
+            using (var site = Open(b.Admin, "lnkbtnSalaryCalculator34"))
+                Assert.Contains(">" + b.Emp1 + "</td><td>10000</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>150</td>", site.Html);
         }
 
         [Fact]

@@ -16,18 +16,20 @@ namespace Site.Tests
     {
         [Theory]
         [InlineData("lnkBtnAddBranch", "txtftrBranchname", "", "AI_MBranches", "BranchCode", "txtftrDescription", "Desc", "txtDescription", "Edited", "Description")]
-        [InlineData("lnkBtnAddDepartment", "txtftrDepartment", "ddlBranchCode=HO", "AI_MDepartments", "DepartmentCode", "txtftrDescription", "Desc", "txtDescription", "Edited", "Description")]
+        [InlineData("lnkBtnAddDepartment", "txtftrDepartment", "ddlBranchCode={branch}", "AI_MDepartments", "DepartmentCode", "txtftrDescription", "Desc", "txtDescription", "Edited", "Description")]
         [InlineData("lnkBtnAddDesignation", "txtftrDesignationname", "", "AI_MDesignations", "DesignationCode", "txtftrDescription", "Desc", "txtDescription", "Edited", "Description")]
         [InlineData("lnkBtnAddGrade", "txtftrGradename", "", "AI_MGrades", "GradeCode", "txtftrDescription", "Desc", "txtDescription", "Edited", "Description")]
-        [InlineData("lnkBtnAddHolidays", "txtftrHoliday", "ddlBranchCode=HO;txtrfvHolidayDate=2030-01-01", "AI_MHolidays", "HolidayCode", "txtftrDescription", "<b>Desc</b>", "txtDescription", "Edited", "Description")]
-        [InlineData("lnkBtnAddLeaves", "txtftrLeave", "ddlBranchCode=HO;txtrfvDays=5", "AI_MLeaveTypes", "LeaveCode", "txtftrDescription", "Desc", "txtDescription", "Edited", "Description")]
-        [InlineData("lnkBtnAddSalary", "txtftrSalaryname", "ddlBranchCode=HO;txtftrSequenceNo=1", "AI_MSalaryCode", "SalaryCode", "txtftrDescription", "Desc", "txtDescription", "Edited", "Description")]
-        [InlineData("lnkBtnAddTaxSlab", "txtftrPTSlabname", "ddlBranchCode=HO;txtftrSequenceNo=1", "AI_MPTSlab", "PTSlabCode", "txtftrDescription", "Desc", "txtDescription", "Edited", "Description")]
-        [InlineData("lnkAddFinancialYear", "txtftFinancialCode", "ddlBranchCode=HO;DdEndMonth=3", "AI_RMFinancialYear", "FinancialCode", "DdStartMonth", "4", "DdEditStartMonth", "7", "StartMonth")]
+        [InlineData("lnkBtnAddHolidays", "txtftrHoliday", "ddlBranchCode={branch};txtrfvHolidayDate=2030-01-01", "AI_MHolidays", "HolidayCode", "txtftrDescription", "<b>Desc</b>", "txtDescription", "Edited", "Description")]
+        [InlineData("lnkBtnAddLeaves", "txtftrLeave", "ddlBranchCode={branch};txtrfvDays=5", "AI_MLeaveTypes", "LeaveCode", "txtftrDescription", "Desc", "txtDescription", "Edited", "Description")]
+        [InlineData("lnkBtnAddSalary", "txtftrSalaryname", "ddlBranchCode={branch};txtftrSequenceNo=1", "AI_MSalaryCode", "SalaryCode", "txtftrDescription", "Desc", "txtDescription", "Edited", "Description")]
+        [InlineData("lnkBtnAddTaxSlab", "txtftrPTSlabname", "ddlBranchCode={branch};txtftrSequenceNo=1", "AI_MPTSlab", "PTSlabCode", "txtftrDescription", "Desc", "txtDescription", "Edited", "Description")]
+        [InlineData("lnkAddFinancialYear", "txtftFinancialCode", "ddlBranchCode={branch};DdEndMonth=3", "AI_RMFinancialYear", "FinancialCode", "DdStartMonth", "4", "DdEditStartMonth", "7", "StartMonth")]
         public void AddEditAndDeleteRows(string menu, string codeField, string extras, string table, string codeColumn,
             string valueField, string value, string editField, string editValue, string valueColumn)
         {
-            string kept = NewCode(), deleted = NewCode();
+            // A new branch: the SuperAdmin belongs to none, so rows added for it show in the grid.
+            string kept = NewCode(), deleted = NewCode(), branch = NewCode();
+            Execute("INSERT INTO \"AI_MBranches\" VALUES (@b, @b, 'N')", branch, null);
             using (var site = new SiteClient())
             {
                 site.LogOn("superadmin", "Admin@123");
@@ -36,7 +38,7 @@ namespace Site.Tests
                 site.Click(menu);
                 foreach (string code in new[] { kept, deleted })
                 {
-                    var fields = extras.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Select(f => f.Split('='))
+                    var fields = extras.Replace("{branch}", branch).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Select(f => f.Split('='))
                         .ToDictionary(f => Name(site, f[0]), f => f[1]);
                     fields[Name(site, codeField)] = code;
                     fields[Name(site, valueField)] = value;
@@ -60,7 +62,7 @@ namespace Site.Tests
 
         /// <summary>
         /// An Admin sees and adds only rows of the Admin's own branch: the footer's branch list is
-        /// locked on it and the SuperAdmin's Head Office grid does not show the row.
+        /// locked on it. The SuperAdmin, who belongs to no branch, sees the row too.
         /// </summary>
         [Fact]
         public void AdminAddsLeaveTypeToOwnBranchOnly()
@@ -83,7 +85,7 @@ namespace Site.Tests
             using (var site = new SiteClient())
             {
                 site.LogOn("superadmin", "Admin@123");
-                Assert.DoesNotContain(leave, site.Click("lnkBtnAddLeaves"));
+                Assert.Contains(leave, site.Click("lnkBtnAddLeaves"));
             }
         }
 

@@ -102,6 +102,9 @@ namespace DaldaNex
                 salaryPartition = relationshipMaster.GetSalaryPartitions();
             else
                 salaryPartition = relationshipMaster.GetSalaryPartitions().FindAll(A => A.BranchCode == ddlBranchCode.SelectedValue);
+            // An empty grid renders no footer, so one empty item keeps the add row of a branch with no rule
+            if (salaryPartition.Count == 0)
+                salaryPartition.Add(new AI_RMSalaryPartitionDTO());
             gvDetails.DataSource = salaryPartition;
             gvDetails.DataBind();
         }

@@ -107,6 +107,9 @@ namespace DaldaNex
                 lstTaxPartition = relationshipMaster.GetTaxPartitions();
             else
                 lstTaxPartition = relationshipMaster.GetTaxPartitions().FindAll(A => A.BranchCode == ddlBranchCode.SelectedValue);
+            // An empty grid renders no footer, so one empty item keeps the add row of a branch with no rule
+            if (lstTaxPartition.Count == 0)
+                lstTaxPartition.Add(new AI_RMTaxPartitionDTO());
             gvDetails.DataSource = lstTaxPartition;
             gvDetails.DataBind();
         }

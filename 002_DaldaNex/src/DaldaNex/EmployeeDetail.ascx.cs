@@ -128,6 +128,8 @@ namespace DaldaNex
                         empInfo.BranchCode = this.BranchCode;
                     else if (this.ddlBranch.SelectedIndex > 0)
                         empInfo.BranchCode = ddlBranch.SelectedValue;
+                    else
+                        empInfo.BranchCode = eb.GetUserObjByUserName(this.Param).BranchCode;
 
                     if (rdBtnMale.Checked)
                         empInfo.Gender = "M";
