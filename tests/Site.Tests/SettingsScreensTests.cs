@@ -61,6 +61,32 @@ namespace Site.Tests
         }
 
         /// <summary>
+        /// A holiday date that cannot be read is refused: a new holiday is not added and an edited
+        /// one keeps its date.
+        /// </summary>
+        [Fact]
+        public void HolidayWithUnreadableDateIsNotSaved()
+        {
+            string branch = NewCode(), refused = NewCode(), kept = NewCode();
+            Execute("INSERT INTO \"AI_MBranches\" VALUES (@b, @b, 'N')", branch, null);
+            using (var site = new SiteClient())
+            {
+                site.LogOn("superadmin", "Admin@123");
+                site.Click("lnkBtnAddHolidays");
+                foreach (var holiday in new[] { new[] { refused, "" }, new[] { kept, "2030-01-01" } })
+                    site.PostBack(new Dictionary<string, string> { { Name(site, "ddlBranchCode"), branch }, { Name(site, "txtftrHoliday"), holiday[0] },
+                        { Name(site, "txtrfvHolidayDate"), holiday[1] }, { "__EVENTTARGET", Target(site.Html, "lnkAdd") } });
+                Assert.Equal("", Value("AI_RMBranchHoliday", "HolidayCode", refused, "HolidayDate"));
+                string date = Value("AI_RMBranchHoliday", "HolidayCode", kept, "HolidayDate");
+                Assert.NotEqual("", date);
+
+                site.Click(Target(Row(site.Html, kept), "lnkEdit"));
+                site.PostBack(new Dictionary<string, string> { { Name(site, "txtHolidayDate"), "" }, { "__EVENTTARGET", Target(site.Html, "lnkUpdate") } });
+                Assert.Equal(date, Value("AI_RMBranchHoliday", "HolidayCode", kept, "HolidayDate"));
+            }
+        }
+
+        /// <summary>
         /// An Admin sees and adds only rows of the Admin's own branch: the footer's branch list is
         /// locked on it. The SuperAdmin, who belongs to no branch, sees the row too.
         /// </summary>

@@ -75,7 +75,9 @@ namespace DaldaNex
             
             DateTime holidayDate;
 
-            DateTime.TryParse(txtHolidayDate.Text.Trim(), out holidayDate);
+            // An unreadable date is refused: the row stays in edit mode and nothing is saved
+            if (!DateTime.TryParse(txtHolidayDate.Text.Trim(), out holidayDate))
+                return;
 
             this.masterBusiness.AddOrUpdateHoliday(Convert.ToString(this.gvDetails.DataKeys[e.RowIndex].Values[grdColumnHolidayCode]), txtDescription.Text, this.Page.User.Identity.Name);
 
@@ -108,7 +110,8 @@ namespace DaldaNex
                 Winthusiasm.HtmlEditor.HtmlEditor txtftrHoliday = (Winthusiasm.HtmlEditor.HtmlEditor)this.gvDetails.FooterRow.FindControl("txtftrDescription");
                 TextBox txtrfvHolidayDate = (TextBox)this.gvDetails.FooterRow.FindControl("txtrfvHolidayDate");
                 DateTime holidayDate;
-                DateTime.TryParse(txtrfvHolidayDate.Text.Trim(), out holidayDate);
+                if (!DateTime.TryParse(txtrfvHolidayDate.Text.Trim(), out holidayDate))
+                    return;
 
                 DropDownList ddlBranch = this.gvDetails.FooterRow.FindControl("ddlBranchCode") as DropDownList;
 
