@@ -169,6 +169,54 @@ namespace Site.Tests
             Assert.Equal("200,6000,8000", Sql("SELECT string_agg(\"ArtematicValue\"::int::text, ',' ORDER BY \"ArtematicValue\") FROM \"SalaryTransactionTableChild\" c JOIN \"SalaryTransactionTable\" t USING (\"SalaryId\") WHERE t.\"EmployeeId\" = @e", "e", b.Emp2));
         }
 
+        /// <summary>
+        /// A saved slip stays when its regeneration fails: here the SuperAdmin regenerates it while a
+        /// branch still links a salary code that was deleted, which has no column in the calculated table.
+        /// </summary>
+        [Fact]
+        public void SavedSlipStaysWhenItsRegenerationFails()
+        {
+            Branch b = NewBranch();
+            string emp = "00" + b.Code;
+            AddEmployee(b, emp, "Employee", null, 120000m);
+            Sql("INSERT INTO \"SalaryTransactionTable\" VALUES ('S' || @e, @e, date_part('month', now()), date_part('year', now()), 120000, 10000, 9850);" +
+                "INSERT INTO \"SalaryTransactionTableChild\" VALUES ('SC' || @e, 'S' || @e, '', @c, 150);" +
+                "UPDATE \"AI_MSalaryCode\" SET \"ObsInd\" = 'Y' WHERE \"SalaryCode\" = @h", "e", emp, "c", b.Slab, "h", b.Hra);
+            using (var site = Open("superadmin", "lnkbtnSalaryCalculator"))
+            {
+                string row = Regex.Match(site.Html, "<tr[^>]*>(?:(?!</tr>).)*>" + emp + "<", RegexOptions.Singleline).Value;
+                site.PostBack(new Dictionary<string, string>
+                {
+                    { Regex.Match(row, "name=\"([^\"]*chkSelect)\"").Groups[1].Value, "on" }, { "SalaryCalculator$btnGenerate", "Generate salary slips" }
+                });
+            }
+            Sql("UPDATE \"AI_RMBranchSalary\" SET \"ObsInd\" = 'Y' WHERE \"SalaryCode\" = @h", "h", b.Hra);
+            Assert.Equal("S" + emp, Sql("SELECT string_agg(\"SalaryId\", ',') FROM \"SalaryTransactionTable\" WHERE \"EmployeeId\" = @e", "e", emp));
+            Assert.Equal(1L, Sql("SELECT count(*) FROM \"SalaryTransactionTableChild\" WHERE \"SalaryId\" = 'S' || @e", "e", emp));
+        }
+
+        /// <summary>
+        /// A user on the second page who views again after employees left, so that one page remains,
+        /// sees that page.
+        /// </summary>
+        [Fact]
+        public void ViewFromAPageThatNoLongerExistsShowsTheFirstPage()
+        {
+            Branch b = NewBranch();
+            for (int i = 0; i < 8; i++)
+                AddEmployee(b, "ec" + i + b.Code, "Employee", null, 120000m);
+            using (var site = Open(b.Admin, "lnkbtnSalaryCalculator34"))
+            {
+                Assert.Contains("12 Items in 2 Pages", site.Html);
+                site.PostBack(new Dictionary<string, string> { { "__EVENTTARGET", "SalaryCalculator$AspNetPager1" }, { "__EVENTARGUMENT", "2" } });
+                Assert.Contains(">" + b.Manager + "<", site.Html);
+                Sql("UPDATE \"EmployeeInfo\" SET \"ObsInd\" = 'Y' WHERE \"EmployeeId\" LIKE 'ec%' || @b AND \"EmployeeId\" < 'ec4'", "b", b.Code);
+                site.PostBack(new Dictionary<string, string> { { "SalaryCalculator$btn_View", "View" } });
+                Assert.Contains("8 Items in 1 Pages", site.Html);
+                Assert.Contains(">" + b.Admin + "<", site.Html);
+            }
+        }
+
         [Fact]
         public void SalaryInfoShowsTheSlipInWordsToItsEmployeeAndReportsToTheManager()
         {

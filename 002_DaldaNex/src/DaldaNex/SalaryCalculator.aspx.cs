@@ -12,6 +12,7 @@ using AI_HrnPayrollModel;
 using System.Web.ApplicationServices;
 using System.Globalization;
 using AI_HrnPayrollModel.CommonUtilities;
+using System.Transactions;
 
 namespace DaldaNex
 {
@@ -187,8 +188,12 @@ namespace DaldaNex
             // filter change leaves fewer pages.
             if ((AspNetPager1.CurrentPageIndex > AspNetPager1.PageCount))
             {
+                int staleIndex = AspNetPager1.CurrentPageIndex;
                 AspNetPager1.CurrentPageIndex = 1;
                 pagesds.CurrentPageIndex = AspNetPager1.CurrentPageIndex - 1;
+                // The rows were fetched for the stale page, so they are fetched again for the first.
+                if (staleIndex > 1)
+                    EmployeeSalaries();
             }
             else
             {
@@ -255,7 +260,9 @@ namespace DaldaNex
                     // moves on to the next row, so earlier saves stay in place.
                     if (chkSelect.Checked)
                     {
-
+                        // The old statement is deleted and the new one written in one transaction,
+                        // so a failure leaves the old statement in place.
+                        TransactionScope scope = new TransactionScope();
                         try
                         {
                             var employeeBussiness = new AI_HRnPayrollBusiness.EmployeeBusiness();
@@ -341,16 +348,21 @@ namespace DaldaNex
                                     employeeBussiness.AddOrUpdateSalaryChildTransaction(childSalary);
                                 }
                             }
+                            scope.Complete();
 
                             ltrSuccess.Text = "Salary statement generated successfully";
                             plHolderMessage.Controls.Add(pnlSuccess);
                         }
                         catch (Exception ex)
                         {
-                            // Only an inner exception's message is shown. An exception without one
-                            // adds the error panel with whatever text the literal already holds.
+                            // An inner exception's message is shown, else the exception's own.
                             if (ex.InnerException != null) ltrError.Text = ex.InnerException.Message;
+                            else ltrError.Text = ex.Message;
                             plHolderMessage.Controls.Add(pnlError);
+                        }
+                        finally
+                        {
+                            scope.Dispose();
                         }
                     }
                 }
