@@ -106,6 +106,7 @@ namespace DaldaNex
         protected override void OnPreRender(System.EventArgs e)
         {
             this.ViewState[viewStateIsFirstLoad] = false;
+            base.OnPreRender(e);
         }
     }
 }
