@@ -187,6 +187,8 @@ namespace DaldaNex
                     {
                         if (exp.InnerException != null)
                             this.ltrError.Text = exp.InnerException.Message;
+                        else
+                            this.ltrError.Text = exp.Message;
 
                         this.plHolderMessage.Controls.Add(this.pnlError);
                     }

@@ -332,6 +332,7 @@ namespace DaldaNex
         protected void gvExpression_RowEditing(object sender, GridViewEditEventArgs e)
         {
             gvExpression.EditIndex = e.NewEditIndex;
+            BindExpressionDetails();
         }
 
         protected void gvExpression_RowDeleting(object sender, GridViewDeleteEventArgs e)

@@ -274,6 +274,8 @@ namespace DaldaNex
             {
                 if (ex.InnerException != null)
                     ltrError.Text = ex.InnerException.Message;
+                else
+                    ltrError.Text = ex.Message;
                 plHolderMessage.Controls.Add(pnlError);
             }
         }
@@ -395,6 +397,8 @@ namespace DaldaNex
                     HTMLCODE = HTMLCODE.Replace("##PFNO##", string.Empty);
                     HTMLCODE = HTMLCODE.Replace("##PANNO##", empDetail.PanNo);
                 }
+                // Fields with no employee detail or designation are left blank
+                HTMLCODE = HTMLCODE.Replace("##DESIG##", string.Empty).Replace("##PFNO##", string.Empty).Replace("##PANNO##", string.Empty);
 
                 HTMLCODE = HTMLCODE.Replace("##MONTH##", MonthName[month - 1].ToString().ToUpper());
                 HTMLCODE = HTMLCODE.Replace("##YEAR##", year.ToString());
@@ -551,6 +555,7 @@ namespace DaldaNex
                     }
                 }
             }
+            html += string.Format(@" <tr><td style='text-align: right; font-weight: bold;'>{0}</td><td>{1}</td></tr>", "TOTAL DEDUCTIONS", Convert.ToString(totalDeductions).ConvertToDecimal());
             html += @"                 
                                 </tbody>
                             </table>";

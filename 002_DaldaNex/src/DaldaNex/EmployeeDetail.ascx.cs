@@ -187,6 +187,8 @@ namespace DaldaNex
                 {
                     if (ex.InnerException != null)
                         this.ltrError.Text = ex.InnerException.Message;
+                    else
+                        this.ltrError.Text = ex.Message;
                     
                     this.plHolderMessage.Controls.Add(pnlError);
                 }
