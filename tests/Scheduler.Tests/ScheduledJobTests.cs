@@ -20,6 +20,18 @@ namespace Scheduler.Tests
         }
     }
 
+    /// <summary>
+    /// A job that records its call and fails.
+    /// </summary>
+    public class FailingJob
+    {
+        public void Execute(ScheduleJobContext context)
+        {
+            RecordingJob.Calls.Enqueue(context.ScheduleJobTriggerInfoId);
+            throw new InvalidOperationException("The job failed.");
+        }
+    }
+
     public class ScheduledJobTests
     {
         internal static int CallsFor(string triggerId)
@@ -35,18 +47,20 @@ namespace Scheduler.Tests
             return condition();
         }
 
-        [Fact]
-        public void MinuteTriggerRunsItsJobOnceWithinItsFrequencyAndWritesItsFiredRow()
+        [Theory]
+        [InlineData("RecordingJob", "LastSuccessDateTime")]
+        [InlineData("FailingJob", "LastFailureDateTime")]
+        public void MinuteTriggerRunsItsJobOnceWithinItsFrequencyAndWritesItsFiredRow(string jobClass, string firedColumn)
         {
             string code = "JOB" + Guid.NewGuid().ToString("N").Substring(0, 8);
             string triggerId = "TRG" + code;
-            Database.Scalar("INSERT INTO MScheduleJobList (ScheduleJobCode, JobName, JobClassName) VALUES (@p0, @p0, 'Scheduler.Tests.RecordingJob, Scheduler.Tests')", code);
+            Database.Scalar("INSERT INTO MScheduleJobList (ScheduleJobCode, JobName, JobClassName) VALUES (@p0, @p0, @p1)", code, "Scheduler.Tests." + jobClass + ", Scheduler.Tests");
             Database.Scalar("INSERT INTO ScheduleJobTriggerInfo (ScheduleJobTriggerInfoId, ScheduleJobCode, JobType, JobStartDate, JobFrequency) VALUES (@p0, @p1, 'M', now() - interval '1 day', 60)", triggerId, code);
 
             new ScheduledJobAspService().ScheduledJobTimerElapsed();
 
             Assert.True(WaitFor(() => CallsFor(triggerId) == 1));
-            Assert.True(WaitFor(() => (long)Database.Scalar("SELECT count(*) FROM ScheduleJobFiredInfo WHERE ScheduleJobTriggerInfoId = @p0 AND LastSuccessDateTime IS NOT NULL", triggerId) == 1));
+            Assert.True(WaitFor(() => (long)Database.Scalar("SELECT count(*) FROM ScheduleJobFiredInfo WHERE ScheduleJobTriggerInfoId = @p0 AND " + firedColumn + " IS NOT NULL", triggerId) == 1));
 
             new ScheduledJobAspService().ScheduledJobTimerElapsed();
 

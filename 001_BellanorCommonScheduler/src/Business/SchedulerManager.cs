@@ -26,9 +26,11 @@ namespace Bellanor.Common.Scheduler.Business
 
         /// <summary>
         /// Every category method assigns this field, and those methods run on separate threads at
-        /// the same time. Its value is only meant to be read right after the lookup that sets it.
+        /// the same time, so each thread keeps its own value. Its value is only meant to be read
+        /// right after the lookup that sets it.
         /// </summary>
-        private ScheduleJobFiredInfoEntity scheduleJobFiredInfoEntity = null;
+        [ThreadStatic]
+        private static ScheduleJobFiredInfoEntity scheduleJobFiredInfoEntity = null;
 
         List<MScheduleJobListEntity> listMScheduleJobListEntity = null;
 
@@ -738,8 +740,8 @@ namespace Bellanor.Common.Scheduler.Business
             ScheduleJobController scheduleJobController = new ScheduleJobController();
 
             // The master entry is matched on ScheduleJobCode, and only the first match is used. If
-            // two entries share a code, the later ones are never run.
-            MScheduleJobListEntity mScheduleJobListEntity = listMScheduleJobListEntity.FirstOrDefault(item => item.ScheduleJobCode == scheduleJobTriggerInfo.ScheduleJobCode);
+            // two entries share a code, the later ones are never run. A null entry matches nothing.
+            MScheduleJobListEntity mScheduleJobListEntity = listMScheduleJobListEntity.FirstOrDefault(item => item != null && item.ScheduleJobCode == scheduleJobTriggerInfo.ScheduleJobCode);
 
             try
             {
@@ -765,24 +767,33 @@ namespace Bellanor.Common.Scheduler.Business
                     string methodName = "Execute"; 
                     ThreadStart threadStart = new ThreadStart(() =>
                     {
-                        reflectionExtension.InvokeMethodUsingReflection(assemblyName, className, methodName, parameters);
+                        try
+                        {
+                            reflectionExtension.InvokeMethodUsingReflection(assemblyName, className, methodName, parameters);
+                        }
+                        catch (Exception)
+                        {
+                            // The error is logged where it is raised. A job that fails writes a
+                            // failure row over the success row of its launch.
+                            scheduleJobController.InsertOrUpdateScheduleJobFiredInfo(CreateScheduleJobFiredInfoEntityForFailure(scheduleJobTriggerInfo.ScheduleJobTriggerInfoId));
+                        }
                     });
+
+                    // The success row is written just before the job thread is started, so it
+                    // records a launch, not the outcome of the job. An exception thrown inside the
+                    // job's own thread never reaches the catch below; the job's thread records it
+                    // as a failure after this row.
+                    insertOrUpdateScheduleJobFiredInfo = scheduleJobController.InsertOrUpdateScheduleJobFiredInfo(CreateScheduleJobFiredInfoEntityForSuccess(scheduleJobTriggerInfo.ScheduleJobTriggerInfoId));
 
                     // Each job runs on its own new thread, and ExecuteJob does not wait for it. A
                     // long job therefore does not delay the other triggers in the same pass.
                     new Thread(threadStart).Start();
-
-                    // The success row is written as soon as the job thread has been started, so it
-                    // records a launch, not the outcome of the job. An exception thrown inside the
-                    // job's own thread never reaches the catch below and is not recorded as a
-                    // failure here.
-                    insertOrUpdateScheduleJobFiredInfo = scheduleJobController.InsertOrUpdateScheduleJobFiredInfo(CreateScheduleJobFiredInfoEntityForSuccess(scheduleJobTriggerInfo.ScheduleJobTriggerInfoId));
                 }
             }
             catch (Exception ex)
             {
-                // This catch covers resolving the assembly and class name, starting the thread and
-                // writing the success row. If writing the success row throws, a failure row is
+                // This catch covers resolving the assembly and class name, writing the success row
+                // and starting the thread. If writing the success row throws, a failure row is
                 // written in its place. If this write also throws, the exception leaves ExecuteJob
                 // and reaches the calling category method's catch, which ends that method's pass
                 // over its remaining triggers.

@@ -230,9 +230,8 @@ namespace Bellanor.Common.Scheduler.Service
             }
             catch (Exception exception)
             {
-                // Unlike the other reads, this error is logged and not rethrown, so callers cannot
-                // tell a failure from no rows: both give null.
                 ScheduleJobController.logger.Error("Error encountered at GetScheduleJobTriggerDetail", exception);
+                throw;
             }
 
             return listScheduleJobTriggerDetailEntity;

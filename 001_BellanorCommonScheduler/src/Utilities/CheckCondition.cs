@@ -414,7 +414,7 @@ namespace Bellanor.Common.Scheduler.Utilities
             {
                 CultureInfo ciCurr = CultureInfo.CurrentCulture;
                 // Weeks start on Sunday and week 1 is the week containing Jan 1. The week numbers
-                // are not tied to a year, so the same week number from another year also matches.
+                // are compared within the same year only.
                 int weekNoOfCurrentDateTime = ciCurr.Calendar.GetWeekOfYear(dateTime, CalendarWeekRule.FirstDay, DayOfWeek.Sunday);
                 int weekNoOfLastTriggeredDateTime = ciCurr.Calendar.GetWeekOfYear(lastTriggeredDateTime, CalendarWeekRule.FirstDay, DayOfWeek.Sunday);
 
@@ -427,7 +427,7 @@ namespace Bellanor.Common.Scheduler.Utilities
                 logger.Debug("DayOfWeek " + dayOfWeek);
                 logger.Debug("DayInTheWeek " + dayInTheWeek);
                 
-                if (weekNoOfCurrentDateTime == weekNoOfLastTriggeredDateTime && string.Compare(dayOfWeek, dayInTheWeek, true) == 0)
+                if (weekNoOfCurrentDateTime == weekNoOfLastTriggeredDateTime && dateTime.Year == lastTriggeredDateTime.Year && string.Compare(dayOfWeek, dayInTheWeek, true) == 0)
                 {
                     canExec = true;
                 }

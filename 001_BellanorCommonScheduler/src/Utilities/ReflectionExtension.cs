@@ -130,6 +130,8 @@ namespace Bellanor.Common.Scheduler.Utilities
             catch (Exception ex)
             {
                 logger.Error("Error encountered at InvokeMethodUsingReflection", ex);
+
+                throw;
             }
         }
     }
