@@ -156,12 +156,14 @@ namespace Site.Tests
                 {
                     { "EmployeeDetail$Email", userName + "@mail.example" }, { "EmployeeDetail$txtFirtName", "F" + userName },
                     { "EmployeeDetail$Gender", "rdBtnMale" }, { "EmployeeDetail$txtBloodGroup", "O+" }, { "EmployeeDetail$txtSalary", "30000" },
-                    { "EmployeeDetail$btnCreateuser", "Save" }
+                    { "EmployeeDetail$listEmployeeRole", "Manager" }, { "EmployeeDetail$btnCreateuser", "Save" }
                 });
                 Assert.Contains("User account was updated sucessfully", html);
             }
             Assert.Equal("O+|30000|PAN1|560001|" + Branch, Sql("SELECT \"BloodGroup\" || '|' || \"Salary\" || '|' || \"PanNo\" || '|' || \"PinCode\" || '|' || \"BranchCode\"" +
                 " FROM \"EmployeeDetail\" JOIN \"EmployeeInfo\" USING (\"EmployeeId\") WHERE \"EmployeeId\" = @u", "u", userName));
+            // The Employee role, unticked for Manager, is taken away.
+            Assert.Equal("R3", Sql("SELECT string_agg(\"RoleId\", ',') FROM \"EmployeeRole\" WHERE \"EmployeeId\" = @u AND \"ObsInd\" = 'N'", "u", userName));
         }
 
         [Fact]
@@ -177,6 +179,29 @@ namespace Site.Tests
 
                 string html = site.PostBack(new Dictionary<string, string> { { "SearchEmployee$txtFirstName", "F" + userName }, { "SearchEmployee$btnSearch", "Search" } });
                 Assert.Contains("No employee found", html);
+            }
+        }
+
+        /// <summary>
+        /// An employee whose department, designation or grade is no longer in its list still gets
+        /// the home page with the profile.
+        /// </summary>
+        [Theory]
+        [InlineData("DepartmentCode")]
+        [InlineData("DesignationCode")]
+        [InlineData("GradeCode")]
+        public void ProfileShowsWhenACodeIsMissingFromItsList(string column)
+        {
+            string userName = NewUserName();
+            Sql("INSERT INTO \"EmployeeInfo\" (\"EmployeeId\", \"Name\", \"BranchCode\", \"Password\", \"ObsInd\") VALUES (@u, @u, @b, md5(@p), 'N');" +
+                "INSERT INTO \"EmployeeDetail\" (\"EmployeeId\", \"DepartmentCode\", \"DesignationCode\", \"GradeCode\", \"ObsInd\") VALUES (@u, @d, @ds, @g, 'N');" +
+                "UPDATE \"EmployeeDetail\" SET \"" + column + "\" = 'gone' || @u WHERE \"EmployeeId\" = @u;" +
+                "INSERT INTO \"EmployeeRole\" VALUES (@u, 'R4', 'N');",
+                "u", userName, "b", Branch, "p", Password, "d", Department, "ds", Designation, "g", Grade);
+            using (var site = LogOn(userName, Password))
+            {
+                Assert.EndsWith("/HomeNew.aspx", site.Url.AbsolutePath);
+                Assert.Contains("id=\"EmployeeInfo_lblName\">" + userName + "<", site.Html);
             }
         }
 

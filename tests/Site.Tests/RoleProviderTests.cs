@@ -6,13 +6,13 @@ using Xunit;
 namespace Site.Tests
 {
     /// <summary>
-    /// The role provider on the test database: the employee screens save every role ticked,
-    /// including those the employee already holds.
+    /// The role provider on the test database: the employee screens add the roles ticked and take
+    /// away those unticked.
     /// </summary>
     public class RoleProviderTests
     {
         [Fact]
-        public void AddingRolesAgainKeepsOneOfEachAndAddsTheNewOne()
+        public void AddingRolesAgainKeepsOneOfEachAndRemovedRolesCanBeAddedAgain()
         {
             string employeeId = "role" + Guid.NewGuid().ToString("N").Substring(0, 12);
             var provider = new EmployeeRoleProvider();
@@ -23,6 +23,11 @@ namespace Site.Tests
             Assert.Equal(new[] { "Employee", "Manager" }, provider.GetRolesForUser(employeeId).OrderBy(r => r));
             Assert.True(provider.IsUserInRole(employeeId, "Manager"));
             Assert.False(provider.IsUserInRole(employeeId, "Admin"));
+
+            provider.RemoveUsersFromRoles(new[] { employeeId }, new[] { "Manager" });
+            Assert.Equal(new[] { "Employee" }, provider.GetRolesForUser(employeeId));
+            provider.AddUsersToRoles(new[] { employeeId }, new[] { "Manager" });
+            Assert.True(provider.IsUserInRole(employeeId, "Manager"));
         }
     }
 }

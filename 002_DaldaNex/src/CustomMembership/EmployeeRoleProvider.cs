@@ -60,10 +60,25 @@ namespace CustomMembership
             }
         }
 
+        /// <summary>
+        /// The users' rows of the roles are deleted, so adding a role again makes a new row.
+        /// </summary>
+        public override void RemoveUsersFromRoles(string[] usernames, string[] roleNames)
+        {
+            using (IUnitOfWork _uow = GetUOW.GetUOWInstance)
+            {
+                EmployeeRoleRepository _empRoleRepository = new EmployeeRoleRepository(_uow);
+                RoleRepository _roleRepository = new RoleRepository(_uow);
+                List<string> roleIds = _roleRepository.FindBy(A => roleNames.Contains(A.RoleName)).Select(A => A.RoleId).ToList();
+                foreach (EmployeeRole existing in _empRoleRepository.FindBy(A => usernames.Contains(A.EmployeeId) && roleIds.Contains(A.RoleId)).ToList())
+                    _empRoleRepository.Delete(existing);
+                _uow.Save();
+            }
+        }
+
         public override void CreateRole(string roleName) { throw new NotSupportedException(); }
         public override bool DeleteRole(string roleName, bool throwOnPopulatedRole) { throw new NotSupportedException(); }
         public override bool RoleExists(string roleName) { throw new NotSupportedException(); }
-        public override void RemoveUsersFromRoles(string[] usernames, string[] roleNames) { throw new NotSupportedException(); }
         public override string[] GetUsersInRole(string roleName) { throw new NotSupportedException(); }
         public override string[] GetAllRoles() { throw new NotSupportedException(); }
         public override string[] FindUsersInRole(string roleName, string usernameToMatch) { throw new NotSupportedException(); }

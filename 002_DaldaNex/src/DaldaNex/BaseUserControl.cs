@@ -82,7 +82,7 @@ namespace DaldaNex
                 if (this.Page.Session[sessionBranchDescription] == null)
                 {
                     this.Page.Session[sessionBranchDescription] =
-                        this.masterBusiness.GetBranches(false).Find(A => A.BranchCode == this.BranchCode).Description;
+                        this.masterBusiness.GetBranches(false).Find(A => A.BranchCode == this.BranchCode)?.Description;
                 }
 
                 return this.Page.Session[sessionBranchDescription] as string;

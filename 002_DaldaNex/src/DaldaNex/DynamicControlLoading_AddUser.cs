@@ -106,7 +106,7 @@ namespace DaldaNex
 
                 try
                 {
-                    userDetail = System.Web.Security.Membership.GetUser(this.txtUserName.Text.Trim(), true);
+                    userDetail = System.Web.Security.Membership.GetUser(this.txtUserName.Text.Trim(), false);
                 }
                 catch (System.Web.Security.MembershipCreateUserException exp)
                 {

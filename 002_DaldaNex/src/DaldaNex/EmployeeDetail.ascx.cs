@@ -176,8 +176,10 @@ namespace DaldaNex
                     if (this.listEmployeeRole != null && this.listEmployeeRole.SelectedIndex != -1)
                     {
                         foreach (ListItem item in this.listEmployeeRole.Items)
-                            if (item.Selected)
+                            if (item.Selected && !System.Web.Security.Roles.IsUserInRole(this.txtUserName.Text.Trim(), item.Value))
                                 System.Web.Security.Roles.AddUserToRoles(this.txtUserName.Text.Trim(), new string[]{ item.Value });
+                            else if (!item.Selected && System.Web.Security.Roles.IsUserInRole(this.txtUserName.Text.Trim(), item.Value))
+                                System.Web.Security.Roles.RemoveUserFromRoles(this.txtUserName.Text.Trim(), new string[]{ item.Value });
                     }
 
                     this.ltrSuccess.Text = "User account was updated sucessfully";

@@ -44,13 +44,13 @@ namespace DaldaNex
                     if (empdetails != null)
                     {
                         if (!string.IsNullOrEmpty(empdetails.DepartmentCode))
-                            lblDepartment.Text = masterBusiness.GetDepartMents(false).Find(A => A.DepartmentCode == empdetails.DepartmentCode).Description;
+                            lblDepartment.Text = masterBusiness.GetDepartMents(false).Find(A => A.DepartmentCode == empdetails.DepartmentCode)?.Description;
 
                         if (!string.IsNullOrEmpty(empdetails.DesignationCode))
-                            lblDesignation.Text = masterBusiness.GetDesignation(false).Find(A => A.DesignationCode == empdetails.DesignationCode).Description;
+                            lblDesignation.Text = masterBusiness.GetDesignation(false).Find(A => A.DesignationCode == empdetails.DesignationCode)?.Description;
 
                         if (!string.IsNullOrEmpty(empdetails.GradeCode))
-                            lblGrade.Text = masterBusiness.GetGrades(false).Find(A => A.GradeCode == empdetails.GradeCode).Description;
+                            lblGrade.Text = masterBusiness.GetGrades(false).Find(A => A.GradeCode == empdetails.GradeCode)?.Description;
                     }
                 }
             }
