@@ -111,6 +111,10 @@ namespace Site.Tests
                 html = employee.Click(RowLink(Grid(html, "gvRejectedLeaves"), "2031-03-07"));
                 Assert.Contains("Answer: Reject", html);
                 Assert.DoesNotContain("btnApprove", html);
+
+                // A new range over the whole approved leave is refused like one that starts in it.
+                employee.Click(RowLink(employee.Click("lnkBtnLeave"), "Casual "));
+                Assert.Contains("Leaves are already applied and approved", ChooseDates(employee, "2031-04-03", "2031-04-08"));
             }
         }
 

@@ -116,6 +116,34 @@ namespace Site.Tests
         }
 
         /// <summary>
+        /// A leave type linked to two branches: deleting one branch's row keeps the leave type for
+        /// the other, whose row can then be deleted too; deleting the last row removes the type.
+        /// </summary>
+        [Fact]
+        public void DeletingOneBranchesLeaveKeepsItForTheOther()
+        {
+            // The branch codes name the links too; the leave code is the first branch's code in lower case.
+            string deleted = NewCode(), kept = NewCode(), leave = deleted.ToLowerInvariant();
+            Execute("INSERT INTO \"AI_MBranches\" VALUES (@b, @b, 'N'), (@a, @a, 'N');" +
+                "INSERT INTO \"AI_MLeaveTypes\" (\"LeaveCode\", \"Description\", \"ObsInd\") VALUES (lower(@b), 'Shared', 'N');" +
+                "INSERT INTO \"AI_RMBranchLeaves\" (\"BranchLeaveCode\", \"BranchCode\", \"LeaveCode\", \"Days\", \"ObsInd\") VALUES (@b, @b, lower(@b), 5, 'N'), (@a, @a, lower(@b), 5, 'N')",
+                deleted, kept);
+            using (var site = new SiteClient())
+            {
+                site.LogOn("superadmin", "Admin@123");
+                site.Click("lnkBtnAddLeaves");
+                // The footer's branch list names every branch, so the rows are found by their branch cell.
+                site.Click(Target(Row(site.Html, "<td>" + deleted + "</td>"), "lnkDelete"));
+                Assert.Equal("Y", Value("AI_RMBranchLeaves", "BranchLeaveCode", deleted, "ObsInd"));
+                Assert.Equal("N", Value("AI_MLeaveTypes", "LeaveCode", leave, "ObsInd"));
+
+                site.Click(Target(Row(site.Html, "<td>" + kept + "</td>"), "lnkDelete"));
+                Assert.Equal("Y", Value("AI_RMBranchLeaves", "BranchLeaveCode", kept, "ObsInd"));
+                Assert.Equal("Y", Value("AI_MLeaveTypes", "LeaveCode", leave, "ObsInd"));
+            }
+        }
+
+        /// <summary>
         /// A financial year that started before this year keeps its years when it is edited.
         /// </summary>
         [Fact]

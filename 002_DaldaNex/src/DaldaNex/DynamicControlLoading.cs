@@ -14,7 +14,8 @@ namespace DaldaNex
 
     /// <summary>
     /// Grid editor for leave types linked to branches. Each save writes the leave master first and
-    /// then the branch link, and each delete removes them in the reverse order.
+    /// then the branch link, and each delete removes them in the reverse order, the master only
+    /// when no other branch links to it.
     /// </summary>
     public class DynamicControlLoading_AddLeaves : BaseUserControl
     {
@@ -90,9 +91,11 @@ namespace DaldaNex
 
         protected void gvDetails_RowDeleting(object sender, GridViewDeleteEventArgs e)
         {
-            // The branch link is removed before the leave master it points to.
+            // The branch link is removed before the leave master it points to; the master stays
+            // while another branch still links to it.
             relationshipMaster.DeleteBranchLeave (Convert.ToString(gvDetails.DataKeys[e.RowIndex].Values[grdColumnBranchCode]),Convert.ToString(gvDetails.DataKeys[e.RowIndex].Values[grdColumnLeaveCode]),this.Page.User.Identity.Name);
-            masterBusiness.DeleteLeave(Convert.ToString(gvDetails.DataKeys[e.RowIndex].Values[grdColumnLeaveCode]));
+            if (!relationshipMaster.GetBranchLeaves().Exists(A => A.LeaveCode == Convert.ToString(gvDetails.DataKeys[e.RowIndex].Values[grdColumnLeaveCode])))
+                masterBusiness.DeleteLeave(Convert.ToString(gvDetails.DataKeys[e.RowIndex].Values[grdColumnLeaveCode]));
             BindLeaveDetails();
         }
 

@@ -241,7 +241,9 @@ namespace DaldaNex
                     var leaveObj = applyLeaveList.Find(A => (txtLeaveFrom.Text.ConvertToDateTime() >= A.LFrom
                         && txtLeaveFrom.Text.ConvertToDateTime() <= A.LTo)
                         || (txtLeaveTo.Text.ConvertToDateTime() >= A.LFrom
-                        && txtLeaveTo.Text.ConvertToDateTime() <= A.LTo));
+                        && txtLeaveTo.Text.ConvertToDateTime() <= A.LTo)
+                        || (txtLeaveFrom.Text.ConvertToDateTime() < A.LFrom
+                        && txtLeaveTo.Text.ConvertToDateTime() > A.LTo));
                     if (leaveObj != null)
                     {
                         pnlError.Visible = true;
@@ -256,7 +258,9 @@ namespace DaldaNex
                     var leaveObj = applyLeaveList.Find(A => (txtLeaveFrom.Text.ConvertToDateTime() >= A.LFrom
                         && txtLeaveFrom.Text.ConvertToDateTime() <= A.LTo)
                         || (txtLeaveTo.Text.ConvertToDateTime() >= A.LFrom
-                        && txtLeaveTo.Text.ConvertToDateTime() <= A.LTo));
+                        && txtLeaveTo.Text.ConvertToDateTime() <= A.LTo)
+                        || (txtLeaveFrom.Text.ConvertToDateTime() < A.LFrom
+                        && txtLeaveTo.Text.ConvertToDateTime() > A.LTo));
 
                     if (leaveObj != null)
                     {
