@@ -853,7 +853,7 @@ namespace DaldaNex
             if (IsAutecticated)
             {
                 base.OnLoad(e);
-                Logger.Info("AbsolutePath: " + HttpContext.Current.Request.Url.AbsoluteUri.Remove(HttpContext.Current.Request.Url.AbsoluteUri.IndexOf(HttpContext.Current.Request.Url.AbsolutePath)) + HttpContext.Current.Request.ApplicationPath);
+                Logger.Info("AbsolutePath: " + HttpContext.Current.Request.Url.GetLeftPart(UriPartial.Authority) + HttpContext.Current.Request.ApplicationPath);
                 // The upload link is only switched on here for the Admin role. Any other
                 // visibility comes from the markup.
                 if (User.IsInRole("Admin")) lnkUploadFile.Visible = true;
