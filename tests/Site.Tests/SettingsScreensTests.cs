@@ -116,30 +116,36 @@ namespace Site.Tests
         }
 
         /// <summary>
-        /// A leave type linked to two branches: deleting one branch's row keeps the leave type for
-        /// the other, whose row can then be deleted too; deleting the last row removes the type.
+        /// A leave type, salary code, tax slab, holiday or department linked to two branches:
+        /// deleting one branch's row keeps it for the other, whose row can then be deleted too;
+        /// deleting the last row removes it.
         /// </summary>
-        [Fact]
-        public void DeletingOneBranchesLeaveKeepsItForTheOther()
+        [Theory]
+        [InlineData("lnkBtnAddLeaves", "AI_MLeaveTypes", "LeaveCode", "AI_RMBranchLeaves", "BranchLeaveCode", "Days", "5")]
+        [InlineData("lnkBtnAddSalary", "AI_MSalaryCode", "SalaryCode", "AI_RMBranchSalary", "SalaryBranchCode", "SequenceNo", "1")]
+        [InlineData("lnkBtnAddTaxSlab", "AI_MPTSlab", "PTSlabCode", "AI_RMBranchPTSlab", "TaxBranchCode", "SequenceNo", "1")]
+        [InlineData("lnkBtnAddHolidays", "AI_MHolidays", "HolidayCode", "AI_RMBranchHoliday", "BranchHolCode", "HolidayDate", "2030-01-01")]
+        [InlineData("lnkBtnAddDepartment", "AI_MDepartments", "DepartmentCode", "AI_RMBranchDepartment", "DepBranchCode", "LastModifiedBy", "superadmin")]
+        public void DeletingOneBranchesRowKeepsItForTheOther(string menu, string table, string codeColumn, string linkTable, string linkColumn, string column, string value)
         {
-            // The branch codes name the links too; the leave code is the first branch's code in lower case.
-            string deleted = NewCode(), kept = NewCode(), leave = deleted.ToLowerInvariant();
+            // The branch codes name the links too; the shared code is the first branch's code in lower case.
+            string deleted = NewCode(), kept = NewCode(), code = deleted.ToLowerInvariant();
             Execute("INSERT INTO \"AI_MBranches\" VALUES (@b, @b, 'N'), (@a, @a, 'N');" +
-                "INSERT INTO \"AI_MLeaveTypes\" (\"LeaveCode\", \"Description\", \"ObsInd\") VALUES (lower(@b), 'Shared', 'N');" +
-                "INSERT INTO \"AI_RMBranchLeaves\" (\"BranchLeaveCode\", \"BranchCode\", \"LeaveCode\", \"Days\", \"ObsInd\") VALUES (@b, @b, lower(@b), 5, 'N'), (@a, @a, lower(@b), 5, 'N')",
+                "INSERT INTO \"" + table + "\" (\"" + codeColumn + "\", \"Description\", \"ObsInd\") VALUES (lower(@b), 'Shared', 'N');" +
+                "INSERT INTO \"" + linkTable + "\" (\"" + linkColumn + "\", \"BranchCode\", \"" + codeColumn + "\", \"ObsInd\", \"" + column + "\") VALUES (@b, @b, lower(@b), 'N', '" + value + "'), (@a, @a, lower(@b), 'N', '" + value + "')",
                 deleted, kept);
             using (var site = new SiteClient())
             {
                 site.LogOn("superadmin", "Admin@123");
-                site.Click("lnkBtnAddLeaves");
+                site.Click(menu);
                 // The footer's branch list names every branch, so the rows are found by their branch cell.
                 site.Click(Target(Row(site.Html, "<td>" + deleted + "</td>"), "lnkDelete"));
-                Assert.Equal("Y", Value("AI_RMBranchLeaves", "BranchLeaveCode", deleted, "ObsInd"));
-                Assert.Equal("N", Value("AI_MLeaveTypes", "LeaveCode", leave, "ObsInd"));
+                Assert.Equal("Y", Value(linkTable, linkColumn, deleted, "ObsInd"));
+                Assert.Equal("N", Value(table, codeColumn, code, "ObsInd"));
 
                 site.Click(Target(Row(site.Html, "<td>" + kept + "</td>"), "lnkDelete"));
-                Assert.Equal("Y", Value("AI_RMBranchLeaves", "BranchLeaveCode", kept, "ObsInd"));
-                Assert.Equal("Y", Value("AI_MLeaveTypes", "LeaveCode", leave, "ObsInd"));
+                Assert.Equal("Y", Value(linkTable, linkColumn, kept, "ObsInd"));
+                Assert.Equal("Y", Value(table, codeColumn, code, "ObsInd"));
             }
         }
 

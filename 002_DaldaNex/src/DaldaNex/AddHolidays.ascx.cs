@@ -98,7 +98,8 @@ namespace DaldaNex
         {
             this.relationshipMaster.DeleteBranchHoliday(Convert.ToString(this.gvDetails.DataKeys[e.RowIndex].Values[grdColumnBranchCode]), Convert.ToString(this.gvDetails.DataKeys[e.RowIndex].Values[grdColumnHolidayCode]), this.Page.User.Identity.Name);
 
-            this.masterBusiness.DeleteHoliday(Convert.ToString(this.gvDetails.DataKeys[e.RowIndex].Values[grdColumnHolidayCode]));
+            if (!this.relationshipMaster.GetBranchHolidays().Exists(A => A.HolidayCode == Convert.ToString(this.gvDetails.DataKeys[e.RowIndex].Values[grdColumnHolidayCode])))
+                this.masterBusiness.DeleteHoliday(Convert.ToString(this.gvDetails.DataKeys[e.RowIndex].Values[grdColumnHolidayCode]));
             BindHolidayDetails();
         }
 

@@ -340,7 +340,8 @@ namespace DaldaNex
         protected void gvDetails_RowDeleting(object sender, GridViewDeleteEventArgs e)
         {
             relationshipMaster.DeleteBranchPTSlab(Convert.ToString(gvDetails.DataKeys[e.RowIndex].Values[grdColumnBranchCode]), Convert.ToString(gvDetails.DataKeys[e.RowIndex].Values[grdColumnPTSlabCode]), this.Page.User.Identity.Name);
-            masterBusiness.DeletePTSlab(Convert.ToString(gvDetails.DataKeys[e.RowIndex].Values[grdColumnPTSlabCode]));
+            if (!relationshipMaster.GetBranchPTSlab().Exists(A => A.PTSlabCode == Convert.ToString(gvDetails.DataKeys[e.RowIndex].Values[grdColumnPTSlabCode])))
+                masterBusiness.DeletePTSlab(Convert.ToString(gvDetails.DataKeys[e.RowIndex].Values[grdColumnPTSlabCode]));
             BindPTSlabDetails();
         }
 

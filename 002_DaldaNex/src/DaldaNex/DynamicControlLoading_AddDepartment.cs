@@ -79,7 +79,8 @@ namespace DaldaNex
                 Convert.ToString(this.gvDetails.DataKeys[e.RowIndex].Values[DynamicControlLoading_AddDepartment.grdColumnDepartmentCode]),
                 this.Page.User.Identity.Name);
 
-            this.masterBusiness.DeleteDepartment(
+            if (!this.relationshipMaster.GetBranchDepartments().Exists(A => A.DepartmentCode == Convert.ToString(this.gvDetails.DataKeys[e.RowIndex].Values[DynamicControlLoading_AddDepartment.grdColumnDepartmentCode])))
+                this.masterBusiness.DeleteDepartment(
               Convert.ToString(this.gvDetails.DataKeys[e.RowIndex].Values[DynamicControlLoading_AddDepartment.grdColumnDepartmentCode]));
 
             this.BindDepartMentDetails();

@@ -67,7 +67,8 @@ namespace DaldaNex
         protected void gvDetails_RowDeleting(object sender, GridViewDeleteEventArgs e)
         {
             relationshipMaster.DeleteBranchSalary(Convert.ToString(gvDetails.DataKeys[e.RowIndex].Values[grdColumnBranchCode]), Convert.ToString(gvDetails.DataKeys[e.RowIndex].Values[grdColumnSalaryCode]), this.Page.User.Identity.Name);
-            masterBusiness.DeleteSalaryCode(Convert.ToString(gvDetails.DataKeys[e.RowIndex].Values[grdColumnSalaryCode]));
+            if (!relationshipMaster.GetBranchSalary().Exists(A => A.SalaryCode == Convert.ToString(gvDetails.DataKeys[e.RowIndex].Values[grdColumnSalaryCode])))
+                masterBusiness.DeleteSalaryCode(Convert.ToString(gvDetails.DataKeys[e.RowIndex].Values[grdColumnSalaryCode]));
             BindSalaryDetails();
         }
 
