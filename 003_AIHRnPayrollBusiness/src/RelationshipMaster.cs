@@ -356,13 +356,14 @@ namespace AI_HRnPayrollBusiness
                 if (objBranch != null && objDepart != null)
                 {
                     // The lookup ignores ObsInd, so an obsolete link is found here instead of a
-                    // duplicate being inserted. On update, however, ObsInd is not reset to "N", so
-                    // a soft-deleted link stays deleted and only its audit fields change.
+                    // duplicate being inserted, and an update makes it active again.
                     var obj = objRMBranchDepartmentRepository.GetAll().Where(n => n.DepartmentCode == departmentCode && n.BranchCode == branchcode).FirstOrDefault();
                     if (obj != null)
                     {
                         if (!isAddOrUpdate)
                             obj.ObsInd = "Y";
+                        else
+                            obj.ObsInd = "N";
                         obj.LastModifiedBy = userId;
                         obj.LastModifiedDate = DateTime.Now;
                         uow.Save();
@@ -536,8 +537,8 @@ namespace AI_HRnPayrollBusiness
 
         /// <summary>
         /// Works like the branch-department method. An existing link, active or obsolete, is
-        /// matched on holiday code and branch. On update only HolidayDate is changed, and ObsInd is
-        /// left as it is.
+        /// matched on holiday code and branch. On update HolidayDate is changed and the link is
+        /// active again.
         /// </summary>
         private bool AddOrUpdateorDeleteBranchHoliday(string branchcode, string holidayCode, string userId, DateTime dtHolidayDate, bool isAddOrUpdate)
         {
@@ -559,7 +560,10 @@ namespace AI_HRnPayrollBusiness
                         if (!isAddOrUpdate)
                             obj.ObsInd = "Y";
                         else
+                        {
                             obj.HolidayDate = dtHolidayDate;
+                            obj.ObsInd = "N";
+                        }
                         obj.LastModifiedBy = userId;
                         obj.LastModifiedDate = DateTime.Now;
                         uow.Save();
@@ -593,7 +597,7 @@ namespace AI_HRnPayrollBusiness
 
         /// <summary>
         /// Works like the branch-department method. On update it overwrites days, the paid-leave
-        /// flag and the document flag, but does not reactivate a soft-deleted link.
+        /// flag and the document flag, and reactivates a soft-deleted link.
         /// </summary>
         private bool AddOrUpdateorDeleteBranchLeave(string branchcode, string leaveCode, string userId, int days, string isPaidLeave, string supportingDocumentsRequired, bool isAddOrUpdate)
         {
@@ -617,6 +621,7 @@ namespace AI_HRnPayrollBusiness
                             obj.isPaidLeave = isPaidLeave;
                             obj.SupportingDocRequired = supportingDocumentsRequired;
                             obj.Days = days;
+                            obj.ObsInd = "N";
                         }
                         obj.LastModifiedBy = userId;
                         obj.LastModifiedDate = DateTime.Now;
@@ -679,6 +684,7 @@ namespace AI_HRnPayrollBusiness
                             obj.EndYear = endyear;
                             obj.EndMonth = endmonth;
                             obj.isPresentYear = ispresentYear;
+                            obj.ObsInd = "N";
                         }
 
                         obj.LastModifiedBy = userId;

@@ -53,6 +53,51 @@ namespace Business.Tests
         }
 
         [Theory]
+        [InlineData("department")]
+        [InlineData("holiday")]
+        [InlineData("leave")]
+        [InlineData("financial year")]
+        public void BranchLinkDeletedAndAddedAgainIsListedAgain(string link)
+        {
+            var master = new MasterBusiness();
+            var relation = new RelationshipMaster();
+            master.AddOrUpdateBranch("BRR", "Relink branch");
+            master.AddOrUpdateDepartment("DPR", "Stores");
+            master.AddOrUpdateHoliday("HDR", "Harvest", "admin");
+            master.AddOrUpdateLeaves("LVR", "Earned", "admin");
+            Func<bool> add, delete, listed;
+            switch (link)
+            {
+                case "department":
+                    add = () => relation.AddOrUpdateBranchDepartment("BRR", "DPR", "admin");
+                    delete = () => relation.DeleteBranchDepartment("BRR", "DPR", "admin");
+                    listed = () => relation.GetBranchDepartments("BRR").Any(d => d.DepartmentCode == "DPR");
+                    break;
+                case "holiday":
+                    add = () => relation.AddOrUpdateBranchHoliday("BRR", "HDR", "admin", new DateTime(2024, 3, 1));
+                    delete = () => relation.DeleteBranchHoliday("BRR", "HDR", "admin");
+                    listed = () => relation.GetBranchHolidays().Any(h => h.BranchCode == "BRR" && h.HolidayCode == "HDR");
+                    break;
+                case "leave":
+                    add = () => relation.AddOrUpdateBranchLeave("BRR", "LVR", "admin", 10, "Y", "N");
+                    delete = () => relation.DeleteBranchLeave("BRR", "LVR", "admin");
+                    listed = () => relation.GetBranchLeaves().Any(l => l.BranchCode == "BRR" && l.LeaveCode == "LVR");
+                    break;
+                default:
+                    add = () => relation.AddOrUpdateBrancFinancialYear("BRR", "FYR", "admin", 4, 3, 2024, 2025, "Y");
+                    delete = () => relation.DeleteBrancFinancialYear("BRR", "FYR", "admin");
+                    listed = () => relation.GetFinancialYears().Any(f => f.BranchCode == "BRR" && f.FinancialCode == "FYR");
+                    break;
+            }
+
+            Assert.True(add());
+            Assert.True(delete());
+            Assert.False(listed());
+            Assert.True(add());
+            Assert.True(listed());
+        }
+
+        [Theory]
         [InlineData("2024-01-08", "2024-01-21", "09")] // two weekends and a Wednesday holiday
         [InlineData("2024-01-22", "2024-01-28", "05")] // a holiday on a Saturday counts once
         public void LeaveDaysLeaveOutWeeklyDaysOffAndHolidays(string from, string to, string days)
