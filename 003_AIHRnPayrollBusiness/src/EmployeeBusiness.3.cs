@@ -41,7 +41,7 @@ namespace AI_HRnPayrollBusiness
                     if (c.Count > 0)
                     {
                         EmployeePRLeaves leaveDTOObj = new EmployeePRLeaves();
-                        leaveDTOObj.Description = leavetypes.Find(T => T.LeaveCode == empLeaf.LeaveCode).Description;
+                        leaveDTOObj.Description = leavetypes.Find(T => T.LeaveCode == empLeaf.LeaveCode)?.Description;
                         leaveDTOObj.FromEmployeeId = userId;
                         leaveDTOObj.LFrom = empLeaf.LFrom;
                         leaveDTOObj.LTo = empLeaf.LTo;
@@ -151,7 +151,7 @@ namespace AI_HRnPayrollBusiness
                               EmployeeLeaveProcessDTO objleaveNotificationDTO = new EmployeeLeaveProcessDTO();
                               objleaveNotificationDTO.FromEmployeeId = objEmployeeLeaf.FromEmployeeId;
                               objleaveNotificationDTO.LeaveCode = objEmployeeLeaf.LeaveCode;
-                              objleaveNotificationDTO.LeaveDescription = leavetypes.Find(T => T.LeaveCode == objEmployeeLeaf.LeaveCode).Description;
+                              objleaveNotificationDTO.LeaveDescription = leavetypes.Find(T => T.LeaveCode == objEmployeeLeaf.LeaveCode)?.Description;
                               objleaveNotificationDTO.LFrom = objEmployeeLeaf.LFrom;
                               // A null LeaveValue is reported as 0, so callers cannot tell "no
                               // value" from zero.

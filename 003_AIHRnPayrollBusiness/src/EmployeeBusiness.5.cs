@@ -107,6 +107,8 @@ namespace AI_HRnPayrollBusiness
                     objUser.LastModifiedBy = userId;
                     work.Save();
                 }
+                else
+                    return false;
             }
             finally
             {
@@ -306,7 +308,7 @@ namespace AI_HRnPayrollBusiness
             if (objEmployeeLeaveProcess != null)
             {
                 repo.Edit(objEmployeeLeaveProcess);
-                objEmployeeLeaveProcess = obj;
+                ((UnitOfWork)work).Context.Entry(objEmployeeLeaveProcess).CurrentValues.SetValues(obj);
             }
             else
             {
@@ -329,7 +331,7 @@ namespace AI_HRnPayrollBusiness
             if (objLeaveAttachment != null)
             {
                 repo.Edit(objLeaveAttachment);
-                objLeaveAttachment = obj;
+                ((UnitOfWork)work).Context.Entry(objLeaveAttachment).CurrentValues.SetValues(obj);
             }
             else
             {

@@ -28,7 +28,7 @@ namespace AI_HRnPayrollBusiness
                 if (objExists != null)
                 {
                     //Update data
-                    objExists = obj;
+                    ((UnitOfWork)unit).Context.Entry(objExists).CurrentValues.SetValues(obj);
                     // A null or empty list skips that kind of child row.
                     if (listEmployeeLeaveProcess != null && listEmployeeLeaveProcess.Count > 0)
                     {

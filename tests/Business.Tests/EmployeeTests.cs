@@ -4,6 +4,8 @@ using System.Data;
 using System.Linq;
 using AI_HrnPayrollModel;
 using AI_HRnPayrollBusiness;
+using RenroTec;
+using RenroTec.Repositories;
 using Xunit;
 
 namespace Business.Tests
@@ -64,12 +66,24 @@ namespace Business.Tests
             {
                 new EmployeeLeaveProcess { LeaveProcessId = "LP1", LeaveId = "LV500", ToEmployeeId = "superadmin", Status = "P", ObsInd = "N" },
                 new EmployeeLeaveProcess { LeaveProcessId = "LP2", LeaveId = "LV500", ToEmployeeId = "E100", Status = "P", ObsInd = "N" }
-            }, null);
+            }, new List<EmployeeLeaveAttachment> { new EmployeeLeaveAttachment { LeaveAttachmentId = "LA500", LeaveId = "LV500", AttachmentName = "note.txt" } });
 
             EmployeePRLeaves pending = business.GetEmployeeApprovePendingOrRejectedLeaves("E500", "HO", "P").Single();
             Assert.Equal("Sick leave", pending.Description);
             Assert.Equal("superadmin,E100", pending.ToEmployeeId);
             Assert.Empty(business.GetEmployeeApprovePendingOrRejectedLeaves("E500", "HO", "R"));
+
+            // The same leave given again with new values changes the leave, its process row and its attachment.
+            business.AddLeaveInfo(new EmployeeLeaf { LeaveId = "LV500", FromEmployeeId = "E500", LeaveCode = "LVP", LFrom = new DateTime(2024, 2, 1), LTo = new DateTime(2024, 2, 5), LeaveValue = 5, ObsInd = "N" },
+                new List<EmployeeLeaveProcess> { new EmployeeLeaveProcess { LeaveProcessId = "LP1", LeaveId = "LV500", ToEmployeeId = "superadmin", Status = "R", Response = "Not now", ObsInd = "N" } },
+                new List<EmployeeLeaveAttachment> { new EmployeeLeaveAttachment { LeaveAttachmentId = "LA500", LeaveId = "LV500", AttachmentName = "letter.txt" } });
+            EmployeeLeaveProcessDTO changed = business.GetLeaveProcessDetails("LP1");
+            Assert.Equal(new DateTime(2024, 2, 5), changed.LTo);
+            Assert.Equal(5, changed.LeaveValue);
+            Assert.Equal("R", changed.Status);
+            Assert.Equal("Not now", changed.Response);
+            using (IUnitOfWork uow = GetUOW.GetUOWInstance)
+                Assert.Equal("letter.txt", new EmployeeLeaveAttachmentRepository(uow).FindBy(a => a.LeaveAttachmentId == "LA500").Single().AttachmentName);
         }
     }
 }
