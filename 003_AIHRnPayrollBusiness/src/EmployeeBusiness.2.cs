@@ -14,7 +14,7 @@ namespace AI_HRnPayrollBusiness
     {
         /// <summary>
         /// Builds one allowance formula per salary code, keyed by SalaryCode. An empty branchCode
-        /// takes every branch's salary codes. Returns an empty dictionary when the user has no
+        /// takes the salary codes of the employee's own branch. Returns an empty dictionary when the user has no
         /// detail or info record, or when no salary codes match.
         /// </summary>
         private Dictionary<string, string> AllowanceCalculator(string userId, string branchCode)
@@ -28,11 +28,10 @@ namespace AI_HRnPayrollBusiness
                 MasterBusiness objAI_Mbusiness = new MasterBusiness();
                 RelationshipMaster objAI_MapperBusiness = new RelationshipMaster();
                 List<RMBranchSalaryDTO> objAI_MSalaryCodeColl = null;
-                // An empty branchCode means no branch filter, so the codes of all branches are
-                // used.
+                // An empty branchCode means the codes of the employee's own branch are used.
                 if (string.IsNullOrEmpty(branchCode))
                 {
-                    objAI_MSalaryCodeColl = objAI_MapperBusiness.GetBranchSalary();
+                    objAI_MSalaryCodeColl = objAI_MapperBusiness.GetBranchSalary().FindAll(P => P.BranchCode == empInfo.BranchCode);
                 }
                 else
                 {
@@ -185,7 +184,7 @@ namespace AI_HRnPayrollBusiness
                 RelationshipMaster objAI_MapperBusiness = new RelationshipMaster();
                 List<RMBranchPTSlabDTO> objAI_MPTSlabColl = null;
                 if (string.IsNullOrEmpty(branchCode))
-                    objAI_MPTSlabColl = objAI_MapperBusiness.GetBranchPTSlab();
+                    objAI_MPTSlabColl = objAI_MapperBusiness.GetBranchPTSlab().FindAll(P => P.BranchCode == empInfo.BranchCode);
                 else
                     objAI_MPTSlabColl = objAI_MapperBusiness.GetBranchPTSlab().FindAll(P => P.BranchCode == branchCode);
 

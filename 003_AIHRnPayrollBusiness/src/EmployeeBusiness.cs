@@ -91,7 +91,7 @@ namespace AI_HRnPayrollBusiness
                     if (rmbsD.Find(A => A.SalaryCode == obj.MSalaryCode) != null)
                     {
                         RelationshipMaster SalaryPartition = new RelationshipMaster();
-                        List<AI_RMSalaryPartitionDTO> listRMSalaryPartition = SalaryPartition.GetSalaryPartitions().FindAll(A => A.PartitionIndicator == obj.MSalaryCode.ToString());
+                        List<AI_RMSalaryPartitionDTO> listRMSalaryPartition = SalaryPartition.GetSalaryPartitions().FindAll(A => A.SalaryCode == obj.MSalaryCode && A.BranchCode == branchCode);
                         // If any partition of this code carries an expression, each partition is
                         // expanded recursively through its own mapper list, ordered by Sequence.
                         // The recursion only ends when a chain reaches partitions without
@@ -107,9 +107,9 @@ namespace AI_HRnPayrollBusiness
                         }
                         else
                         {
-                            // Only the partition with no indicator supplies a value; when none
-                            // exists, nothing is appended for this code.
-                            AI_RMSalaryPartitionDTO rMSalaryPartition = listRMSalaryPartition.Find(A => string.IsNullOrEmpty(A.PartitionIndicator));
+                            // Only the slab whose From..To range holds the component supplies a
+                            // value; when none does, nothing is appended for this code.
+                            AI_RMSalaryPartitionDTO rMSalaryPartition = listRMSalaryPartition.Find(A => A.From <= component && component <= A.To);
 
                             if (rMSalaryPartition != null)
                             {
@@ -252,8 +252,8 @@ namespace AI_HRnPayrollBusiness
                     SalaryTransactionTable STT = GetSalaryTransactionTable(EI.EmployeeId, month, year);
                     if (STT == null)
                     {
-                        // An empty branch code makes the allowance calculation consider all branch
-                        // salary mappings.
+                        // An empty branch code makes the calculation take the rules of the
+                        // employee's own branch.
                         GetEmployeeSalary(EI.EmployeeId, ref dtReturnSet, string.Empty);
                     }
                     else

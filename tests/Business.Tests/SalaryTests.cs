@@ -4,6 +4,8 @@ using System.Linq;
 using AI_HrnPayrollModel;
 using AI_HrnPayrollModel.CommonUtilities;
 using AI_HRnPayrollBusiness;
+using RenroTec;
+using RenroTec.Repositories;
 using Xunit;
 
 namespace Business.Tests
@@ -20,11 +22,16 @@ namespace Business.Tests
             master.AddOrUpdateBranch("BRX", "Other branch");
             master.AddOrUpdateSlaryCodes("BASIC", "Basic", "admin");
             master.AddOrUpdateSlaryCodes("HRA", "House rent", "admin");
+            master.AddOrUpdateSlaryCodes("DA", "Dearness", "admin");
             master.AddOrUpdatePTSlabs("PT1", "Professional tax", "admin");
             master.AddOrUpdatePTSlabs("PT2", "Welfare fund", "admin");
             relation.AddOrUpdateBrancFinancialYear("BRS", "FYS", "admin", 4, 3, 2024, 2025, "Y");
             relation.AddOrUpdateBranchSalary("BRS", "BASIC", "admin", "Y", 1);
             relation.AddOrUpdateBranchSalary("BRS", "HRA", "admin", "Y", 2);
+            relation.AddOrUpdateBranchSalary("BRS", "DA", "admin", "Y", 3);
+            // The same codes in another branch.
+            relation.AddOrUpdateBranchSalary("BRX", "HRA", "admin", "Y", 1);
+            relation.AddOrUpdateBranchPTSlab("BRX", "PT1", "admin", "Y", 1);
             relation.AddOrUpdateBranchPTSlab("BRS", "PT1", "admin", "Y", 1);
             relation.AddOrUpdateBranchPTSlab("BRS", "PT2", "admin", "Y", 2);
 
@@ -35,6 +42,13 @@ namespace Business.Tests
             SaveExpression(relation, "BRS", "HRA", "GrossSalary", "*", "0.1", "+", "500");
             // Another branch's HRA rule is not this branch's.
             SaveExpression(relation, "BRX", "HRA", "GrossSalary", "*", "0.5");
+            // DA by expression: 10% of BASIC, its first token standing for the salary code BASIC.
+            SaveExpression(relation, "BRS", "DA", "BASIC", "*", "0.1");
+            using (IUnitOfWork uow = GetUOW.GetUOWInstance)
+            {
+                new RMSalaryPartitionMapperRepository(uow).FindBy(m => m.BranchFinSalCodeChild == "BRSDA0").Single().MSalaryCode = "BASIC";
+                uow.Save();
+            }
             // PT1 by deduction slabs, PT2 by an expression on PT1.
             relation.AddOrUpdateBranchTaxPartition("BPT1", "BRS", "FYS", "PT1", "admin", 0, 7500, 100, string.Empty);
             relation.AddOrUpdateBranchTaxPartition("BPT2", "BRS", "FYS", "PT1", "admin", 7501, 99999, 200, string.Empty);
@@ -49,6 +63,10 @@ namespace Business.Tests
             DataRow[] rows = business.EmployeeSalaries("BRS", 1, 2024, 1, 10, out total).Rows.Cast<DataRow>().ToArray();
             Assert.Equal(new[] { "E400", "10000", "5000", "1500", "200", "100", "9700" }, Figures(rows[0]));
             Assert.Equal(new[] { "E401", "5000", "3000", "1000", "100", "50", "4850" }, Figures(rows[1]));
+            Assert.Equal(new[] { "500", "300" }, rows.Select(r => Convert.ToString(r["[DA]"])));
+            // Every employee's figures, taken from the rules of the employee's own branch.
+            DataRow all = business.EmployeeSalaries(1, 2024, 1, 1000, out total).Rows.Cast<DataRow>().Single(r => Convert.ToString(r["[Employee Name]"]) == "E401");
+            Assert.Equal(new[] { "E401", "5000", "3000", "1000", "100", "50", "4850" }, Figures(all));
 
             // A saved statement is reported instead of the calculation.
             business.AddOrUpdateSalaryTransaction(new SalaryTransactionTable { SalaryId = "SL1", EmployeeId = "E400", Month = 1, Year = 2024, EmployeeGrossSalary = 10000, EmployeeNetSalary = 9500 });
