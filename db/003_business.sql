@@ -289,7 +289,6 @@ CREATE TABLE "AI_RMSalaryPartitionMapper" (
     "BranchFinSalCodeChild" text NOT NULL,
     "BranchFinSalCode" text,
     "SalaryCode" text,
-    "MSalaryCode" text,
     "Sequence" integer,
     "ArthematicValue" text,
     PRIMARY KEY ("BranchFinSalCodeChild")

@@ -85,13 +85,13 @@ namespace AI_HRnPayrollBusiness
             {
                 foreach (AI_RMSalaryPartitionMapper obj in listRMSalaryPartitionMappe)
                 {
-                    // A code that is itself a branch salary code is expanded through its
+                    // A token that names a branch salary code is expanded through its
                     // partitions, while any other mapper contributes its ArthematicValue text
                     // directly, in list order.
-                    if (rmbsD.Find(A => A.SalaryCode == obj.MSalaryCode) != null)
+                    if (rmbsD.Find(A => A.SalaryCode == obj.ArthematicValue) != null)
                     {
                         RelationshipMaster SalaryPartition = new RelationshipMaster();
-                        List<AI_RMSalaryPartitionDTO> listRMSalaryPartition = SalaryPartition.GetSalaryPartitions().FindAll(A => A.SalaryCode == obj.MSalaryCode && A.BranchCode == branchCode);
+                        List<AI_RMSalaryPartitionDTO> listRMSalaryPartition = SalaryPartition.GetSalaryPartitions().FindAll(A => A.SalaryCode == obj.ArthematicValue && A.BranchCode == branchCode);
                         // If any partition of this code carries an expression, each partition is
                         // expanded recursively through its own mapper list, ordered by Sequence.
                         // The recursion only ends when a chain reaches partitions without

@@ -4,8 +4,6 @@ using System.Linq;
 using AI_HrnPayrollModel;
 using AI_HrnPayrollModel.CommonUtilities;
 using AI_HRnPayrollBusiness;
-using RenroTec;
-using RenroTec.Repositories;
 using Xunit;
 
 namespace Business.Tests
@@ -44,11 +42,6 @@ namespace Business.Tests
             SaveExpression(relation, "BRX", "HRA", "GrossSalary", "*", "0.5");
             // DA by expression: 10% of BASIC, its first token standing for the salary code BASIC.
             SaveExpression(relation, "BRS", "DA", "BASIC", "*", "0.1");
-            using (IUnitOfWork uow = GetUOW.GetUOWInstance)
-            {
-                new RMSalaryPartitionMapperRepository(uow).FindBy(m => m.BranchFinSalCodeChild == "BRSDA0").Single().MSalaryCode = "BASIC";
-                uow.Save();
-            }
             // PT1 by deduction slabs, PT2 by an expression on PT1.
             relation.AddOrUpdateBranchTaxPartition("BPT1", "BRS", "FYS", "PT1", "admin", 0, 7500, 100, string.Empty);
             relation.AddOrUpdateBranchTaxPartition("BPT2", "BRS", "FYS", "PT1", "admin", 7501, 99999, 200, string.Empty);

@@ -10,11 +10,6 @@ namespace AI_HrnPayrollModel
         public string BranchFinSalCodeChild { get; set; }
         public string BranchFinSalCode { get; set; }
         public string SalaryCode { get; set; }
-        /// <summary>
-        /// The salary code a token stands for, when it stands for one; such a token is expanded
-        /// through that code's partitions instead of being taken as text.
-        /// </summary>
-        public string MSalaryCode { get; set; }
         public int? Sequence { get; set; }
         public string ArthematicValue { get; set; }
     }
