@@ -254,7 +254,7 @@ namespace Bellanor.Common.Scheduler.Business
         {
             List<RandomJobTriggerInfo> listRandomTriggerInfoEntity = null;
             MScheduleJobListEntity mScheduleJobListEntity = null;
-            ScheduleJobTriggerInfoEntity scheduleJonTriggerInfo = null;
+            ScheduleJobTriggerInfoEntity scheduleJobTriggerInfo = null;
             RandomJobTriggerInfoEntity randomJobTriggerInfoEntity = null;
 
             try
@@ -268,10 +268,10 @@ namespace Bellanor.Common.Scheduler.Business
                         // The detail call fills in both the master entry and the trigger for this
                         // random item. They are wrapped in a one-item list, so ExecuteJob can only
                         // match this job's code.
-                        randomJobTriggerInfoEntity = randomJobController.GetRandomTriggerInfoDetails(item, out mScheduleJobListEntity, out scheduleJonTriggerInfo);
+                        randomJobTriggerInfoEntity = randomJobController.GetRandomTriggerInfoDetails(item, out mScheduleJobListEntity, out scheduleJobTriggerInfo);
                         // If the master entry comes back null, the lookup in ExecuteJob finds no
                         // match and nothing runs for this item.
-                        ExecuteJob(new List<MScheduleJobListEntity> { mScheduleJobListEntity }, scheduleJonTriggerInfo);
+                        ExecuteJob(new List<MScheduleJobListEntity> { mScheduleJobListEntity }, scheduleJobTriggerInfo);
                         randomJobController.UpdateRandomTriggerInfoAsCompleted(item);
                     }
                 }
@@ -1004,7 +1004,7 @@ namespace Bellanor.Common.Scheduler.Business
 
                 if (listTimedDailyJobTriggerInfo != null && listTimedDailyJobTriggerInfo.Count > 0)
                 {
-                    foreach (ScheduleJobTriggerInfoEntity scheduleJonTriggerInfu in listTimedDailyJobTriggerInfo)
+                    foreach (ScheduleJobTriggerInfoEntity scheduleJobTriggerInfo in listTimedDailyJobTriggerInfo)
                     {
                         CheckCondition checkCondition = new CheckCondition();
 
@@ -1015,34 +1015,34 @@ namespace Bellanor.Common.Scheduler.Business
 
                             //Comparing data from ScheduleJobTriggerInfo and ScheduleJobFiredInfo from the data fetched and fills ScheduleJobFiredInfoEntity for the particular jobTriggerInfoId.
                             scheduleJobFiredInfoEntity = listScheduleJobFiredInfoEntity.FirstOrDefault(item =>
-                                                           item.ScheduleJobTriggerInfoId == scheduleJonTriggerInfu.ScheduleJobTriggerInfoId);
+                                                           item.ScheduleJobTriggerInfoId == scheduleJobTriggerInfo.ScheduleJobTriggerInfoId);
 
                             if (scheduleJobFiredInfoEntity != null)
                             {
                                 DateTime lastTriggeredDateTime = scheduleJobFiredInfoEntity.LastTriggeredDateTime.Value;
                                 //Checks if the job should be executed and if the job is not run today
-                                isRun = checkCondition.CheckIfTimedDailyJobToBeExecuted(presentDateTime, scheduleJonTriggerInfu.JobFrequency.ToString(), lastTriggeredDateTime, scheduleJonTriggerInfu.JobRunTime, scheduleJonTriggerInfu.JobStopTime, scheduleJonTriggerInfu.JobStartDate);
+                                isRun = checkCondition.CheckIfTimedDailyJobToBeExecuted(presentDateTime, scheduleJobTriggerInfo.JobFrequency.ToString(), lastTriggeredDateTime, scheduleJobTriggerInfo.JobRunTime, scheduleJobTriggerInfo.JobStopTime, scheduleJobTriggerInfo.JobStartDate);
                             }
                             else
                             {
                                 // With no earlier run, only the start date and the run and stop
                                 // window decide.
-                                isRun = checkCondition.CheckIfTimedDailyJobToBeExecuted(presentDateTime, scheduleJonTriggerInfu.JobStartDate, scheduleJonTriggerInfu.JobRunTime, scheduleJonTriggerInfu.JobStopTime);
+                                isRun = checkCondition.CheckIfTimedDailyJobToBeExecuted(presentDateTime, scheduleJobTriggerInfo.JobStartDate, scheduleJobTriggerInfo.JobRunTime, scheduleJobTriggerInfo.JobStopTime);
                             }
                         }
                         else
                         {
                             //Checks if the job should be executed and if the job is not run today
-                            isRun = checkCondition.CheckIfTimedDailyJobToBeExecuted(presentDateTime, scheduleJonTriggerInfu.JobStartDate, scheduleJonTriggerInfu.JobRunTime, scheduleJonTriggerInfu.JobStopTime);
+                            isRun = checkCondition.CheckIfTimedDailyJobToBeExecuted(presentDateTime, scheduleJobTriggerInfo.JobStartDate, scheduleJobTriggerInfo.JobRunTime, scheduleJobTriggerInfo.JobStopTime);
                         }
 
                         if (isRun)
                         {
-                            ExecuteJob(listMScheduleJobListEntity, scheduleJonTriggerInfu);
+                            ExecuteJob(listMScheduleJobListEntity, scheduleJobTriggerInfo);
                         }
                         else
                         {
-                            Logger.DebugFormat("The job with scheduleJobTriggerInfoId as {0} need not be executed.", scheduleJonTriggerInfu.ScheduleJobTriggerInfoId);
+                            Logger.DebugFormat("The job with scheduleJobTriggerInfoId as {0} need not be executed.", scheduleJobTriggerInfo.ScheduleJobTriggerInfoId);
                         }
                     }
                 }
