@@ -473,7 +473,7 @@ namespace Bellanor.Common.Scheduler.Business
 
                         // Set when this trigger has no fired row. In that case only the run time
                         // and start date are checked, because there is no earlier run to compare.
-                        bool isInscecheduleJobFiredInfoEntity = false;
+                        bool hasNoScheduleJobFiredInfoEntity = false;
 
                         if (listScheduleJobFiredInfoEntity != null && listScheduleJobFiredInfoEntity.Count > 0)
                         {
@@ -484,7 +484,7 @@ namespace Bellanor.Common.Scheduler.Business
 
                             if (scheduleJobFiredInfoEntity == null)
                             {
-                                isInscecheduleJobFiredInfoEntity = true;
+                                hasNoScheduleJobFiredInfoEntity = true;
                             }
                             else
                             {
@@ -502,10 +502,10 @@ namespace Bellanor.Common.Scheduler.Business
                         }
                         else
                         {
-                            isInscecheduleJobFiredInfoEntity = true;
+                            hasNoScheduleJobFiredInfoEntity = true;
                         }
 
-                        if (isInscecheduleJobFiredInfoEntity)
+                        if (hasNoScheduleJobFiredInfoEntity)
                         {
                             //Checks if the job should be executed and if date/time is same date/time of jobtriggerinfo
                             isRun = checkCondition.CheckIfJobShouldExecute(timeNowInHHMM, scheduleJobTriggerInfo.JobRunTime, scheduleJobTriggerInfo.JobStartDate);
@@ -656,7 +656,7 @@ namespace Bellanor.Common.Scheduler.Business
                         CheckCondition checkCondition = new CheckCondition();
 
                         bool isRun = false;
-                        bool isInscecheduleJobFiredInfoEntity = false;
+                        bool hasNoScheduleJobFiredInfoEntity = false;
 
                         if (listScheduleJobFiredInfoEntity != null && listScheduleJobFiredInfoEntity.Count > 0)
                         {
@@ -667,7 +667,7 @@ namespace Bellanor.Common.Scheduler.Business
 
                             if (scheduleJobFiredInfoEntity == null)
                             {
-                                isInscecheduleJobFiredInfoEntity = true;
+                                hasNoScheduleJobFiredInfoEntity = true;
                             }
                             else
                             {
@@ -682,10 +682,10 @@ namespace Bellanor.Common.Scheduler.Business
                         }
                         else
                         {
-                            isInscecheduleJobFiredInfoEntity = true;
+                            hasNoScheduleJobFiredInfoEntity = true;
                         }
 
-                        if (isInscecheduleJobFiredInfoEntity)
+                        if (hasNoScheduleJobFiredInfoEntity)
                         {
                             //Checks if the job should be executed and if date/time is same date/time of jobtriggerinfo
                             isRun = checkCondition.CheckIfJobShouldExecute(timeNowInHHMM, scheduleJobTriggerInfo.JobRunTime, scheduleJobTriggerInfo.JobStartDate);
