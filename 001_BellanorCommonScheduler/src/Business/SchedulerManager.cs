@@ -647,11 +647,11 @@ namespace Bellanor.Common.Scheduler.Business
 
                 DateTime dateTimeNow = System.DateTime.Now;
                 List<ScheduleJobFiredInfoEntity> listScheduleJobFiredInfoEntity = null;
-                List<ScheduleJobTriggerInfoEntity> listDailyScheduleJobTriggerInfo = GetScheduleJobTriggerInfo(ScheduleJobType.H, out listScheduleJobFiredInfoEntity);
+                List<ScheduleJobTriggerInfoEntity> listHourlyScheduleJobTriggerInfo = GetScheduleJobTriggerInfo(ScheduleJobType.H, out listScheduleJobFiredInfoEntity);
 
-                if (listDailyScheduleJobTriggerInfo != null && listDailyScheduleJobTriggerInfo.Count > 0)
+                if (listHourlyScheduleJobTriggerInfo != null && listHourlyScheduleJobTriggerInfo.Count > 0)
                 {
-                    foreach (ScheduleJobTriggerInfoEntity scheduleJobTriggerInfo in listDailyScheduleJobTriggerInfo)
+                    foreach (ScheduleJobTriggerInfoEntity scheduleJobTriggerInfo in listHourlyScheduleJobTriggerInfo)
                     {
                         CheckCondition checkCondition = new CheckCondition();
 
@@ -701,7 +701,7 @@ namespace Bellanor.Common.Scheduler.Business
                 }
                 else
                 {
-                    Logger.Debug("listDailyScheduleJobTriggerInfo is null or count is zero.");
+                    Logger.Debug("listHourlyScheduleJobTriggerInfo is null or count is zero.");
                 }
             }
             catch (Exception ex)
