@@ -551,11 +551,11 @@ namespace Bellanor.Common.Scheduler.Business
                 // One timestamp is shared by every trigger and detail row in this pass.
                 DateTime presentDateTime = System.DateTime.Now;
                 List<ScheduleJobFiredInfoEntity> listScheduleJobFiredInfoEntity = null;
-                List<ScheduleJobTriggerInfoEntity> listForNightScheduleJobTriggerInfo = GetScheduleJobTriggerInfo(ScheduleJobType.F, out listScheduleJobFiredInfoEntity);
+                List<ScheduleJobTriggerInfoEntity> listFortNightScheduleJobTriggerInfo = GetScheduleJobTriggerInfo(ScheduleJobType.F, out listScheduleJobFiredInfoEntity);
 
-                if (listForNightScheduleJobTriggerInfo != null && listForNightScheduleJobTriggerInfo.Count > 0)
+                if (listFortNightScheduleJobTriggerInfo != null && listFortNightScheduleJobTriggerInfo.Count > 0)
                 {
-                    foreach (ScheduleJobTriggerInfoEntity scheduleJobTriggerInfo in listForNightScheduleJobTriggerInfo)
+                    foreach (ScheduleJobTriggerInfoEntity scheduleJobTriggerInfo in listFortNightScheduleJobTriggerInfo)
                     {
                         bool isRun = false;
 
@@ -615,7 +615,7 @@ namespace Bellanor.Common.Scheduler.Business
                 }
                 else
                 {
-                    Logger.Debug("listForNightScheduleJobTriggerInfo is null or count is zero.");
+                    Logger.Debug("listFortNightScheduleJobTriggerInfo is null or count is zero.");
                 }
             }
             catch (Exception ex)
