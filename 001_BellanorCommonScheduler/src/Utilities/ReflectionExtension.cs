@@ -28,11 +28,11 @@ namespace Bellanor.Common.Scheduler.Utilities
             string assemblyName = string.Empty;
             try
             {
-                string[] x = fullyQualifiedName.Split(",".ToCharArray());
+                string[] nameParts = fullyQualifiedName.Split(",".ToCharArray());
                 // Replace removes every occurrence of the class name followed by a comma, not only
                 // the first one.
-                string temp = fullyQualifiedName.Replace((x[0] + ","), "").Trim();
-                className = x[0];
+                string temp = fullyQualifiedName.Replace((nameParts[0] + ","), "").Trim();
+                className = nameParts[0];
                 // With no comma in the input, nothing is removed and the assembly name equals the
                 // whole string.
                 assemblyName = temp.Trim();
@@ -58,14 +58,13 @@ namespace Bellanor.Common.Scheduler.Utilities
                 throw new ArgumentNullException("fullyQualifiedName", "Parameter 'fullyQualifiedName' value is null or empty.");
             }
 
-            string assemblyName = string.Empty;
+            string className = string.Empty;
             try
             {
-                // Split always returns at least one element, so x[0] exists even when the input
-                // has no comma.
-                string[] x = fullyQualifiedName.Split(",".ToCharArray());
-                string temp = x[0];
-                assemblyName = temp;
+                // Split always returns at least one element, so nameParts[0] exists even when the
+                // input has no comma.
+                string[] nameParts = fullyQualifiedName.Split(",".ToCharArray());
+                className = nameParts[0];
             }
             catch (Exception ex)
             {
@@ -73,7 +72,7 @@ namespace Bellanor.Common.Scheduler.Utilities
 
                 throw;
             }
-            return assemblyName;
+            return className;
         }
 
         /// <summary>
