@@ -112,17 +112,17 @@ namespace Bellanor.Common.Scheduler.Utilities
                 // then throw inside the try block.
                 MethodInfo method = type.GetMethod(methodName);
 
-                object objType = Activator.CreateInstance(type);
+                object instance = Activator.CreateInstance(type);
 
                 // An empty parameter array is passed on as null, which Invoke treats as a call
                 // with no arguments.
                 if (methodParams == null || methodParams.Length == 0)
                 {
-                    method.Invoke(objType, null);
+                    method.Invoke(instance, null);
                 }
                 else
                 {
-                    method.Invoke(objType, methodParams);
+                    method.Invoke(instance, methodParams);
                 }
 
             }
