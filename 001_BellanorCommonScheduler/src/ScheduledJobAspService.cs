@@ -30,7 +30,7 @@ namespace Bellanor.Common.Scheduler
             scheduledJobTimer.Start();
 
             randomJobTimer = new Timer(double.Parse(Utility.GetStringFromObject(Utility.GetConfigValueFromAppSettingsAsString(Constants.AppSettingRandomJobServiceIntervalKey))));
-            randomJobTimer.Elapsed += (sender, e) => ((ISchedulerManager)new SchedulerManager()).ExecuteRandomJobs();
+            randomJobTimer.Elapsed += (sender, e) => new SchedulerManager().ExecuteRandomJobs();
             randomJobTimer.Start();
         }
 

@@ -82,7 +82,7 @@ namespace Bellanor.Common.Scheduler.Utilities
             // or the cast throws InvalidCastException.
             if (objectWithValue != null && objectWithValue != DBNull.Value)
             {
-                return (DateTime?)(DateTime)objectWithValue;
+                return (DateTime)objectWithValue;
             }
             else
             {
