@@ -1260,7 +1260,7 @@ namespace Bellanor.Common.Scheduler.Business
         private List<ScheduleJobTriggerDetailEntity> GetScheduleJobTriggerDetail(string scheduleJobTriggerInfoId)
         {
             // Stays null when the controller throws. Callers treat null the same as an empty list.
-            List<ScheduleJobTriggerDetailEntity> scheduleJobTriggerDetailEntity = null;
+            List<ScheduleJobTriggerDetailEntity> scheduleJobTriggerDetailEntityList = null;
 
             try
             {
@@ -1268,7 +1268,7 @@ namespace Bellanor.Common.Scheduler.Business
 
                 if (scheduleJobController != null)
                 {
-                    scheduleJobTriggerDetailEntity = scheduleJobController.GetScheduleJobTriggerDetail(scheduleJobTriggerInfoId);
+                    scheduleJobTriggerDetailEntityList = scheduleJobController.GetScheduleJobTriggerDetail(scheduleJobTriggerInfoId);
                 }
 
             }
@@ -1277,7 +1277,7 @@ namespace Bellanor.Common.Scheduler.Business
                 Logger.Error("Error encountered at GetScheduleJobTriggerDetail", ex);
             }
 
-            return scheduleJobTriggerDetailEntity;
+            return scheduleJobTriggerDetailEntityList;
         }
 
         #endregion
@@ -1289,8 +1289,8 @@ namespace Bellanor.Common.Scheduler.Business
         /// </summary>
         private List<ScheduleJobTriggerInfoEntity> GetScheduleJobTriggerInfo(ScheduleJobType scheduleJobType, out List<ScheduleJobFiredInfoEntity> listScheduleJobFiredInfoEntity)
         {
-            List<ScheduleJobTriggerInfoEntity> scheduleJobTriggerInfoEntity = null;
-            List<ScheduleJobFiredInfoEntity> scheduleJobFiredInfoEntity = null;
+            List<ScheduleJobTriggerInfoEntity> scheduleJobTriggerInfoEntityList = null;
+            List<ScheduleJobFiredInfoEntity> scheduleJobFiredInfoEntityList = null;
 
             try
             {
@@ -1300,7 +1300,7 @@ namespace Bellanor.Common.Scheduler.Business
                 {
                     // Trigger rows and fired rows come back together in one call for the given job
                     // type. The type is passed by its enum name, for example "MO" for monthly.
-                    scheduleJobTriggerInfoEntity = scheduleJobController.GetListScheduleJobTriggerInfoAndFiredInfoByJobType(scheduleJobType.ToString(), out scheduleJobFiredInfoEntity);
+                    scheduleJobTriggerInfoEntityList = scheduleJobController.GetListScheduleJobTriggerInfoAndFiredInfoByJobType(scheduleJobType.ToString(), out scheduleJobFiredInfoEntityList);
                 }
 
             }
@@ -1311,8 +1311,8 @@ namespace Bellanor.Common.Scheduler.Business
 
             // On failure both outputs stay null. Callers then log that the list is null and do
             // nothing for that type on this pass.
-            listScheduleJobFiredInfoEntity = scheduleJobFiredInfoEntity;
-            return scheduleJobTriggerInfoEntity;
+            listScheduleJobFiredInfoEntity = scheduleJobFiredInfoEntityList;
+            return scheduleJobTriggerInfoEntityList;
         }
 
         #endregion
