@@ -573,8 +573,8 @@ namespace Bellanor.Common.Scheduler.Business
                                 {
 
                                     //Comparing data from ScheduleJobTriggerInfo and ScheduleJobFiredInfo from the data fetched and fills ScheduleJobFiredInfoEntity for the particular jobTriggerInfoId.
-                                    scheduleJobFiredInfoEntity = listScheduleJobFiredInfoEntity.FirstOrDefault(item1 =>
-                                                                   item1.ScheduleJobTriggerInfoId == scheduleJobTriggerInfo.ScheduleJobTriggerInfoId);
+                                    scheduleJobFiredInfoEntity = listScheduleJobFiredInfoEntity.FirstOrDefault(firedInfo =>
+                                                                   firedInfo.ScheduleJobTriggerInfoId == scheduleJobTriggerInfo.ScheduleJobTriggerInfoId);
 
                                     if (scheduleJobFiredInfoEntity != null)
                                     {
@@ -844,8 +844,8 @@ namespace Bellanor.Common.Scheduler.Business
                                 {
 
                                     //Comparing data from ScheduleJobTriggerInfo and ScheduleJobFiredInfo from the data fetched and fills ScheduleJobFiredInfoEntity for the particular jobTriggerInfoId.
-                                    scheduleJobFiredInfoEntity = listScheduleJobFiredInfoEntity.FirstOrDefault(item1 =>
-                                                                   item1.ScheduleJobTriggerInfoId == scheduleJobTriggerInfo.ScheduleJobTriggerInfoId);
+                                    scheduleJobFiredInfoEntity = listScheduleJobFiredInfoEntity.FirstOrDefault(firedInfo =>
+                                                                   firedInfo.ScheduleJobTriggerInfoId == scheduleJobTriggerInfo.ScheduleJobTriggerInfoId);
 
                                     //Checks if the job should be executed and if date/time is same date/time of jobtriggerinfo
                                     if (scheduleJobFiredInfoEntity != null)
@@ -942,8 +942,8 @@ namespace Bellanor.Common.Scheduler.Business
                                 {
 
                                     //Comparing data from ScheduleJobTriggerInfo and ScheduleJobFiredInfo from the data fetched and fills ScheduleJobFiredInfoEntity for the particular jobTriggerInfoId.
-                                    scheduleJobFiredInfoEntity = listScheduleJobFiredInfoEntity.FirstOrDefault(item1 =>
-                                                                   item1.ScheduleJobTriggerInfoId == scheduleJobTriggerInfo.ScheduleJobTriggerInfoId);
+                                    scheduleJobFiredInfoEntity = listScheduleJobFiredInfoEntity.FirstOrDefault(firedInfo =>
+                                                                   firedInfo.ScheduleJobTriggerInfoId == scheduleJobTriggerInfo.ScheduleJobTriggerInfoId);
 
                                     // The last trigger time and the start date are both passed, so
                                     // the quarter is counted from these values.
@@ -1099,8 +1099,8 @@ namespace Bellanor.Common.Scheduler.Business
                                 {
 
                                     //Comparing data from ScheduleJobTriggerInfo and ScheduleJobFiredInfo from the data fetched and fills ScheduleJobFiredInfoEntity for the particular jobTriggerInfoId.
-                                    scheduleJobFiredInfoEntity = listScheduleJobFiredInfoEntity.FirstOrDefault(item1 =>
-                                                                   item1.ScheduleJobTriggerInfoId == scheduleJobTriggerInfo.ScheduleJobTriggerInfoId);
+                                    scheduleJobFiredInfoEntity = listScheduleJobFiredInfoEntity.FirstOrDefault(firedInfo =>
+                                                                   firedInfo.ScheduleJobTriggerInfoId == scheduleJobTriggerInfo.ScheduleJobTriggerInfoId);
 
                                     //Checks if the job should be executed and if date/time is same date/time of jobtriggerinfo
                                     if (scheduleJobFiredInfoEntity != null)
@@ -1196,8 +1196,8 @@ namespace Bellanor.Common.Scheduler.Business
                             {
 
                                 //Comparing data from ScheduleJobTriggerInfo and ScheduleJobFiredInfo from the data fetched and fills ScheduleJobFiredInfoEntity for the particular jobTriggerInfoId.
-                                scheduleJobFiredInfoEntity = listScheduleJobFiredInfoEntity.FirstOrDefault(item1 =>
-                                                                 item1.ScheduleJobTriggerInfoId == scheduleJobTriggerInfo.ScheduleJobTriggerInfoId);
+                                scheduleJobFiredInfoEntity = listScheduleJobFiredInfoEntity.FirstOrDefault(firedInfo =>
+                                                                 firedInfo.ScheduleJobTriggerInfoId == scheduleJobTriggerInfo.ScheduleJobTriggerInfoId);
 
                                 //Checks if the job should be executed and if date/time is same date/time of jobtriggerinfo
                                 if (scheduleJobFiredInfoEntity != null)
