@@ -67,8 +67,8 @@ namespace DaldaNex
             TextBox txtDescription = (TextBox)gvDetails.Rows[e.RowIndex].FindControl("txtDescription");
             TextBox txtDays = (TextBox)gvDetails.Rows[e.RowIndex].FindControl("txtDays");
 
-            CheckBox chkIsPaidLeave = (CheckBox)(gvDetails.Rows[e.RowIndex].FindControl("chkIsPaidLeave") as CheckBox);
-            CheckBox chkSupporting = (CheckBox)(gvDetails.Rows[e.RowIndex].FindControl("chkSupporting") as CheckBox);
+            CheckBox chkIsPaidLeave = gvDetails.Rows[e.RowIndex].FindControl("chkIsPaidLeave") as CheckBox;
+            CheckBox chkSupporting = gvDetails.Rows[e.RowIndex].FindControl("chkSupporting") as CheckBox;
 
             // A blank or non-numeric days value saves as zero, because TryParse leaves iDays at 0
             // when it fails.
@@ -108,8 +108,8 @@ namespace DaldaNex
                 // These control IDs must match the footer template exactly. FindControl returns
                 // null otherwise, and the next access throws.
                 TextBox txtDays = (TextBox)gvDetails.FooterRow.FindControl("txtrfvDays");
-                CheckBox txtIsPaidLeaveAdd = (CheckBox)(gvDetails.FooterRow.FindControl("chkIsPaidLeaveAdd") as CheckBox);
-                CheckBox txtSupportingAdd = (CheckBox)(gvDetails.FooterRow.FindControl("chkSupportingeAdd") as CheckBox);
+                CheckBox txtIsPaidLeaveAdd = gvDetails.FooterRow.FindControl("chkIsPaidLeaveAdd") as CheckBox;
+                CheckBox txtSupportingAdd = gvDetails.FooterRow.FindControl("chkSupportingeAdd") as CheckBox;
 
                 Int32 iDays; Int32.TryParse(txtDays.Text.Trim(), out iDays);
 
@@ -160,13 +160,13 @@ namespace DaldaNex
             {
                 // The view and edit templates use different checkbox IDs, so both are tried. If
                 // neither is found, the Checked assignment below throws.
-                CheckBox chkIsPaidLeave = (CheckBox)(e.Row.FindControl("chkIsPaidLeaveView") as CheckBox);
+                CheckBox chkIsPaidLeave = e.Row.FindControl("chkIsPaidLeaveView") as CheckBox;
                 if (chkIsPaidLeave == null)
-                    chkIsPaidLeave = (CheckBox)(e.Row.FindControl("chkIsPaidLeave") as CheckBox);
+                    chkIsPaidLeave = e.Row.FindControl("chkIsPaidLeave") as CheckBox;
 
-                CheckBox chkSupporting = (CheckBox)(e.Row.FindControl("chkSupporting") as CheckBox);
+                CheckBox chkSupporting = e.Row.FindControl("chkSupporting") as CheckBox;
                 if (chkSupporting == null)
-                    chkSupporting = (CheckBox)(e.Row.FindControl("chkSupportingView") as CheckBox);
+                    chkSupporting = e.Row.FindControl("chkSupportingView") as CheckBox;
 
                 RMBranchLeaveDTO currentRow = e.Row.DataItem as RMBranchLeaveDTO;
                 // The blank placeholder row still gets a DataItem, and its null flags leave both
@@ -290,7 +290,7 @@ namespace DaldaNex
             if (String.IsNullOrEmpty(this.BranchCode))
                 _lstPTSlabs = relationshipMaster.GetBranchPTSlab();
             else
-                _lstPTSlabs = relationshipMaster.GetBranchPTSlab().FindAll(A => ((AI_RMBranchPTSlab)A).BranchCode == this.BranchCode);
+                _lstPTSlabs = relationshipMaster.GetBranchPTSlab().FindAll(A => A.BranchCode == this.BranchCode);
 
 
             if (_lstPTSlabs != null && _lstPTSlabs.Count > 0)
@@ -352,7 +352,7 @@ namespace DaldaNex
                 TextBox txtPTSlabCode = (TextBox)gvDetails.FooterRow.FindControl("txtftrPTSlabname");
                 TextBox txtDescription = (TextBox)gvDetails.FooterRow.FindControl("txtftrDescription");
                 TextBox txtSequenceNo = (TextBox)gvDetails.FooterRow.FindControl("txtftrSequenceNo");
-                CheckBox chkSalarySlip = (CheckBox)(gvDetails.FooterRow.FindControl("chkSalarySlipAdd") as CheckBox);
+                CheckBox chkSalarySlip = gvDetails.FooterRow.FindControl("chkSalarySlipAdd") as CheckBox;
 
                 DropDownList ddlBranchCode = (gvDetails.FooterRow.FindControl("ddlBranchCode") as DropDownList);
 
@@ -394,15 +394,15 @@ namespace DaldaNex
             {
                 // The variable name says leave, but this is the salary-slip checkbox. It is filled
                 // from IsAvailable.
-                CheckBox chkIsPaidLeave = (CheckBox)(e.Row.FindControl("chkSalarySlipView") as CheckBox);
+                CheckBox chkIsPaidLeave = e.Row.FindControl("chkSalarySlipView") as CheckBox;
                 if (chkIsPaidLeave == null)
-                    chkIsPaidLeave = (CheckBox)(e.Row.FindControl("chkSalarySlip") as CheckBox);
+                    chkIsPaidLeave = e.Row.FindControl("chkSalarySlip") as CheckBox;
 
                 RMBranchPTSlabDTO currentRow = e.Row.DataItem as RMBranchPTSlabDTO;
                 if (currentRow != null)
                 {
                     // Only an exact "Y" in IsAvailable checks the box.
-                    if (!string.IsNullOrEmpty(((AI_RMBranchPTSlab)currentRow).IsAvailable) && ((AI_RMBranchPTSlab)currentRow).IsAvailable == "Y")
+                    if (!string.IsNullOrEmpty(currentRow.IsAvailable) && currentRow.IsAvailable == "Y")
                         chkIsPaidLeave.Checked = true;
                     else
                         chkIsPaidLeave.Checked = false;

@@ -79,8 +79,8 @@ namespace DaldaNex
                 TextBox txtSalaryname = (TextBox)gvDetails.FooterRow.FindControl("txtftrSalaryname");
                 TextBox txtDescription = (TextBox)gvDetails.FooterRow.FindControl("txtftrDescription");
                 TextBox txtSequenceNo = (TextBox)gvDetails.FooterRow.FindControl("txtftrSequenceNo");
-                CheckBox chkSalarySlip = (CheckBox)gvDetails.FooterRow.FindControl("chkSalarySlipAdd") as CheckBox;
-                DropDownList ddlBranchCode = (DropDownList)gvDetails.FooterRow.FindControl("ddlBranchCode") as DropDownList;
+                CheckBox chkSalarySlip = (CheckBox)gvDetails.FooterRow.FindControl("chkSalarySlipAdd");
+                DropDownList ddlBranchCode = (DropDownList)gvDetails.FooterRow.FindControl("ddlBranchCode");
                 masterBusiness.AddOrUpdateSlaryCodes(txtSalaryname.Text.Trim(), txtDescription.Text.Trim(), this.Page.User.Identity.Name);
                 if (ddlBranchCode.SelectedIndex != -1)
                     relationshipMaster.AddOrUpdateBranchSalary(ddlBranchCode.SelectedValue, txtSalaryname.Text, this.Page.User.Identity.Name, chkSalarySlip.Checked ? "Y" : "N", txtSequenceNo.Text.ConvertToInt());
@@ -92,7 +92,7 @@ namespace DaldaNex
         {
             if (e.Row.RowType == DataControlRowType.Footer)
             {
-                DropDownList ddlBranchCode = (DropDownList)e.Row.FindControl("ddlBranchCode") as DropDownList;
+                DropDownList ddlBranchCode = (DropDownList)e.Row.FindControl("ddlBranchCode");
 
                 List<AI_MBranches> lstAddDesignation = masterBusiness.GetBranches(true);
                 if (lstAddDesignation != null)
@@ -115,9 +115,9 @@ namespace DaldaNex
             }
             else if (e.Row.RowType == DataControlRowType.DataRow)
             {
-                CheckBox chkSalarySlip = (CheckBox)e.Row.FindControl("chkSalarySlipView") as CheckBox;
+                CheckBox chkSalarySlip = (CheckBox)e.Row.FindControl("chkSalarySlipView");
                 if (chkSalarySlip == null)
-                    chkSalarySlip = (CheckBox)e.Row.FindControl("chkSalarySlip") as CheckBox;
+                    chkSalarySlip = (CheckBox)e.Row.FindControl("chkSalarySlip");
 
                 RMBranchSalaryDTO val = e.Row.DataItem as RMBranchSalaryDTO;
                 if (val != null)

@@ -273,7 +273,7 @@ namespace DaldaNex
         {
             TextBox txtFrom = (TextBox)gvDetails.Rows[e.RowIndex].FindControl("txtFrom");
             TextBox txtTo = (TextBox)gvDetails.Rows[e.RowIndex].FindControl("txtTo");
-            TextBox txtValue = (TextBox)gvDetails.Rows[e.RowIndex].FindControl("txtValue") as TextBox;
+            TextBox txtValue = (TextBox)gvDetails.Rows[e.RowIndex].FindControl("txtValue");
 
             relationshipMaster.AddOrUpdateBranchTaxPartition(Convert.ToString(gvDetails.DataKeys[e.RowIndex].Values[grdColumnBranchPTCode]), Convert.ToString(gvDetails.DataKeys[e.RowIndex].Values[grdColumnBranchCode]), Convert.ToString(gvDetails.DataKeys[e.RowIndex].Values[grdColumnFinancialCode]), Convert.ToString(gvDetails.DataKeys[e.RowIndex].Values[grdColumnPTSlabCode]), this.Page.User.Identity.Name, txtFrom.Text.ConvertToInt(), txtTo.Text.ConvertToInt(), txtValue.Text.ConvertToInt(), string.Empty);
             gvDetails.EditIndex = -1;
@@ -304,8 +304,8 @@ namespace DaldaNex
             {
                 TextBox txtFrom = (TextBox)gvDetails.FooterRow.FindControl("txtftrFrom");
                 TextBox txtTo = (TextBox)gvDetails.FooterRow.FindControl("txtftrTo");
-                TextBox txtValue = (TextBox)gvDetails.FooterRow.FindControl("txtftrValue") as TextBox;
-                DropDownList ddlSlabCode = (DropDownList)gvDetails.FooterRow.FindControl("ddlTaxExpression") as DropDownList;
+                TextBox txtValue = (TextBox)gvDetails.FooterRow.FindControl("txtftrValue");
+                DropDownList ddlSlabCode = (DropDownList)gvDetails.FooterRow.FindControl("ddlTaxExpression");
                 relationshipMaster.AddOrUpdateBranchTaxPartition(Utilities.GenerateUniqueID("D"), ddlBranchCode.SelectedValue, ddlFinancialYear.SelectedValue, ddlSlabCode.SelectedValue, this.Page.User.Identity.Name, txtFrom.Text.ConvertToInt(), txtTo.Text.ConvertToInt(), txtValue.Text.ConvertToInt(), string.Empty);
                 gvDetails.EditIndex = -1;
                 BindDetails();
@@ -316,7 +316,7 @@ namespace DaldaNex
         {
             if (e.Row.RowType == DataControlRowType.Footer)
             {
-                DropDownList ddlSlabCode = (DropDownList)e.Row.FindControl("ddlTaxExpression") as DropDownList;
+                DropDownList ddlSlabCode = (DropDownList)e.Row.FindControl("ddlTaxExpression");
 
                 List<AI_MPTSlab> lstAddDesignation = masterBusiness.GetPTSlabs(true);
                 if (lstAddDesignation != null)
