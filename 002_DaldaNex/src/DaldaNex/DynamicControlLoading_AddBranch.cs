@@ -11,22 +11,22 @@ namespace DaldaNex
         protected void Page_Load(object sender, EventArgs e)
         {
             if (this.IsFirstLoad)
-                this.BindEmployeeDetails();
+                this.BindBranchDetails();
         }
 
-        protected void BindEmployeeDetails()
+        protected void BindBranchDetails()
         {
-            List<AI_MBranches> employeeDetails = this.masterBusiness.GetBranches(true);
+            List<AI_MBranches> branches = this.masterBusiness.GetBranches(true);
 
-            if (employeeDetails != null && employeeDetails.Count>0)
+            if (branches != null && branches.Count>0)
             {
-                this.gvDetails.DataSource = employeeDetails;
+                this.gvDetails.DataSource = branches;
             }
             else
             {
-                employeeDetails = new List<AI_MBranches>();
-                employeeDetails.Add(new AI_MBranches());
-                this.gvDetails.DataSource = employeeDetails;
+                branches = new List<AI_MBranches>();
+                branches.Add(new AI_MBranches());
+                this.gvDetails.DataSource = branches;
             }
 
             this.gvDetails.DataBind();
@@ -35,7 +35,7 @@ namespace DaldaNex
         protected void gvDetails_RowEditing(object sender, GridViewEditEventArgs e)
         {
             this.gvDetails.EditIndex = e.NewEditIndex;
-            this.BindEmployeeDetails();
+            this.BindBranchDetails();
         }
 
         protected void gvDetails_RowUpdating(object sender, GridViewUpdateEventArgs e)
@@ -47,13 +47,13 @@ namespace DaldaNex
 
             this.gvDetails.EditIndex = -1;
 
-            this.BindEmployeeDetails();
+            this.BindBranchDetails();
         }
 
         protected void gvDetails_RowCancelingEdit(object sender, GridViewCancelEditEventArgs e)
         {
             this.gvDetails.EditIndex = -1;
-            this.BindEmployeeDetails();
+            this.BindBranchDetails();
         }
 
         protected void gvDetails_RowDeleting(object sender, GridViewDeleteEventArgs e)
@@ -61,7 +61,7 @@ namespace DaldaNex
             string branchCode = this.gvDetails.DataKeys[e.RowIndex].Values["BranchCode"].ToString();
             this.masterBusiness.DeleteBranch(branchCode);
 
-            this.BindEmployeeDetails();
+            this.BindBranchDetails();
         }
 
         protected void gvDetails_RowCommand(object sender, GridViewCommandEventArgs e)
@@ -72,7 +72,7 @@ namespace DaldaNex
                 TextBox txtftrDescription = (TextBox)this.gvDetails.FooterRow.FindControl("txtftrDescription");
 
                 this.masterBusiness.AddOrUpdateBranch(txtftrBranchname.Text.Trim(), txtftrDescription.Text.Trim());
-                this.BindEmployeeDetails();
+                this.BindBranchDetails();
             }
         }
     }
