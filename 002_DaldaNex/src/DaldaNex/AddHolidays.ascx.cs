@@ -107,8 +107,8 @@ namespace DaldaNex
         {
             if (e.CommandName.Equals("AddNew"))
             {
-                TextBox txtftrHolidayYear = (TextBox)this.gvDetails.FooterRow.FindControl("txtftrHoliday");
-                Winthusiasm.HtmlEditor.HtmlEditor txtftrHoliday = (Winthusiasm.HtmlEditor.HtmlEditor)this.gvDetails.FooterRow.FindControl("txtftrDescription");
+                TextBox txtHolidayCode = (TextBox)this.gvDetails.FooterRow.FindControl("txtftrHoliday");
+                Winthusiasm.HtmlEditor.HtmlEditor txtDescription = (Winthusiasm.HtmlEditor.HtmlEditor)this.gvDetails.FooterRow.FindControl("txtftrDescription");
                 TextBox txtrfvHolidayDate = (TextBox)this.gvDetails.FooterRow.FindControl("txtrfvHolidayDate");
                 DateTime holidayDate;
                 if (!DateTime.TryParse(txtrfvHolidayDate.Text.Trim(), out holidayDate))
@@ -116,10 +116,10 @@ namespace DaldaNex
 
                 DropDownList ddlBranch = this.gvDetails.FooterRow.FindControl("ddlBranchCode") as DropDownList;
 
-                this.masterBusiness.AddOrUpdateHoliday(txtftrHolidayYear.Text, txtftrHoliday.Text, this.Page.User.Identity.Name);
+                this.masterBusiness.AddOrUpdateHoliday(txtHolidayCode.Text, txtDescription.Text, this.Page.User.Identity.Name);
 
                 if(ddlBranch.SelectedIndex != -1)
-                    this.relationshipMaster.AddOrUpdateBranchHoliday(ddlBranch.SelectedValue, txtftrHolidayYear.Text, this.Page.User.Identity.Name, holidayDate);
+                    this.relationshipMaster.AddOrUpdateBranchHoliday(ddlBranch.SelectedValue, txtHolidayCode.Text, this.Page.User.Identity.Name, holidayDate);
 
                 BindHolidayDetails();
             }
@@ -159,21 +159,21 @@ namespace DaldaNex
         #region Methods
         protected void BindHolidayDetails()
         {
-            List<RMBranchHolidayDTO> branches = null;
+            List<RMBranchHolidayDTO> holidays = null;
             if (string.IsNullOrEmpty(this.BranchCode))
-                branches = this.relationshipMaster.GetBranchHolidays();
+                holidays = this.relationshipMaster.GetBranchHolidays();
             else
-                branches = this.relationshipMaster.GetBranchHolidays().FindAll(A => A.BranchCode == this.BranchCode);
+                holidays = this.relationshipMaster.GetBranchHolidays().FindAll(A => A.BranchCode == this.BranchCode);
             
-            if (branches != null && branches.Count > 0)
+            if (holidays != null && holidays.Count > 0)
             {
-                gvDetails.DataSource = branches;
+                gvDetails.DataSource = holidays;
             }
             else
             {
-                branches = new List<RMBranchHolidayDTO>();
-                branches.Add(new RMBranchHolidayDTO());
-                gvDetails.DataSource = branches;
+                holidays = new List<RMBranchHolidayDTO>();
+                holidays.Add(new RMBranchHolidayDTO());
+                gvDetails.DataSource = holidays;
             }
             this.gvDetails.DataBind();
 

@@ -108,8 +108,8 @@ namespace DaldaNex
                 // These control IDs must match the footer template exactly. FindControl returns
                 // null otherwise, and the next access throws.
                 TextBox txtDays = (TextBox)gvDetails.FooterRow.FindControl("txtrfvDays");
-                CheckBox txtIsPaidLeaveAdd = gvDetails.FooterRow.FindControl("chkIsPaidLeaveAdd") as CheckBox;
-                CheckBox txtSupportingAdd = gvDetails.FooterRow.FindControl("chkSupportingeAdd") as CheckBox;
+                CheckBox chkIsPaidLeaveAdd = gvDetails.FooterRow.FindControl("chkIsPaidLeaveAdd") as CheckBox;
+                CheckBox chkSupportingAdd = gvDetails.FooterRow.FindControl("chkSupportingeAdd") as CheckBox;
 
                 Int32 iDays; Int32.TryParse(txtDays.Text.Trim(), out iDays);
 
@@ -122,7 +122,7 @@ namespace DaldaNex
                 // The branch link is written only when the dropdown has a selection. With an empty
                 // branch list there is none.
                 if (ddlBranchCode.SelectedIndex != -1)
-                    relationshipMaster.AddOrUpdateBranchLeave(ddlBranchCode.SelectedValue, txtLeaveCode.Text, this.Page.User.Identity.Name, iDays, txtIsPaidLeaveAdd.Checked ? "Y" : "N", txtSupportingAdd.Checked ? "Y" : "N");
+                    relationshipMaster.AddOrUpdateBranchLeave(ddlBranchCode.SelectedValue, txtLeaveCode.Text, this.Page.User.Identity.Name, iDays, chkIsPaidLeaveAdd.Checked ? "Y" : "N", chkSupportingAdd.Checked ? "Y" : "N");
 
                 BindLeaveDetails();
             }
@@ -392,20 +392,19 @@ namespace DaldaNex
             }
             else if (e.Row.RowType == DataControlRowType.DataRow)
             {
-                // The variable name says leave, but this is the salary-slip checkbox. It is filled
-                // from IsAvailable.
-                CheckBox chkIsPaidLeave = e.Row.FindControl("chkSalarySlipView") as CheckBox;
-                if (chkIsPaidLeave == null)
-                    chkIsPaidLeave = e.Row.FindControl("chkSalarySlip") as CheckBox;
+                // The salary-slip checkbox is filled from IsAvailable.
+                CheckBox chkSalarySlip = e.Row.FindControl("chkSalarySlipView") as CheckBox;
+                if (chkSalarySlip == null)
+                    chkSalarySlip = e.Row.FindControl("chkSalarySlip") as CheckBox;
 
                 RMBranchPTSlabDTO currentRow = e.Row.DataItem as RMBranchPTSlabDTO;
                 if (currentRow != null)
                 {
                     // Only an exact "Y" in IsAvailable checks the box.
                     if (!string.IsNullOrEmpty(currentRow.IsAvailable) && currentRow.IsAvailable == "Y")
-                        chkIsPaidLeave.Checked = true;
+                        chkSalarySlip.Checked = true;
                     else
-                        chkIsPaidLeave.Checked = false;
+                        chkSalarySlip.Checked = false;
                 }
             }
         }

@@ -94,10 +94,10 @@ namespace DaldaNex
             {
                 DropDownList ddlBranchCode = (DropDownList)e.Row.FindControl("ddlBranchCode");
 
-                List<AI_MBranches> lstAddDesignation = masterBusiness.GetBranches(true);
-                if (lstAddDesignation != null)
+                List<AI_MBranches> lstBranches = masterBusiness.GetBranches(true);
+                if (lstBranches != null)
                 {
-                    ddlBranchCode.DataSource = lstAddDesignation;
+                    ddlBranchCode.DataSource = lstBranches;
                     ddlBranchCode.DataTextField = "Description";
                     ddlBranchCode.DataValueField = "BranchCode";
                     ddlBranchCode.DataBind();

@@ -318,10 +318,10 @@ namespace DaldaNex
             {
                 DropDownList ddlSlabCode = (DropDownList)e.Row.FindControl("ddlTaxExpression");
 
-                List<AI_MPTSlab> lstAddDesignation = masterBusiness.GetPTSlabs(true);
-                if (lstAddDesignation != null)
+                List<AI_MPTSlab> lstPTSlabs = masterBusiness.GetPTSlabs(true);
+                if (lstPTSlabs != null)
                 {
-                    ddlSlabCode.DataSource = lstAddDesignation;
+                    ddlSlabCode.DataSource = lstPTSlabs;
                     ddlSlabCode.DataTextField = "Description";
                     ddlSlabCode.DataValueField = grdColumnPTSlabCode;
                     ddlSlabCode.DataBind();
