@@ -68,10 +68,10 @@ namespace DaldaNex
         #region "BindMonth"
         protected void BindMonth()
         {
-            DateTimeFormatInfo F = DateTimeFormatInfo.GetInstance(null);
+            DateTimeFormatInfo currentInfo = DateTimeFormatInfo.GetInstance(null);
 
             for (int i = 1; i <= 12; i++)
-                ddl_Month.Items.Add(new ListItem(F.GetMonthName(i), i.ToString()));
+                ddl_Month.Items.Add(new ListItem(currentInfo.GetMonthName(i), i.ToString()));
 
             ddl_Month.SelectedIndex = DateTime.Now.Month - 1;
         }
@@ -82,7 +82,7 @@ namespace DaldaNex
         {
             // Yields two items, last year then this year. For example, when the page loads in 2024
             // the list holds 2023 and 2024.
-            for (int i = 0 - 1; i <= +0; i++)
+            for (int i = -1; i <= 0; i++)
             {
                 DateTime date = month.AddYears(i);
                 ListItem item = new ListItem();
@@ -228,7 +228,6 @@ namespace DaldaNex
                     // Generate is clicked.
                     dtSalaryCalculator.Rows[e.RowIndex][i] = tb.Text;
                     i++;
-                    var x = tb.Text;
 
 
                 }
