@@ -573,7 +573,7 @@ namespace DaldaNex
 
             if (n == 0)
                 return "Zero";
-            else if (n == -2147483648)
+            else if (n == int.MinValue)
                 return "Minus Two Hundred and Fourteen Crore Seventy Four Lakh Eighty Three Thousand Six Hundred and Forty Eight";
 
             long[] numArray = new long[4];
