@@ -48,20 +48,20 @@ namespace DaldaNex
 
                 var lstWeeklyHoliday = relationshipMaster.GetBranchWeeklyHolidays(BranchCode);
                 StringBuilder sb = new StringBuilder();
-                int result = 0;
+                int weeklyHolidayCount = 0;
                 if (lstWeeklyHoliday != null && lstWeeklyHoliday.Count > 0)
                 {
                     foreach (var item in lstWeeklyHoliday)
                     {
                         sb.Append(Enum.GetName(typeof(DayOfWeek), item.DayOfWeek));
                         sb.Append(",");
-                        result++;
+                        weeklyHolidayCount++;
                     }
                 }
                 if (sb.Length > 0)
                 {
                     sb.Remove(sb.Length - 1, 1);
-                    if (result > 1)
+                    if (weeklyHolidayCount > 1)
                         lblLeaveDisplay.Text = sb.ToString() + " are weekly holiday(s)";
                     else
                         lblLeaveDisplay.Text = sb.ToString() + " is weekly holiday(s)";
@@ -126,18 +126,18 @@ namespace DaldaNex
                         if (fpDoc1.HasFile)
                         {
                             EmployeeLeaveAttachment lvAttObj = new EmployeeLeaveAttachment();
-                            byte[] headerPhotoContent = null;
+                            byte[] attachmentContent = null;
                             lock (this)
                             {
                                 System.IO.Stream inputStream = fpDoc1.PostedFile.InputStream;
                                 using (var reader = new System.IO.BinaryReader(inputStream))
                                 {
-                                    headerPhotoContent = reader.ReadBytes((int)inputStream.Length);
+                                    attachmentContent = reader.ReadBytes((int)inputStream.Length);
                                     reader.Close();
                                 }
                             }
                             lvAttObj.AttachmentName = fpDoc1.PostedFile.FileName;
-                            lvAttObj.Attachment = headerPhotoContent;
+                            lvAttObj.Attachment = attachmentContent;
                             lvAttObj.LeaveId = leaveId;
                             lvAttObj.LeaveAttachmentId = Utilities.GenerateUniqueID("LA");
 
@@ -146,18 +146,18 @@ namespace DaldaNex
                         if (fpDoc2.HasFile)
                         {
                             EmployeeLeaveAttachment lvAttObj = new EmployeeLeaveAttachment();
-                            byte[] headerPhotoContent = null;
+                            byte[] attachmentContent = null;
                             lock (this)
                             {
                                 System.IO.Stream inputStream = fpDoc2.PostedFile.InputStream;
                                 using (var reader = new System.IO.BinaryReader(inputStream))
                                 {
-                                    headerPhotoContent = reader.ReadBytes((int)inputStream.Length);
+                                    attachmentContent = reader.ReadBytes((int)inputStream.Length);
                                     reader.Close();
                                 }
                             }
                             lvAttObj.AttachmentName = fpDoc2.PostedFile.FileName;
-                            lvAttObj.Attachment = headerPhotoContent;
+                            lvAttObj.Attachment = attachmentContent;
                             lvAttObj.LeaveId = leaveId;
                             lvAttObj.LeaveAttachmentId = Utilities.GenerateUniqueID("LA");
 
