@@ -60,19 +60,19 @@ namespace DaldaNex
 
         private void BindAllDetails()
         {
-            List<RMBranchSalaryDTO> branchSalaryeCOmponents = null; ;
+            List<RMBranchSalaryDTO> branchSalaryComponents = null;
             if (string.IsNullOrEmpty(ddlBranchCode.SelectedValue))
-                branchSalaryeCOmponents = relationshipMaster.GetBranchSalary();
+                branchSalaryComponents = relationshipMaster.GetBranchSalary();
             else
-                branchSalaryeCOmponents = relationshipMaster.GetBranchSalary().FindAll(A => A.BranchCode == ddlBranchCode.SelectedValue);
-            if (branchSalaryeCOmponents != null && branchSalaryeCOmponents.Count > 0)
+                branchSalaryComponents = relationshipMaster.GetBranchSalary().FindAll(A => A.BranchCode == ddlBranchCode.SelectedValue);
+            if (branchSalaryComponents != null && branchSalaryComponents.Count > 0)
             {
-                ddlExpression.DataSource = branchSalaryeCOmponents;
+                ddlExpression.DataSource = branchSalaryComponents;
                 ddlExpression.DataTextField = "Description";
                 ddlExpression.DataValueField = grdColumnSalaryCode;
                 ddlExpression.DataBind();
 
-                ddlSalaryCode.DataSource = branchSalaryeCOmponents;
+                ddlSalaryCode.DataSource = branchSalaryComponents;
                 ddlSalaryCode.DataTextField = "Description";
                 ddlSalaryCode.DataValueField = grdColumnSalaryCode;
                 ddlSalaryCode.DataBind();
