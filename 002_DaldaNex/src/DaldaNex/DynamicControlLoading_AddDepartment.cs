@@ -54,12 +54,12 @@ namespace DaldaNex
             TextBox txtDescription = (TextBox)this.gvDetails.Rows[e.RowIndex].FindControl("txtDescription");
 
             this.masterBusiness.AddOrUpdateDepartment(
-           Convert.ToString(this.gvDetails.DataKeys[e.RowIndex].Values[DynamicControlLoading_AddDepartment.grdColumnDepartmentCode]),
+           Convert.ToString(this.gvDetails.DataKeys[e.RowIndex].Values[grdColumnDepartmentCode]),
            txtDescription.Text);
 
             this.relationshipMaster.AddOrUpdateBranchDepartment(
-                Convert.ToString(this.gvDetails.DataKeys[e.RowIndex].Values[DynamicControlLoading_AddDepartment.grdColumnBranchCode]),
-                Convert.ToString(this.gvDetails.DataKeys[e.RowIndex].Values[DynamicControlLoading_AddDepartment.grdColumnDepartmentCode]),
+                Convert.ToString(this.gvDetails.DataKeys[e.RowIndex].Values[grdColumnBranchCode]),
+                Convert.ToString(this.gvDetails.DataKeys[e.RowIndex].Values[grdColumnDepartmentCode]),
                 this.Page.User.Identity.Name);
 
             this.gvDetails.EditIndex = -1;
@@ -75,13 +75,13 @@ namespace DaldaNex
         protected void gvDetails_RowDeleting(object sender, GridViewDeleteEventArgs e)
         {
             this.relationshipMaster.DeleteBranchDepartment(
-                Convert.ToString(this.gvDetails.DataKeys[e.RowIndex].Values[DynamicControlLoading_AddDepartment.grdColumnBranchCode]),
-                Convert.ToString(this.gvDetails.DataKeys[e.RowIndex].Values[DynamicControlLoading_AddDepartment.grdColumnDepartmentCode]),
+                Convert.ToString(this.gvDetails.DataKeys[e.RowIndex].Values[grdColumnBranchCode]),
+                Convert.ToString(this.gvDetails.DataKeys[e.RowIndex].Values[grdColumnDepartmentCode]),
                 this.Page.User.Identity.Name);
 
-            if (!this.relationshipMaster.GetBranchDepartments().Exists(A => A.DepartmentCode == Convert.ToString(this.gvDetails.DataKeys[e.RowIndex].Values[DynamicControlLoading_AddDepartment.grdColumnDepartmentCode])))
+            if (!this.relationshipMaster.GetBranchDepartments().Exists(A => A.DepartmentCode == Convert.ToString(this.gvDetails.DataKeys[e.RowIndex].Values[grdColumnDepartmentCode])))
                 this.masterBusiness.DeleteDepartment(
-              Convert.ToString(this.gvDetails.DataKeys[e.RowIndex].Values[DynamicControlLoading_AddDepartment.grdColumnDepartmentCode]));
+              Convert.ToString(this.gvDetails.DataKeys[e.RowIndex].Values[grdColumnDepartmentCode]));
 
             this.BindDepartMentDetails();
         }
@@ -115,7 +115,7 @@ namespace DaldaNex
                 {
                     branchCodeDropdown.DataSource = branchList;
                     branchCodeDropdown.DataTextField = "Description";
-                    branchCodeDropdown.DataValueField = DynamicControlLoading_AddDepartment.grdColumnBranchCode;
+                    branchCodeDropdown.DataValueField = grdColumnBranchCode;
                     branchCodeDropdown.DataBind();
 
                     if (this.Page.User.IsInRole("Admin"))
