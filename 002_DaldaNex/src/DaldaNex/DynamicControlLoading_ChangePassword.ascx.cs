@@ -17,10 +17,10 @@ namespace DaldaNex
         protected void Page_Load(object sender, EventArgs e)
         {
             if (IsFirstLoad)
-                BindEmployeeDetails();
+                ClearOldPassword();
         }
 
-        private void BindEmployeeDetails()
+        private void ClearOldPassword()
         {
 
             txtOldPassword.Text = string.Empty;
