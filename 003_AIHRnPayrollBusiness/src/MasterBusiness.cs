@@ -175,24 +175,24 @@ namespace AI_HRnPayrollBusiness
         {
             using (IUnitOfWork uow = GetUOW.GetUOWInstance)
             {
-                HolidayRepository objLeaveTypesRepository = new HolidayRepository(uow);
-                List<AI_MHolidays> lstAI_MLeaveTypes = null;
+                HolidayRepository objHolidayRepository = new HolidayRepository(uow);
+                List<AI_MHolidays> lstAI_MHolidays = null;
                 if (master)
                 {
-                    lstAI_MLeaveTypes = objLeaveTypesRepository.FindBy(D => D.ObsInd == "N").ToList();
+                    lstAI_MHolidays = objHolidayRepository.FindBy(D => D.ObsInd == "N").ToList();
 
                 }
                 else
-                    lstAI_MLeaveTypes = objLeaveTypesRepository.GetAll().ToList();
+                    lstAI_MHolidays = objHolidayRepository.GetAll().ToList();
 
 
-                if (lstAI_MLeaveTypes == null)            // To avoid Null Pointer Exception
+                if (lstAI_MHolidays == null)            // To avoid Null Pointer Exception
                     return new List<AI_MHolidays>()
                     {
                         new AI_MHolidays(){ HolidayCode = string.Empty,Description = string.Empty}
                     };
                 else
-                    return lstAI_MLeaveTypes;
+                    return lstAI_MHolidays;
             }
         }
 
@@ -383,16 +383,16 @@ namespace AI_HRnPayrollBusiness
                     // Only links that are currently removed (ObsInd "Y") for this branch are
                     // picked up. Already active links are left alone, so running this twice
                     // changes nothing the second time.
-                    List<AI_RMBranchDepartment> lstBranchDepartMentRepository = branchDepartMentRepository.GetAll().Where(p => p.BranchCode == branchCode && p.ObsInd == "Y").ToList();
+                    List<AI_RMBranchDepartment> lstAI_RMBranchDepartment = branchDepartMentRepository.GetAll().Where(p => p.BranchCode == branchCode && p.ObsInd == "Y").ToList();
 
 
-                    lstBranchDepartMentRepository.ForEach(delegate(AI_RMBranchDepartment objBranchDepartMentRepository)
+                    lstAI_RMBranchDepartment.ForEach(delegate(AI_RMBranchDepartment objAI_RMBranchDepartment)
                       {
                           // A department is reactivated through any removed link to this branch.
                           // This happens even if the department was removed on its own, or is also
                           // linked to other branches.
-                          List<AI_MDepartments> lstAI_MDepartments = objDepartMentRepository.GetAll().Where(p => p.DepartmentCode == objBranchDepartMentRepository.DepartmentCode && p.ObsInd == "Y").ToList();
-                          objBranchDepartMentRepository.ObsInd = "N";
+                          List<AI_MDepartments> lstAI_MDepartments = objDepartMentRepository.GetAll().Where(p => p.DepartmentCode == objAI_RMBranchDepartment.DepartmentCode && p.ObsInd == "Y").ToList();
+                          objAI_RMBranchDepartment.ObsInd = "N";
                           //Activating All the Department
                           lstAI_MDepartments.ToList().ForEach(t => t.ObsInd = "N");
                       });
@@ -416,7 +416,7 @@ namespace AI_HRnPayrollBusiness
 
 
                     //Activate All the Leaves in Branch Leaves Table And Activate All the AI_MLeaveTypes
-                    LeaveTypesRepository objAI_MLeaveTypes = new LeaveTypesRepository(uow);
+                    LeaveTypesRepository leaveTypesRepository = new LeaveTypesRepository(uow);
                     BranchLeavesRepository branchLeavesRepository = new BranchLeavesRepository(uow);
                     // Leave links follow the same rule, together with the leave types they
                     // reference.
@@ -425,7 +425,7 @@ namespace AI_HRnPayrollBusiness
 
                     lstAI_RMBranchLeaves.ForEach(delegate(AI_RMBranchLeaves objAI_RMBranchLeaves)
                       {
-                          List<AI_MLeaveTypes> lstAI_MLeaveTypes = objAI_MLeaveTypes.GetAll().Where(p => p.LeaveCode == objAI_RMBranchLeaves.LeaveCode && p.ObsInd == "Y").ToList();
+                          List<AI_MLeaveTypes> lstAI_MLeaveTypes = leaveTypesRepository.GetAll().Where(p => p.LeaveCode == objAI_RMBranchLeaves.LeaveCode && p.ObsInd == "Y").ToList();
                           objAI_RMBranchLeaves.ObsInd = "N";
                           //Activating All the Leaves
                           lstAI_MLeaveTypes.ToList().ForEach(t => t.ObsInd = "N");
@@ -774,15 +774,15 @@ namespace AI_HRnPayrollBusiness
                     BranchDepartMentRepository branchDepartMentRepository = new BranchDepartMentRepository(uow);
                     // Only active links (ObsInd "N") are collected, so links that were already
                     // removed stay untouched.
-                    List<AI_RMBranchDepartment> lstBranchDepartMentRepository = branchDepartMentRepository.GetAll().Where(p => p.BranchCode == branchCode && p.ObsInd == "N").ToList();
+                    List<AI_RMBranchDepartment> lstAI_RMBranchDepartment = branchDepartMentRepository.GetAll().Where(p => p.BranchCode == branchCode && p.ObsInd == "N").ToList();
 
 
-                    lstBranchDepartMentRepository.ForEach(delegate(AI_RMBranchDepartment objBranchDepartMentRepository)
+                    lstAI_RMBranchDepartment.ForEach(delegate(AI_RMBranchDepartment objAI_RMBranchDepartment)
                     {
                         // Linked departments are removed through this branch's link even if other
                         // active branches still link to them.
-                        List<AI_MDepartments> lstAI_MDepartments = objDepartMentRepository.GetAll().Where(p => p.DepartmentCode == objBranchDepartMentRepository.DepartmentCode && p.ObsInd == "N").ToList();
-                        objBranchDepartMentRepository.ObsInd = "Y";
+                        List<AI_MDepartments> lstAI_MDepartments = objDepartMentRepository.GetAll().Where(p => p.DepartmentCode == objAI_RMBranchDepartment.DepartmentCode && p.ObsInd == "N").ToList();
+                        objAI_RMBranchDepartment.ObsInd = "Y";
 
                         //Deleting All the Department
                         lstAI_MDepartments.ToList().ForEach(t => t.ObsInd = "Y");
@@ -805,7 +805,7 @@ namespace AI_HRnPayrollBusiness
 
 
                     //Deleting All the Leaves in Branch Leaves Table And Deleting All the AI_MLeaveTypes
-                    LeaveTypesRepository objAI_MLeaveTypes = new LeaveTypesRepository(uow);
+                    LeaveTypesRepository leaveTypesRepository = new LeaveTypesRepository(uow);
                     BranchLeavesRepository branchLeavesRepository = new BranchLeavesRepository(uow);
                     // The leave links were already marked "Y" through the navigation property
                     // above. If that collection covers the same rows, this filter on "N" finds
@@ -816,7 +816,7 @@ namespace AI_HRnPayrollBusiness
 
                     lstAI_RMBranchLeaves.ForEach(delegate(AI_RMBranchLeaves objAI_RMBranchLeaves)
                     {
-                        List<AI_MLeaveTypes> lstAI_MLeaveTypes = objAI_MLeaveTypes.GetAll().Where(p => p.LeaveCode == objAI_RMBranchLeaves.LeaveCode && p.ObsInd == "N").ToList();
+                        List<AI_MLeaveTypes> lstAI_MLeaveTypes = leaveTypesRepository.GetAll().Where(p => p.LeaveCode == objAI_RMBranchLeaves.LeaveCode && p.ObsInd == "N").ToList();
                         objAI_RMBranchLeaves.ObsInd = "Y";
 
                         //Deleting All the Leaves
