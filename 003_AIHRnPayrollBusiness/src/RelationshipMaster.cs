@@ -90,16 +90,16 @@ namespace AI_HRnPayrollBusiness
                 HolidayRepository objHolidayRepository = new HolidayRepository(uow);
                 BranchRepository objBranchRepository = new BranchRepository(uow);
                 var datas = objBranchHolidayRepository.GetAll().Where(D => D.ObsInd == "N").ToList();
-                foreach (var brDepObj in datas)
+                foreach (var brHolidayObj in datas)
                 {
                     var res = new RMBranchHolidayDTO()
                     {
-                        BranchCode = brDepObj.BranchCode,
-                        HolidayCode = brDepObj.HolidayCode,
-                        HolidayDate = brDepObj.HolidayDate
+                        BranchCode = brHolidayObj.BranchCode,
+                        HolidayCode = brHolidayObj.HolidayCode,
+                        HolidayDate = brHolidayObj.HolidayDate
                     };
-                    res.BranchDescription = objBranchRepository.GetAll().Where(D => D.BranchCode == brDepObj.BranchCode).FirstOrDefault().Description;
-                    res.Description = objHolidayRepository.GetAll().Where(D => D.HolidayCode == brDepObj.HolidayCode).FirstOrDefault().Description;
+                    res.BranchDescription = objBranchRepository.GetAll().Where(D => D.BranchCode == brHolidayObj.BranchCode).FirstOrDefault().Description;
+                    res.Description = objHolidayRepository.GetAll().Where(D => D.HolidayCode == brHolidayObj.HolidayCode).FirstOrDefault().Description;
                     list.Add(res);
                 }
             }
@@ -149,20 +149,20 @@ namespace AI_HRnPayrollBusiness
                 SalaryCodeRepositor objSalaryCodeRepositor = new SalaryCodeRepositor(uow);
                 BranchRepository objBranchRepository = new BranchRepository(uow);
                 var datas = objSalaryBranchCodeRepository.GetAll().Where(D => D.ObsInd == "N").ToList();
-                foreach (var brLeaveObj in datas)
+                foreach (var brSalaryObj in datas)
                 {
                     var res = new RMBranchSalaryDTO()
                     {
-                        BranchCode = brLeaveObj.BranchCode,
-                        SalaryCode = brLeaveObj.SalaryCode,
-                        IsAvailable = brLeaveObj.IsAvailable,
-                        SequenceNo = brLeaveObj.SequenceNo
+                        BranchCode = brSalaryObj.BranchCode,
+                        SalaryCode = brSalaryObj.SalaryCode,
+                        IsAvailable = brSalaryObj.IsAvailable,
+                        SequenceNo = brSalaryObj.SequenceNo
                     };
-                    AI_MBranches objMbranches = objBranchRepository.GetAll().Where(D => D.BranchCode == brLeaveObj.BranchCode).FirstOrDefault();
+                    AI_MBranches objMbranches = objBranchRepository.GetAll().Where(D => D.BranchCode == brSalaryObj.BranchCode).FirstOrDefault();
                     if (objMbranches != null)
                         res.BranchDescription = objMbranches.Description;
 
-                    AI_MSalaryCode objSalCode = objSalaryCodeRepositor.GetAll().Where(D => D.SalaryCode == brLeaveObj.SalaryCode).FirstOrDefault();
+                    AI_MSalaryCode objSalCode = objSalaryCodeRepositor.GetAll().Where(D => D.SalaryCode == brSalaryObj.SalaryCode).FirstOrDefault();
                     if (objSalCode != null)
                         res.Description = objSalCode.Description;
 
@@ -173,32 +173,31 @@ namespace AI_HRnPayrollBusiness
         }
 
         /// <summary>
-        /// Same null-tolerant pattern for PT slab links. The repository variable names refer to
-        /// salary, but they hold PT slab repositories.
+        /// Same null-tolerant pattern for PT slab links.
         /// </summary>
         public List<RMBranchPTSlabDTO> GetBranchPTSlab()
         {
             List<RMBranchPTSlabDTO> list = new List<RMBranchPTSlabDTO>();
             using (IUnitOfWork uow = GetUOW.GetUOWInstance)
             {
-                PTSlabBranchRepository objSalaryBranchCodeRepository = new PTSlabBranchRepository(uow);
-                PTSlabRepository objSalaryCodeRepositor = new PTSlabRepository(uow);
+                PTSlabBranchRepository objPTSlabBranchRepository = new PTSlabBranchRepository(uow);
+                PTSlabRepository objPTSlabRepository = new PTSlabRepository(uow);
                 BranchRepository objBranchRepository = new BranchRepository(uow);
-                var datas = objSalaryBranchCodeRepository.GetAll().Where(D => D.ObsInd == "N").ToList();
-                foreach (var brLeaveObj in datas)
+                var datas = objPTSlabBranchRepository.GetAll().Where(D => D.ObsInd == "N").ToList();
+                foreach (var brPTSlabObj in datas)
                 {
                     var res = new RMBranchPTSlabDTO()
                     {
-                        BranchCode = brLeaveObj.BranchCode,
-                        PTSlabCode = brLeaveObj.PTSlabCode,
-                        IsAvailable = brLeaveObj.IsAvailable,
-                        SequenceNo = brLeaveObj.SequenceNo
+                        BranchCode = brPTSlabObj.BranchCode,
+                        PTSlabCode = brPTSlabObj.PTSlabCode,
+                        IsAvailable = brPTSlabObj.IsAvailable,
+                        SequenceNo = brPTSlabObj.SequenceNo
                     };
-                    AI_MBranches objMbranches = objBranchRepository.GetAll().Where(D => D.BranchCode == brLeaveObj.BranchCode).FirstOrDefault();
+                    AI_MBranches objMbranches = objBranchRepository.GetAll().Where(D => D.BranchCode == brPTSlabObj.BranchCode).FirstOrDefault();
                     if (objMbranches != null)
                         res.BranchDescription = objMbranches.Description;
 
-                    AI_MPTSlab objMPTSlab = objSalaryCodeRepositor.GetAll().Where(D => D.PTSlabCode == brLeaveObj.PTSlabCode).FirstOrDefault();
+                    AI_MPTSlab objMPTSlab = objPTSlabRepository.GetAll().Where(D => D.PTSlabCode == brPTSlabObj.PTSlabCode).FirstOrDefault();
                     if (objMPTSlab != null)
                         res.Description = objMPTSlab.Description;
 
@@ -252,7 +251,7 @@ namespace AI_HRnPayrollBusiness
             using (IUnitOfWork uow = GetUOW.GetUOWInstance)
             {
                 SalaryPatitionRepository objRMSalaryPartitionRepository = new SalaryPatitionRepository(uow);
-                SalaryCodeRepositor objBranchRepository = new SalaryCodeRepositor(uow);
+                SalaryCodeRepositor objSalaryCodeRepositor = new SalaryCodeRepositor(uow);
                 // The result of ToList is never null, so the following check only guards against
                 // an empty list.
                 var datas = objRMSalaryPartitionRepository.FindBy(D => D.ObsInd == "N").OrderBy(A => A.LastModifiedDate).ToList();
@@ -269,7 +268,7 @@ namespace AI_HRnPayrollBusiness
                             FinancialCode = objAI_RMSalaryPartition.FinancialCode,
                             From = objAI_RMSalaryPartition.From,
                             SalaryCode = objAI_RMSalaryPartition.SalaryCode,
-                            SalaryDescription = objBranchRepository.GetAll().ToList().Find(A => A.SalaryCode == objAI_RMSalaryPartition.SalaryCode).Description,
+                            SalaryDescription = objSalaryCodeRepositor.GetAll().ToList().Find(A => A.SalaryCode == objAI_RMSalaryPartition.SalaryCode).Description,
                             Value = objAI_RMSalaryPartition.Value,
                             To = objAI_RMSalaryPartition.To
                         };
@@ -290,7 +289,7 @@ namespace AI_HRnPayrollBusiness
             using (IUnitOfWork uow = GetUOW.GetUOWInstance)
             {
                 TaxPartitionRepository objRMTaxPartitionRepository = new TaxPartitionRepository(uow);
-                PTSlabRepository objBranchRepository = new PTSlabRepository(uow);
+                PTSlabRepository objPTSlabRepository = new PTSlabRepository(uow);
                 var datas = objRMTaxPartitionRepository.FindBy(D => D.ObsInd == "N").OrderBy(A => A.LastModifiedDate).ToList();
                 if (datas != null && datas.Count > 0)
                 {
@@ -305,7 +304,7 @@ namespace AI_HRnPayrollBusiness
                             FinancialCode = objAI_RMTaxPartition.FinancialCode,
                             From = objAI_RMTaxPartition.From,
                             PTSlabCode = objAI_RMTaxPartition.PTSlabCode,
-                            TaxDescription = objBranchRepository.GetAll().ToList().Find(A => A.PTSlabCode == objAI_RMTaxPartition.PTSlabCode).Description,
+                            TaxDescription = objPTSlabRepository.GetAll().ToList().Find(A => A.PTSlabCode == objAI_RMTaxPartition.PTSlabCode).Description,
                             Value = objAI_RMTaxPartition.Value,
                             To = objAI_RMTaxPartition.To
                         };
@@ -443,13 +442,13 @@ namespace AI_HRnPayrollBusiness
                 else
                     res.Add(day);
             }
-            int countOfWorkDays = 0;
+            int countOfWeeklyHolidays = 0;
             // This opens a separate unit of work for the weekly days off, so it reads committed
             // data rather than anything pending in the caller's context.
             var datas = GetBranchWeeklyHolidays(branchCode);
             if (datas != null)
-                datas.ForEach(A => countOfWorkDays += res.Where(day => Enum.GetName(typeof(DayOfWeek), day.DayOfWeek) == Enum.GetName(typeof(DayOfWeek), A.DayOfWeek.GetValueOrDefault())).ToList().Count);
-            return countOfWorkDays;
+                datas.ForEach(A => countOfWeeklyHolidays += res.Where(day => Enum.GetName(typeof(DayOfWeek), day.DayOfWeek) == Enum.GetName(typeof(DayOfWeek), A.DayOfWeek.GetValueOrDefault())).ToList().Count);
+            return countOfWeeklyHolidays;
         }
 
         /// <summary>
@@ -461,7 +460,7 @@ namespace AI_HRnPayrollBusiness
         {
             int noOfHoliDays = 0;
             List<RMBranchHolidayDTO> listRMBranchHolidayDTOCounted = null;
-            TimeSpan SerachTime = new TimeSpan(0, 00, 0);
+            TimeSpan FromTime = new TimeSpan(0, 00, 0);
             TimeSpan ToTime = new TimeSpan(23, 59, 0);
             DateTime dtFrom;
             DateTime dtTo;
@@ -479,11 +478,11 @@ namespace AI_HRnPayrollBusiness
                     listRMBranchHolidayDTOCounted = holidays.FindAll(A => A.HolidayDate.ConvertToDateTime() >= dtFrom && A.HolidayDate.ConvertToDateTime() <= dtTo);
                     noOfHoliDays = listRMBranchHolidayDTOCounted.Count;
                 }
-                var countOfWorkDays = GetNoWeeklyHolidays(dtFrom, dtTo, branchCode, listRMBranchHolidayDTOCounted);
+                var countOfWeeklyHolidays = GetNoWeeklyHolidays(dtFrom, dtTo, branchCode, listRMBranchHolidayDTOCounted);
                 // The start and end are re-parsed at 00:00 and 23:59 of their dates, so any time
                 // of day in the input does not change the count. Both round-trip through the
                 // current culture's short date format.
-                DateTime.TryParse(string.Format("{0} {1}", dtFrom.ToShortDateString(), SerachTime.ToString()), out dtFrom);
+                DateTime.TryParse(string.Format("{0} {1}", dtFrom.ToShortDateString(), FromTime.ToString()), out dtFrom);
                 DateTime.TryParse(string.Format("{0} {1}", dtTo.ToShortDateString(), ToTime.ToString()), out dtTo);
                 TimeSpan ts = dtTo - dtFrom;
                 // The extra minute stretches 00:00..23:59 to exactly whole days. Example: from and
@@ -493,7 +492,7 @@ namespace AI_HRnPayrollBusiness
                 // Example: 1st to 10th is 10 days; with 1 holiday and 2 Sundays off that are not
                 // holidays, the result is 10 - 1 - 2 = 7, which is returned as "07". A negative
                 // result keeps its sign.
-                result = result - noOfHoliDays - countOfWorkDays;
+                result = result - noOfHoliDays - countOfWeeklyHolidays;
                 return Convert.ToString(result.ToString("00"));
             }
             return string.Empty;
@@ -510,10 +509,10 @@ namespace AI_HRnPayrollBusiness
             {
                 BranchWeeklyHolidayRepository objBranchWeeklyHolidayRepository = new BranchWeeklyHolidayRepository(uow);
                 // The active rows are loaded even on the add path, where they are not used.
-                var objMbranches = objBranchWeeklyHolidayRepository.GetAll().Where(n => n.BranchCode == branchcode && n.ObsInd == "N").ToList();
+                var objWeeklyHolidays = objBranchWeeklyHolidayRepository.GetAll().Where(n => n.BranchCode == branchcode && n.ObsInd == "N").ToList();
                 if (!isAdd)
                 {
-                    foreach (var item in objMbranches)
+                    foreach (var item in objWeeklyHolidays)
                     {
                         item.ObsInd = "Y";
                     }
@@ -572,7 +571,7 @@ namespace AI_HRnPayrollBusiness
                     {
                         if (!isAddOrUpdate)
                             return false;
-                        var objAI_RMBranchDepartment = new AI_RMBranchHoliday()
+                        var objAI_RMBranchHoliday = new AI_RMBranchHoliday()
                         {
                             BranchHolCode = Utilities.GenerateUniqueID("BH"),
                             HolidayCode = holidayCode,
@@ -582,7 +581,7 @@ namespace AI_HRnPayrollBusiness
                             LastModifiedDate = DateTime.Now,
                             HolidayDate = dtHolidayDate
                         };
-                        objRMBranchHolidayRepository.Add(objAI_RMBranchDepartment);
+                        objRMBranchHolidayRepository.Add(objAI_RMBranchHoliday);
                         uow.Save();
                     }
                 }
@@ -790,7 +789,7 @@ namespace AI_HRnPayrollBusiness
                     if (!isAddOrUpdate)
                         return false;
 
-                    var objAI_RMSalaryPartitionMapper = new AI_RMTaxPartitionMapper()
+                    var objAI_RMTaxPartitionMapper = new AI_RMTaxPartitionMapper()
                     {
                         BranchPTCodeChild = primaryKey,
                         BranchPTCode = BranchTaxSalCode,
@@ -798,16 +797,16 @@ namespace AI_HRnPayrollBusiness
                         Sequence = SequenceNo,
                         ArthematicValue = ArthematicValue
                     };
-                    objTaxPatitionMapperRepository.Add(objAI_RMSalaryPartitionMapper);
+                    objTaxPatitionMapperRepository.Add(objAI_RMTaxPartitionMapper);
                     uow.Save();
                 }
             }
             return true;
         }
 
-        public bool AddOrUpdateTaxPartitionMapper(string primaryKey, string BranchFinSalCode, int SequenceNo, string salaryCode, string ArthematicValue)
+        public bool AddOrUpdateTaxPartitionMapper(string primaryKey, string BranchTaxSalCode, int SequenceNo, string ptTaxCode, string ArthematicValue)
         {
-            return AddOrUpdateorDeleteTaxPartitionMapper(primaryKey, BranchFinSalCode, SequenceNo, salaryCode, ArthematicValue, true);
+            return AddOrUpdateorDeleteTaxPartitionMapper(primaryKey, BranchTaxSalCode, SequenceNo, ptTaxCode, ArthematicValue, true);
         }
 
         public bool AddOrUpdateSalaryPartitionMapper(string primaryKey, string BranchFinSalCode, int SequenceNo, string salaryCode, string ArthematicValue)
@@ -947,9 +946,9 @@ namespace AI_HRnPayrollBusiness
             return string.Empty;
         }
 
-        public string AddOrUpdateBranchPTSlab(string branchcode, string salaryCode, string userId, string IsAvailable, int SequenceNo)
+        public string AddOrUpdateBranchPTSlab(string branchcode, string ptSlabCode, string userId, string IsAvailable, int SequenceNo)
         {
-            return AddOrUpdateorDeleteBranchPTTaxSlab(branchcode, salaryCode, userId, IsAvailable, SequenceNo, true);
+            return AddOrUpdateorDeleteBranchPTTaxSlab(branchcode, ptSlabCode, userId, IsAvailable, SequenceNo, true);
         }
 
         /// <summary>
@@ -960,14 +959,14 @@ namespace AI_HRnPayrollBusiness
         {
             using (IUnitOfWork uow = GetUOW.GetUOWInstance)
             {
-                PTSlabBranchRepository objRMBranchSalaryRepository = new PTSlabBranchRepository(uow);
+                PTSlabBranchRepository objRMBranchPTSlabRepository = new PTSlabBranchRepository(uow);
                 BranchRepository objBranchRepository = new BranchRepository(uow);
                 PTSlabRepository objPTSlabRepository = new PTSlabRepository(uow);
                 var objBranch = objBranchRepository.GetAll().Where(n => n.BranchCode == branchcode && n.ObsInd == "N").FirstOrDefault();
                 var objPTSlab = objPTSlabRepository.GetAll().Where(n => n.PTSlabCode == PTSlabCode && n.ObsInd == "N").FirstOrDefault();
                 if (objBranch != null && objPTSlab != null)
                 {
-                    var obj = objRMBranchSalaryRepository.GetAll().Where(n => n.BranchCode == branchcode && n.PTSlabCode == PTSlabCode).FirstOrDefault();
+                    var obj = objRMBranchPTSlabRepository.GetAll().Where(n => n.BranchCode == branchcode && n.PTSlabCode == PTSlabCode).FirstOrDefault();
                     if (obj != null)
                     {
                         if (!isAddOrUpdate)
@@ -989,7 +988,7 @@ namespace AI_HRnPayrollBusiness
                         if (!isAddOrUpdate)
                             return string.Empty;
 
-                        var objAI_RMBranchSalary = new AI_RMBranchPTSlab()
+                        var objAI_RMBranchPTSlab = new AI_RMBranchPTSlab()
                         {
                             TaxBranchCode = Utilities.GenerateUniqueID("TXBr"),
                             BranchCode = branchcode,
@@ -1000,9 +999,9 @@ namespace AI_HRnPayrollBusiness
                             LastModifiedBy = userId,
                             LastModifiedDate = DateTime.Now,
                         };
-                        objRMBranchSalaryRepository.Add(objAI_RMBranchSalary);
+                        objRMBranchPTSlabRepository.Add(objAI_RMBranchPTSlab);
                         uow.Save();
-                        return objAI_RMBranchSalary.TaxBranchCode;
+                        return objAI_RMBranchPTSlab.TaxBranchCode;
                     }
                 }
             }
@@ -1114,9 +1113,9 @@ namespace AI_HRnPayrollBusiness
             return AddOrUpdateorDeleteBranchSalary(branchcode, salaryCode, userId, string.Empty, 0, false);
         }
 
-        public string DeleteBranchPTSlab(string branchcode, string salaryCode, string userId)
+        public string DeleteBranchPTSlab(string branchcode, string ptSlabCode, string userId)
         {
-            return AddOrUpdateorDeleteBranchPTTaxSlab(branchcode, salaryCode, userId, string.Empty, 0, false);
+            return AddOrUpdateorDeleteBranchPTTaxSlab(branchcode, ptSlabCode, userId, string.Empty, 0, false);
         }
 
         public string DeleteBranchTaxPartition(string BranchTaxSalCode, string branchcode, string financialCode, string taxCode, string userId)
