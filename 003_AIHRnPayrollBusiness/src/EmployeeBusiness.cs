@@ -322,7 +322,7 @@ namespace AI_HRnPayrollBusiness
                                 // code. Any failure, including a code with no matching column, is
                                 // swallowed, so that cell stays empty. Allowances are not added to
                                 // net salary.
-                                calculatedSalaryRow["[" + Value + "]"] = m.Parse(allowancesCalculated[Value], true).ConvertToDouble().ToString();
+                                calculatedSalaryRow["[" + Value + "]"] = m.Parse(allowancesCalculated[Value], true).ToString();
                             }
                             catch (Exception ee) { ee.Data.Clear(); }
 
@@ -341,11 +341,11 @@ namespace AI_HRnPayrollBusiness
                             String Value = key;
                             try
                             {
-                                Double deductionValue = m.Parse(deductionCalculated[Value], true).ConvertToDouble();
+                                Double deductionValue = m.Parse(deductionCalculated[Value], true);
                                 // Deductions are subtracted in dictionary order, e.g. gross 5000
                                 // with deductions 200 and 150 gives net 4650. A deduction that
                                 // fails to parse is skipped and not subtracted.
-                                netSalary =  (netSalary - deductionValue).ConvertToDouble();
+                                netSalary =  netSalary - deductionValue;
                                 // Writing the cell comes after the subtraction, so a missing
                                 // column still throws into the catch. By then the deduction has
                                 // already been taken from net.

@@ -493,7 +493,7 @@ namespace AI_HRnPayrollBusiness
                 // holidays, the result is 10 - 1 - 2 = 7, which is returned as "07". A negative
                 // result keeps its sign.
                 result = result - noOfHoliDays - countOfWeeklyHolidays;
-                return Convert.ToString(result.ToString("00"));
+                return result.ToString("00");
             }
             return string.Empty;
         }

@@ -28,11 +28,6 @@ namespace AI_HrnPayrollModel.CommonUtilities
             return result;
         }
 
-        public static double ConvertToDouble(this double value)
-        {
-            return value;
-        }
-
         public static decimal ConvertToDecimal(this string value)
         {
             decimal result;
