@@ -25,7 +25,6 @@ namespace AI_HRnPayrollBusiness
             Dictionary<string, string> dictionaryAllowance = new Dictionary<string, string>();
             if (empDetail != null && empInfo != null)
             {
-                MasterBusiness objAI_Mbusiness = new MasterBusiness();
                 RelationshipMaster objAI_MapperBusiness = new RelationshipMaster();
                 List<RMBranchSalaryDTO> objAI_MSalaryCodeColl = null;
                 // An empty branchCode means the codes of the employee's own branch are used.
@@ -106,7 +105,6 @@ namespace AI_HRnPayrollBusiness
         /// </summary>
         private void calculateDeduction(List<AI_RMTaxPartitionMapper> listRMSalaryPartitionMappe, decimal? component, ref string expression, decimal? grossSalary, string branchCode)
         {
-            MasterBusiness objAI_Mbusiness = new MasterBusiness();
             RelationshipMaster objAI_MapperBusiness = new RelationshipMaster();
             List<RMBranchPTSlabDTO> objAI_MPTSlabColl = null;
             // An empty branchCode lets slab codes of every branch count as tokens; a token's rules
@@ -180,7 +178,6 @@ namespace AI_HRnPayrollBusiness
             Dictionary<string, string> dictionaryDeduction = new Dictionary<string, string>();
             if (empDetail != null && empInfo != null)
             {
-                MasterBusiness objAI_Mbusiness = new MasterBusiness();
                 RelationshipMaster objAI_MapperBusiness = new RelationshipMaster();
                 List<RMBranchPTSlabDTO> objAI_MPTSlabColl = null;
                 if (string.IsNullOrEmpty(branchCode))

@@ -19,7 +19,6 @@ namespace AI_HRnPayrollBusiness
 
             List<EmployeePRLeaves> empLeaveProcessList = new List<EmployeePRLeaves>();
             IUnitOfWork uow = null;
-            string childEmployees = string.Empty;
             try
             {
                 // All repositories below share this unit of work, and it is disposed in finally on
@@ -27,7 +26,6 @@ namespace AI_HRnPayrollBusiness
                 uow = GetUOW.GetUOWInstance;
                 MasterBusiness mbusiness = new MasterBusiness();
                 var leavetypes = mbusiness.GetLeaveTypes(false);
-                RelationshipMaster relationBusiness = new RelationshipMaster();
                 EmployeeLeaveRepository empLeave = new EmployeeLeaveRepository(uow);
                 EmployeeLeaveProcessRepository empLvProcess = new EmployeeLeaveProcessRepository(uow);
 

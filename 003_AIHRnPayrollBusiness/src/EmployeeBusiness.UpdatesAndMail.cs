@@ -92,7 +92,6 @@ namespace AI_HRnPayrollBusiness
         public bool UpdatePassword(string userId, string password)
         {
             IUnitOfWork work = null;
-            string retVal = string.Empty;
             try
             {
                 work = GetUOW.GetUOWInstance;

@@ -75,7 +75,6 @@ namespace AI_HRnPayrollBusiness
         /// <param name="branchCode">Branch code</param>
         private void calculateAllowance(List<AI_RMSalaryPartitionMapper> listRMSalaryPartitionMappe, decimal? component, ref string expression, decimal? grossSalary, string branchCode)
         {
-            MasterBusiness mb = new MasterBusiness();
             RelationshipMaster rm = new RelationshipMaster();
             List<RMBranchSalaryDTO> rmbsD = null;
             // Without a branch code every branch salary mapping is used; otherwise only the rows
@@ -145,7 +144,6 @@ namespace AI_HRnPayrollBusiness
             dtReturnSet.Columns.Add(new DataColumn("[Employee Name]", typeof(String)));
             dtReturnSet.Columns.Add(new DataColumn("[Employee Gross Salary]", typeof(String)));
 
-            MasterBusiness mb = new MasterBusiness();
             RelationshipMaster rmb = new RelationshipMaster();
             List<RMBranchSalaryDTO> rmbsD = rmb.GetBranchSalary().FindAll(A => A.BranchCode == BranchCode);
             if (rmbsD.Count > 0)

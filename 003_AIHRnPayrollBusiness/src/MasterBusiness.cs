@@ -668,9 +668,6 @@ namespace AI_HRnPayrollBusiness
 
                 MailBox objMailBox = repo.FindBy(n => n.MailId == mailBox.MailId).FirstOrDefault();
 
-                // insertCode is never returned from this method.
-                string insertCode = string.Empty;
-
                 if (objMailBox != null)
                 {
                     objMailBox.Attachment = mailBox.Attachment;
