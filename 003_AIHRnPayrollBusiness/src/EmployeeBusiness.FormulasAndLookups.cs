@@ -103,7 +103,7 @@ namespace AI_HRnPayrollBusiness
         /// partitions. Any other value is appended as literal text. Nothing is appended when the
         /// branch has no PT slabs.
         /// </summary>
-        private void calculateDeduction(List<AI_RMTaxPartitionMapper> listRMSalaryPartitionMappe, decimal? component, ref string expression, decimal? grossSalary, string branchCode)
+        private void calculateDeduction(List<AI_RMTaxPartitionMapper> listRMTaxPartitionMapper, decimal? component, ref string expression, decimal? grossSalary, string branchCode)
         {
             RelationshipMaster objAI_MapperBusiness = new RelationshipMaster();
             List<RMBranchPTSlabDTO> objAI_MPTSlabColl = null;
@@ -117,17 +117,17 @@ namespace AI_HRnPayrollBusiness
             if (objAI_MPTSlabColl.Count > 0)
             {
 
-                foreach (AI_RMTaxPartitionMapper obj in listRMSalaryPartitionMappe)
+                foreach (AI_RMTaxPartitionMapper obj in listRMTaxPartitionMapper)
                 {
                     if (objAI_MPTSlabColl.Find(P => P.PTSlabCode == obj.ArthematicValue) != null)
                     {
 
                         RelationshipMaster RelationshipMaster = new RelationshipMaster();
                         // The rules of the slab that the token names, in the employee's branch.
-                        List<AI_RMTaxPartitionDTO> RMSalaryPartitionColl = RelationshipMaster.GetTaxPartitions().FindAll(P => (!P.isArithmeticExpression && !P.isTheoreticalBasic && P.PTSlabCode == obj.ArthematicValue && P.BranchCode == branchCode));
-                        if (RMSalaryPartitionColl.Find(A => !string.IsNullOrEmpty(A.Expression)) != null)
+                        List<AI_RMTaxPartitionDTO> RMTaxPartitionColl = RelationshipMaster.GetTaxPartitions().FindAll(P => (!P.isArithmeticExpression && !P.isTheoreticalBasic && P.PTSlabCode == obj.ArthematicValue && P.BranchCode == branchCode));
+                        if (RMTaxPartitionColl.Find(A => !string.IsNullOrEmpty(A.Expression)) != null)
                         {
-                            foreach (AI_RMTaxPartitionDTO objAI_MTaxPartition in RMSalaryPartitionColl)
+                            foreach (AI_RMTaxPartitionDTO objAI_MTaxPartition in RMTaxPartitionColl)
                             {
                                 List<AI_RMTaxPartitionMapper> listMTaxPartitionMapper = RelationshipMaster.GetTaxPartitionMapper(objAI_MTaxPartition.BranchPTCode).OrderBy(A => A.Sequence).ToList();
                                 // Expands the slab reference by calling this method again on each
@@ -139,7 +139,7 @@ namespace AI_HRnPayrollBusiness
                         }
                         else
                         {
-                            AI_RMTaxPartitionDTO objAI_MTaxPartition = RMSalaryPartitionColl.Find(P => P.From <= component && component <= P.To);
+                            AI_RMTaxPartitionDTO objAI_MTaxPartition = RMTaxPartitionColl.Find(P => P.From <= component && component <= P.To);
                             if (objAI_MTaxPartition != null)
                             {
                                 try
@@ -199,10 +199,10 @@ namespace AI_HRnPayrollBusiness
                                 if (grossSalary > 0)
                                 {
                                     RelationshipMaster RelationshipMaster = new RelationshipMaster();
-                                    List<AI_RMTaxPartitionDTO> RMSalaryPartitionColl = RelationshipMaster.GetTaxPartitions().FindAll(P => (!P.isArithmeticExpression && !P.isTheoreticalBasic && P.PTSlabCode == objAI_MPTSlab.PTSlabCode && P.BranchCode == objAI_MPTSlab.BranchCode));
-                                    if (RMSalaryPartitionColl.Find(A => !string.IsNullOrEmpty(A.Expression)) != null)
+                                    List<AI_RMTaxPartitionDTO> RMTaxPartitionColl = RelationshipMaster.GetTaxPartitions().FindAll(P => (!P.isArithmeticExpression && !P.isTheoreticalBasic && P.PTSlabCode == objAI_MPTSlab.PTSlabCode && P.BranchCode == objAI_MPTSlab.BranchCode));
+                                    if (RMTaxPartitionColl.Find(A => !string.IsNullOrEmpty(A.Expression)) != null)
                                     {
-                                        foreach (AI_RMTaxPartitionDTO objAI_MTaxPartition in RMSalaryPartitionColl)
+                                        foreach (AI_RMTaxPartitionDTO objAI_MTaxPartition in RMTaxPartitionColl)
                                         {
                                             List<AI_RMTaxPartitionMapper> listMTaxPartitionMapper = RelationshipMaster.GetTaxPartitionMapper(objAI_MTaxPartition.BranchPTCode).OrderBy(A => A.Sequence).ToList();
                                             // The yearly salary goes in as the method's
@@ -213,7 +213,7 @@ namespace AI_HRnPayrollBusiness
                                     }
                                     else
                                     {
-                                        AI_RMTaxPartitionDTO objAI_MTaxPartition = RMSalaryPartitionColl.Find(P => P.From <= grossSalary && grossSalary <= P.To);
+                                        AI_RMTaxPartitionDTO objAI_MTaxPartition = RMTaxPartitionColl.Find(P => P.From <= grossSalary && grossSalary <= P.To);
                                         if (objAI_MTaxPartition != null)
                                         {
                                             expression = expression + System.Convert.ToString(objAI_MTaxPartition.Value);

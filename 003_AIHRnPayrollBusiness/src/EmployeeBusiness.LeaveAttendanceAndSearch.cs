@@ -23,8 +23,8 @@ namespace AI_HRnPayrollBusiness
         {
             using (IUnitOfWork unit = GetUOW.GetUOWInstance)
             {
-                EmployeeLeaveRepository mCon = new EmployeeLeaveRepository(unit);
-                var objExists = mCon.FindBy(n => n.LeaveId == obj.LeaveId).FirstOrDefault();
+                EmployeeLeaveRepository leaveRepository = new EmployeeLeaveRepository(unit);
+                var objExists = leaveRepository.FindBy(n => n.LeaveId == obj.LeaveId).FirstOrDefault();
                 if (objExists != null)
                 {
                     //Update data
@@ -45,7 +45,7 @@ namespace AI_HRnPayrollBusiness
                 else
                 {
                     //Insert data
-                    mCon.Add(obj);
+                    leaveRepository.Add(obj);
                     if (listEmployeeLeaveProcess != null && listEmployeeLeaveProcess.Count > 0)
                     {
                         for (int i = 0; i < listEmployeeLeaveProcess.Count; i++)
@@ -66,16 +66,16 @@ namespace AI_HRnPayrollBusiness
         {
             using (IUnitOfWork unit = GetUOW.GetUOWInstance)
             {
-                EmployeeATTENDANCERepository mCon = new EmployeeATTENDANCERepository(unit);
+                EmployeeATTENDANCERepository attendanceRepository = new EmployeeATTENDANCERepository(unit);
                 if (CurrentDate != "")
                 {
-                    List<EmployeeATTENDANCE> objEmployeeATTENDANCE = mCon.FindBy(A => A.EmployeeId == userId).ToList();
+                    List<EmployeeATTENDANCE> objEmployeeATTENDANCE = attendanceRepository.FindBy(A => A.EmployeeId == userId).ToList();
                     if (objEmployeeATTENDANCE != null && objEmployeeATTENDANCE.Count > 0)
                         return objEmployeeATTENDANCE.FindAll(A => A.ATTENDANCEDATE == DateTime.Parse(CurrentDate));
                 }
                 else
                 {
-                    return mCon.FindBy(A => A.EmployeeId == userId).ToList(); ;
+                    return attendanceRepository.FindBy(A => A.EmployeeId == userId).ToList(); ;
                 }
             }
             return null;
@@ -107,10 +107,10 @@ namespace AI_HRnPayrollBusiness
             IUnitOfWork unit = null;
             using (unit = GetUOW.GetUOWInstance)
             {
-                EmployeeATTENDANCERepository mCon = new EmployeeATTENDANCERepository(unit);
+                EmployeeATTENDANCERepository attendanceRepository = new EmployeeATTENDANCERepository(unit);
                 // The same repository and unit are passed in, so the row found here is the one
                 // Save below writes back.
-                List<EmployeeATTENDANCE> lstEmployeeAttendance = GetAttendance_EmpID(CurrentDate, EmpID, mCon);
+                List<EmployeeATTENDANCE> lstEmployeeAttendance = GetAttendance_EmpID(CurrentDate, EmpID, attendanceRepository);
                 if (lstEmployeeAttendance != null && lstEmployeeAttendance.Count > 0)
                     objEmployeeATTENDANCE = lstEmployeeAttendance.FirstOrDefault();
 
@@ -145,7 +145,7 @@ namespace AI_HRnPayrollBusiness
                     objEmployeeATTENDANCE.ObsInd = "N";
                     objEmployeeATTENDANCE.LastModifiedBy = EmpID;
                     objEmployeeATTENDANCE.LastModifiedDate = DateTime.Now;
-                    mCon.Add(objEmployeeATTENDANCE);
+                    attendanceRepository.Add(objEmployeeATTENDANCE);
                     unit.Save();
                     return true;
                 }

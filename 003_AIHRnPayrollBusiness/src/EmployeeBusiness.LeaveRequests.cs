@@ -35,8 +35,8 @@ namespace AI_HRnPayrollBusiness
                 {
                     // A leave is reported only if at least one of its process rows has exactly the
                     // requested status. Leaves with no such row are skipped entirely.
-                    var c = empLvProcess.FindBy(A => A.LeaveId == empLeaf.LeaveId && A.Status == status).ToList();
-                    if (c.Count > 0)
+                    var processRows = empLvProcess.FindBy(A => A.LeaveId == empLeaf.LeaveId && A.Status == status).ToList();
+                    if (processRows.Count > 0)
                     {
                         EmployeePRLeaves leaveDTOObj = new EmployeePRLeaves();
                         leaveDTOObj.Description = leavetypes.Find(T => T.LeaveCode == empLeaf.LeaveCode)?.Description;
@@ -45,14 +45,14 @@ namespace AI_HRnPayrollBusiness
                         leaveDTOObj.LTo = empLeaf.LTo;
                         // ToEmployeeId starts as null; C# string concatenation treats null as
                         // empty, so the first approver is appended without a leading separator.
-                        c.ForEach(L => leaveDTOObj.ToEmployeeId += L.ToEmployeeId + ",");
-                        // Because c is non-empty, the joined string always ends with one trailing
-                        // comma, and this trims it. For example, "E1,E2," becomes "E1,E2".
+                        processRows.ForEach(L => leaveDTOObj.ToEmployeeId += L.ToEmployeeId + ",");
+                        // Because processRows is non-empty, the joined string always ends with one
+                        // trailing comma, and this trims it. For example, "E1,E2," becomes "E1,E2".
                         if (leaveDTOObj.ToEmployeeId.Length > 0)
                             leaveDTOObj.ToEmployeeId = leaveDTOObj.ToEmployeeId.Substring(0, leaveDTOObj.ToEmployeeId.Length - 1);
                         // Only the first matching process row's id is kept, even when several
                         // approvers share this status.
-                        leaveDTOObj.LeaveProcessId = c[0].LeaveProcessId;
+                        leaveDTOObj.LeaveProcessId = processRows[0].LeaveProcessId;
                         leaveDTOObj.LeaveId = empLeaf.LeaveId;
                         empLeaveProcessList.Add(leaveDTOObj);
                     }

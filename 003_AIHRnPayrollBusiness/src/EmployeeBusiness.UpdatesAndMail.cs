@@ -28,9 +28,9 @@ namespace AI_HRnPayrollBusiness
 
                 EmployeeInfo objUser = repo.FindBy(n => n.EmployeeId == obj.EmployeeId).FirstOrDefault();
 
-                EmployeeDetailsRepository repo1 = new EmployeeDetailsRepository(work);
+                EmployeeDetailsRepository detailsRepo = new EmployeeDetailsRepository(work);
 
-                EmployeeDetail EmployeeDetail = repo1.FindBy(n => n.EmployeeId == detail.EmployeeId).FirstOrDefault();
+                EmployeeDetail EmployeeDetail = detailsRepo.FindBy(n => n.EmployeeId == detail.EmployeeId).FirstOrDefault();
 
                 if (objUser != null)
                 {
@@ -65,14 +65,14 @@ namespace AI_HRnPayrollBusiness
                         EmployeeDetail.Salary = detail.Salary;
                     }
                     else
-                        repo1.Add(detail);
+                        detailsRepo.Add(detail);
                     #endregion
                     work.Save();
                 }
                 else
                 {
                     repo.Add(obj);
-                    repo1.Add(detail);
+                    detailsRepo.Add(detail);
                     work.Save();
                 }
             }

@@ -89,18 +89,17 @@ namespace AI_HRnPayrollBusiness
                     // directly, in list order.
                     if (rmbsD.Find(A => A.SalaryCode == obj.ArthematicValue) != null)
                     {
-                        RelationshipMaster SalaryPartition = new RelationshipMaster();
-                        List<AI_RMSalaryPartitionDTO> listRMSalaryPartition = SalaryPartition.GetSalaryPartitions().FindAll(A => A.SalaryCode == obj.ArthematicValue && A.BranchCode == branchCode);
+                        RelationshipMaster relationshipMaster = new RelationshipMaster();
+                        List<AI_RMSalaryPartitionDTO> listRMSalaryPartition = relationshipMaster.GetSalaryPartitions().FindAll(A => A.SalaryCode == obj.ArthematicValue && A.BranchCode == branchCode);
                         // If any partition of this code carries an expression, each partition is
                         // expanded recursively through its own mapper list, ordered by Sequence.
                         // The recursion only ends when a chain reaches partitions without
                         // expressions, so a cycle between codes would not stop.
                         if (listRMSalaryPartition.Find(A => !string.IsNullOrEmpty(A.Expression)) != null)
                         {
-                            foreach (AI_RMSalaryPartitionDTO RMSP in listRMSalaryPartition)
+                            foreach (AI_RMSalaryPartitionDTO rMSalaryPartition in listRMSalaryPartition)
                             {
-                                AI_RMSalaryPartitionDTO rMSalaryPartition = RMSP;
-                                List<AI_RMSalaryPartitionMapper> listPartitionMapper = SalaryPartition.GetSalaryPartitionMapper(rMSalaryPartition.BranchFinSalCode).OrderBy(A => A.Sequence).ToList();
+                                List<AI_RMSalaryPartitionMapper> listPartitionMapper = relationshipMaster.GetSalaryPartitionMapper(rMSalaryPartition.BranchFinSalCode).OrderBy(A => A.Sequence).ToList();
                                 calculateAllowance(listPartitionMapper, component, ref expression, grossSalary, branchCode);
                             }
                         }
@@ -311,16 +310,15 @@ namespace AI_HRnPayrollBusiness
                     if (allowancesCalculated.Count > 0)
                     {
                         MathParser m = new MathParser();
-                        foreach (String key in allowancesCalculated.Keys)
+                        foreach (String code in allowancesCalculated.Keys)
                         {
-                            String Value = key;
                             try
                             {
                                 // Each allowance expression is evaluated and written under its
                                 // code. Any failure, including a code with no matching column, is
                                 // swallowed, so that cell stays empty. Allowances are not added to
                                 // net salary.
-                                calculatedSalaryRow["[" + Value + "]"] = m.Parse(allowancesCalculated[Value], true).ToString();
+                                calculatedSalaryRow["[" + code + "]"] = m.Parse(allowancesCalculated[code], true).ToString();
                             }
                             catch (Exception ee) { ee.Data.Clear(); }
 
@@ -334,12 +332,11 @@ namespace AI_HRnPayrollBusiness
                     if (deductionCalculated.Count > 0)
                     {
                         MathParser m = new MathParser();
-                        foreach (String key in deductionCalculated.Keys)
+                        foreach (String code in deductionCalculated.Keys)
                         {
-                            String Value = key;
                             try
                             {
-                                Double deductionValue = m.Parse(deductionCalculated[Value], true);
+                                Double deductionValue = m.Parse(deductionCalculated[code], true);
                                 // Deductions are subtracted in dictionary order, e.g. gross 5000
                                 // with deductions 200 and 150 gives net 4650. A deduction that
                                 // fails to parse is skipped and not subtracted.
@@ -347,7 +344,7 @@ namespace AI_HRnPayrollBusiness
                                 // Writing the cell comes after the subtraction, so a missing
                                 // column still throws into the catch. By then the deduction has
                                 // already been taken from net.
-                                calculatedSalaryRow["[" + Value + "]"] = Convert.ToString(deductionValue);
+                                calculatedSalaryRow["[" + code + "]"] = Convert.ToString(deductionValue);
                             }
                             catch (Exception ee) { ee.Data.Clear(); }
 
