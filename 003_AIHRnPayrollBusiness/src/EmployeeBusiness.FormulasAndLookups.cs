@@ -332,9 +332,7 @@ namespace AI_HRnPayrollBusiness
             using (IUnitOfWork _uow = GetUOW.GetUOWInstance)
             {
                 EmployeeInfoRepository _empRepository = new EmployeeInfoRepository(_uow);
-                EmployeeInfo _obj = _empRepository.FindBy(D => (D.ObsInd == "N" && D.Name == userName)).FirstOrDefault();
-
-                return _obj;
+                return _empRepository.FindBy(D => (D.ObsInd == "N" && D.Name == userName)).FirstOrDefault();
             }
         }
     }

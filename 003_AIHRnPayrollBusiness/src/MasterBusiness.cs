@@ -271,10 +271,8 @@ namespace AI_HRnPayrollBusiness
             using (IUnitOfWork uow = GetUOW.GetUOWInstance)
             {
                 MailBoxRepository objMailBox = new MailBoxRepository(uow);
-                List<MailBox> lstMailBox = null;
                 // The page number is fixed at 1, so this method never returns later pages.
-                lstMailBox = objMailBox.PagedResult(objMailBox.GetAll(), 1, count,A=>A.Status,true,out totalRecords).ToList();
-                return lstMailBox;
+                return objMailBox.PagedResult(objMailBox.GetAll(), 1, count,A=>A.Status,true,out totalRecords).ToList();
             }
         }
 

@@ -46,8 +46,7 @@ namespace AI_HRnPayrollBusiness
             using (IUnitOfWork uow = GetUOW.GetUOWInstance)
             {
                 BranchWeeklyHolidayRepository objBranchWeeklyHolidayRepository = new BranchWeeklyHolidayRepository(uow);
-                var datas = objBranchWeeklyHolidayRepository.GetAll().Where(D => D.ObsInd == "N" && D.BranchCode == branchCode).ToList();
-                return datas;
+                return objBranchWeeklyHolidayRepository.GetAll().Where(D => D.ObsInd == "N" && D.BranchCode == branchCode).ToList();
             }
         }
 
@@ -212,8 +211,7 @@ namespace AI_HRnPayrollBusiness
             using (IUnitOfWork uow = GetUOW.GetUOWInstance)
             {
                 FinancialYearRepository objFinancialYearRepository = new FinancialYearRepository(uow);
-                var datas = objFinancialYearRepository.GetAll().Where(D => D.ObsInd == "N").ToList();
-                return datas;
+                return objFinancialYearRepository.GetAll().Where(D => D.ObsInd == "N").ToList();
             }
         }
 
@@ -225,8 +223,7 @@ namespace AI_HRnPayrollBusiness
             using (IUnitOfWork uow = GetUOW.GetUOWInstance)
             {
                 RMSalaryPartitionMapperRepository objRMSalaryPartitionMapperRepository = new RMSalaryPartitionMapperRepository(uow);
-                var datas = objRMSalaryPartitionMapperRepository.GetAll().Where(D => D.BranchFinSalCode == branchFinSalCode).ToList();
-                return datas;
+                return objRMSalaryPartitionMapperRepository.GetAll().Where(D => D.BranchFinSalCode == branchFinSalCode).ToList();
             }
         }
 
@@ -235,8 +232,7 @@ namespace AI_HRnPayrollBusiness
             using (IUnitOfWork uow = GetUOW.GetUOWInstance)
             {
                 TaxPatitionMapperRepository objTaxPatitionMapperRepository = new TaxPatitionMapperRepository(uow);
-                var datas = objTaxPatitionMapperRepository.GetAll().Where(D => D.BranchPTCode == branchTaxSalCode).ToList();
-                return datas;
+                return objTaxPatitionMapperRepository.GetAll().Where(D => D.BranchPTCode == branchTaxSalCode).ToList();
             }
         }
 
