@@ -414,11 +414,9 @@ namespace AI_HRnPayrollBusiness
         public int GetNoWeeklyHolidays(DateTime StartDate, DateTime EndDate, string branchCode, List<RMBranchHolidayDTO> listRMBranchHolidayDTOCounted)
         {
             var res = new List<DateTime>();
-            var start = StartDate;
-            var end = EndDate;
             // The loop is inclusive of EndDate; if StartDate is later than EndDate, no day is
             // visited and the result is 0.
-            for (DateTime day = start; day <= end; day = day.AddDays(1))
+            for (DateTime day = StartDate; day <= EndDate; day = day.AddDays(1))
             {
                 // A null or empty holiday list means every day in the range is a candidate for the
                 // weekly-day-off count.
